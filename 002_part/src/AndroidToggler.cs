@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour; marks an object by type only.
+/// </summary>
+public class AndroidToggler : MonoBehaviour {
+}

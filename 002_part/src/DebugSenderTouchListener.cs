@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so adding it changes no behaviour.
+/// </summary>
+public class DebugSenderTouchListener : MonoBehaviour {
+
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class DecalCounter : MonoBehaviour {
+	public LevelCreator levelCreator;
+
+	public void Update () {
+		if (levelCreator.currentLevelContainer != null) {
+			// Shows the visible-decal count of the current room, and does nothing while no level
+			// container exists.
+			GetComponent<GUIText> ().text = "Decals: " + levelCreator.currentLevelContainer.GetComponent<LevelCreatorRoom>().decals.Count;
+		}
+	}
+}

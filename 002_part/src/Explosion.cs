@@ -1,0 +1,9 @@
+using Prime31;
+using UnityEngine;
+
+/// <summary>
+/// Declares no members of its own; only its presence on an object can matter.
+/// </summary>
+public class Explosion : MonoBehaviour
+{
+}

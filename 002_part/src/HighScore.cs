@@ -1,0 +1,233 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class HighScore
+{
+	public int enemiesSlain;
+
+	public int soulsAcquired;
+
+	public int roomsCleared;
+
+	public int secondsPlayed;
+
+	public int kittensSacrificed;
+
+	public int eventsCompleted;
+
+	public int weaponsObtained;
+
+	public int punishmentsActivated;
+
+	public int coinsLeftover;
+
+	public int tallowmereVersion;
+
+	public DateTime dateTime;
+
+	private static Dictionary<string, int> keyIndices;
+
+	/// <summary>
+	/// Stores this score as ten comma-separated key=value pairs; weaponsObtained is not written.
+	/// GetFromPrefs rejects anything other than ten fields.
+	/// </summary>
+	public void WriteToPrefs(int rank)
+	{
+		string value = string.Concat(new object[]
+		{
+			"EnemiesSlain=",
+			this.enemiesSlain,
+			",SoulsAcquired=",
+			this.soulsAcquired,
+			",RoomsCleared=",
+			this.roomsCleared,
+			",SecondsPlayed=",
+			this.secondsPlayed,
+			",KittensSacrificed=",
+			this.kittensSacrificed,
+			",EventsCompleted=",
+			this.eventsCompleted,
+			",PunishmentsActivated=",
+			this.punishmentsActivated,
+			",CoinsLeftover=",
+			this.coinsLeftover,
+			",TallowmereVersion=",
+			this.tallowmereVersion,
+			",DateTime=",
+			this.dateTime.ToString()
+		});
+		// Tables are kept separately per kittensSacrificed count, under keys such as
+		// HighScore_Rank3_KittensSacrificed2.
+		PlayerPrefs.SetString(string.Concat(new object[]
+		{
+			"HighScore_Rank",
+			rank,
+			"_KittensSacrificed",
+			this.kittensSacrificed
+		}), value);
+	}
+
+	/// <summary>
+	/// Inserts this score into its table and returns its 1-based rank. Ranking is by more rooms
+	/// cleared first, then by fewer seconds played.
+	/// </summary>
+	public int SaveToPrefs()
+	{
+		int result = 0;
+		HighScore prefs = null;
+		List<HighScore> list = new List<HighScore>();
+		// Only ranks 1-10 are read, but all of them are rewritten shifted down one, so an eleventh
+		// entry can be written and is never read back.
+		for (int i = 1; i < 11; i++)
+		{
+			prefs = HighScore.GetFromPrefs(i, this.kittensSacrificed);
+			if (prefs != null)
+			{
+				list.Add(prefs);
+			}
+		}
+		bool flag = false;
+		int num = 1;
+		if (list.Count > 0)
+		{
+			foreach (HighScore highScore in list)
+			{
+				if (!flag && (this.roomsCleared > highScore.roomsCleared || (this.roomsCleared == highScore.roomsCleared && this.secondsPlayed < highScore.secondsPlayed)))
+				{
+					this.WriteToPrefs(num);
+					result = num;
+					flag = true;
+					num++;
+				}
+				// After the insertion point, each older score moves one rank down.
+				highScore.WriteToPrefs(num);
+				num++;
+			}
+		}
+		if (!flag)
+		{
+			this.WriteToPrefs(num);
+			result = num;
+		}
+		PlayerPrefsManager.SavePlayerPrefs();
+		return result;
+	}
+
+	public static HighScore GetFromPrefs(int rank, int kittensSacrificed)
+	{
+		HighScore highScore = new HighScore();
+		bool flag = false;
+		string key = string.Concat(new object[]
+		{
+			"HighScore_Rank",
+			rank,
+			"_KittensSacrificed",
+			kittensSacrificed
+		});
+		if (PlayerPrefs.HasKey(key))
+		{
+			string @string = PlayerPrefs.GetString(key);
+			if (@string.Length != 0)
+			{
+				string[] array = @string.Split(new char[]
+				{
+					','
+				});
+				// A record is accepted only when it splits into exactly ten fields, so a DateTime
+				// text containing a comma rejects the whole record.
+				if (array.Length == 10)
+				{
+					foreach (string text in array)
+					{
+						if (text.Length != 0)
+						{
+							string[] array2 = text.Split(new char[]
+							{
+								'='
+							});
+							if (array2.Length == 2)
+							{
+								string text2 = array2[0];
+								if (text2 != null)
+								{
+									if (HighScore.keyIndices == null)
+									{
+										Dictionary<string, int> dictionary = new Dictionary<string, int>(10);
+										dictionary.Add("EnemiesSlain", 0);
+										dictionary.Add("SoulsAcquired", 1);
+										dictionary.Add("RoomsCleared", 2);
+										dictionary.Add("SecondsPlayed", 3);
+										dictionary.Add("KittensSacrificed", 4);
+										dictionary.Add("EventsCompleted", 5);
+										dictionary.Add("PunishmentsActivated", 6);
+										dictionary.Add("CoinsLeftover", 7);
+										dictionary.Add("TallowmereVersion", 8);
+										dictionary.Add("DateTime", 9);
+										HighScore.keyIndices = dictionary;
+									}
+									int num;
+									if (HighScore.keyIndices.TryGetValue(text2, out num))
+									{
+										switch (num)
+										{
+										case 0:
+											highScore.enemiesSlain = 0;
+											// A failed parse leaves the field at 0.
+											int.TryParse(array2[1], out highScore.enemiesSlain);
+											break;
+										case 1:
+											highScore.soulsAcquired = 0;
+											int.TryParse(array2[1], out highScore.soulsAcquired);
+											break;
+										case 2:
+											highScore.roomsCleared = 0;
+											int.TryParse(array2[1], out highScore.roomsCleared);
+											break;
+										case 3:
+											highScore.secondsPlayed = 0;
+											int.TryParse(array2[1], out highScore.secondsPlayed);
+											break;
+										case 4:
+											highScore.kittensSacrificed = 0;
+											int.TryParse(array2[1], out highScore.kittensSacrificed);
+											break;
+										case 5:
+											highScore.eventsCompleted = 0;
+											int.TryParse(array2[1], out highScore.eventsCompleted);
+											break;
+										case 6:
+											highScore.punishmentsActivated = 0;
+											int.TryParse(array2[1], out highScore.punishmentsActivated);
+											break;
+										case 7:
+											highScore.coinsLeftover = 0;
+											int.TryParse(array2[1], out highScore.coinsLeftover);
+											break;
+										case 8:
+											highScore.tallowmereVersion = 0;
+											int.TryParse(array2[1], out highScore.tallowmereVersion);
+											break;
+										case 9:
+											// Unlike the int fields, DateTime.Parse throws on bad
+											// text, and it uses the current culture.
+											highScore.dateTime = DateTime.Parse(array2[1]);
+											break;
+										}
+									}
+								}
+							}
+						}
+					}
+					flag = true;
+				}
+			}
+		}
+		if (!flag)
+		{
+			return null;
+		}
+		return highScore;
+	}
+}

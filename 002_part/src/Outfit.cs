@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Outfit : Garment {
+  public Sprite sleeve;
+}

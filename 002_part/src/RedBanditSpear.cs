@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker type referenced by the spear field.
+/// </summary>
+public class RedBanditSpear : MonoBehaviour
+{
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+/// <summary>
+/// A one-off burst at the door keyhole: two circles grow and fade over 1.2 seconds, then destroy
+/// themselves.
+/// </summary>
+public class SoulDoorExplosion : MonoBehaviour {
+	public SpriteRenderer circleA, circleB;
+	public SmoothStepHelper ssh;
+
+	public void Start() {
+		ssh = SmoothStepHelper.CreateWithDuration(1.2f);
+		Hero hero = Hero.GetHero();
+		hero.ui.vm.PlaySoundEffect(GetComponent<AudioSource>());
+	}
+
+	public void Update() {
+		float percentage = ssh.GetPercentage();
+
+		// Circle A grows from 0.4 to 1 and circle B from 0.1 to 0.25 while both fade to fully
+		// clear.
+		float scale = Mathf.SmoothStep(0.4f, 1f, percentage);
+		float scale2 = Mathf.SmoothStep(0.1f, 0.25f, percentage);
+		circleA.transform.localScale = new Vector3(scale, scale, 1f);
+		Color color = circleA.color;
+		color.a = Mathf.SmoothStep(0.345f, 0f, percentage);
+		circleA.color = color;
+		circleB.transform.localScale = new Vector3(scale2, scale2, 1f);
+		Color color2 = circleB.color;
+		color2.a = Mathf.SmoothStep(0.671f, 0f, percentage);
+		circleB.color = color2;
+		if (ssh.IsDone()) {
+			Destroy(gameObject);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour; marks an object by type only.
+/// </summary>
+public class TouchscreenToggler : MonoBehaviour
+{
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Hides its object as soon as it loads.
+/// </summary>
+public class WiiUToggler : MonoBehaviour {
+
+	// Use this for initialization
+	void Awake () {
+		this.gameObject.SetActive(false);
+	}
+}

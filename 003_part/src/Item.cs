@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members and no behaviour.
+/// </summary>
+public class Item : MonoBehaviour 
+{
+
+}
