@@ -6,6 +6,12 @@ using System;
 /// </summary>
 [Serializable]
 public enum ChallengeType {
+	//No challenge (ordinary game)
+	None = 0,
+	NONE = None,
+	Ordinary = None,
+	Daily = 501, //Daily challenge, a block of its own
+	
 	//Elite/Champion
 	ShieldChallenge = 101,
 	OneHundredHealthChallenge = 102,
@@ -32,6 +38,7 @@ public enum ChallengeType {
 	ArcherChallenge = 306,
 	ConductorChallenge = 307,
 	FeelerChallenge = 308,
+	BloatChallenge = 309,
 	
 	//Trap
 	AcidTrapChallenge = 401,

@@ -39,6 +39,7 @@ public enum EquipmentAttributeType {
 	KatanaDamage = 406,
 	RocketLauncherDamage = 407,
 	SpikedClubDamage = 408,
+	BowDamage = 409,
 	
 	//Temp
 	INTERNAL_ItemRarity = 501,

@@ -312,18 +312,15 @@ public class CombatLog : MonoBehaviour
 		return null;
 	}
 
-	/// <summary>
-	/// Only texture1 is kept; the second and third icons are always cleared.
-	/// </summary>
-	public CombatLogEvent AddEntryWithTextures(string description, Texture texture1, Texture texture2, Texture texture3)
+	public CombatLogEvent AddEntryWithTextures(string description, Texture texture1 = null, Texture texture2 = null, Texture texture3 = null)
 	{
 		CombatLogEvent newEvent = AddEntry(description);
 
 		if(newEvent != null)
 		{
 			newEvent.texture1 = texture1;
-			newEvent.texture2 = null;
-			newEvent.texture3 = null;
+			newEvent.texture2 = texture2;
+			newEvent.texture3 = texture3;
 		}
 		
 		if( (gameObject != null) && (gameObject.activeSelf) )

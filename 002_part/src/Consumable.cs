@@ -5,7 +5,7 @@ using System;
 /// Base for inventory items that are used up; quantity counts the remaining uses.
 /// </summary>
 [Serializable]
-public class Consumable : InventoryItem
+public class Consumable : EquipmentItem
 {
 	#region Member Variables
 

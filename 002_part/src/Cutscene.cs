@@ -182,7 +182,7 @@ public class Cutscene : MonoBehaviour
 		ui.bigBlackScreenOverlay.HideOverlay(hero);
 		ui.bigBlackScreenOverlay.useCutsceneDuration = false;
 		// Cleared only after Finish has run, since Finish is reached through the hero's reference.
-		Hero[] heroes = hero.ui.gameInfo.heroes;
+		System.Collections.Generic.List<Hero> heroes = hero.ui.gameInfo.heroes;
 		foreach (Hero hero2 in heroes)
 		{
 			hero2.cutsceneController = null;

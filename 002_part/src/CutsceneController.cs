@@ -25,7 +25,7 @@ public class CutsceneController : MonoBehaviour
 	public void StartScene(Hero commandingHero)
 	{
 		hero = commandingHero;
-		Hero[] heroes = hero.ui.gameInfo.heroes;
+		System.Collections.Generic.List<Hero> heroes = hero.ui.gameInfo.heroes;
 		foreach (Hero hero2 in heroes)
 		{
 			// Every hero gets this controller so Cutscene.EndCutscenePart2 can call Finish on it.

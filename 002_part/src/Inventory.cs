@@ -331,7 +331,7 @@ public class Inventory : MonoBehaviour
 	/// Deactivates or unequips the current item, then mounts and initializes the new one.
 	/// CancelInvoke first stops a pending equipment-text fade from hiding the new name.
 	/// </summary>
-	public void Equip (GameObject go, bool playSound)
+	public void Equip (GameObject go, bool playSound = false)
 	{
 		CancelInvoke ();
 

@@ -60,7 +60,7 @@ public class LadyTMournsBiggunsCC : CutsceneController {
                 break;
             case 4:
                 subtitle = string.Empty;
-                cutscene.SetTalkingPoint ((Transform)null);
+                cutscene.SetTalkingPoint ((TalkingPoint)null);
                 cutscene.rigidbodyJumper.SetRigidbody ((Rigidbody2D)null);
 
                 // Set LadyT cage free

@@ -1021,7 +1021,7 @@ public class MassiveGuiPanelLeft : MassiveGuiPanel
 		}
 	}
 
-	public MassiveGuiPanelItem CreateItem(string itemName, string itemNameColor, string detailText, GameObject correspondingObject, MassiveGuiCategory category, Hero cgoBelongsToHero)
+	public MassiveGuiPanelItem CreateItem(string itemName, string itemNameColor, string detailText, GameObject correspondingObject, MassiveGuiCategory category, Hero cgoBelongsToHero = null)
 	{
 		// An empty name only logs a warning. The item is still created.
 		if (itemName == null || itemName.Length == 0)

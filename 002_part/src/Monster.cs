@@ -107,7 +107,7 @@ public class Monster : Creature
                 monster.GetComponent<Feeler>().Init(hero);
                 break;
             case MonsterType.Shade:
-                monster.GetComponent<Shade>().Init(hero);
+                monster.GetComponent<Bloat>().Init(hero);
                 break;
         }
         hero.levelCreator.AddToCurrentLevel(monster.gameObject);

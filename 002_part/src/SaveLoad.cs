@@ -86,7 +86,7 @@ public class SaveLoad
     /// SaveData loadedData = (SaveData)obj;
     /// </summary>
     /// <param name="filename"> The path to the file to load. </param>
-	public static object LoadFile(string filename, SavedFileType fileType) {
+	public static object LoadFile(string filename, SavedFileType fileType = default(SavedFileType)) {
 		// The fileType argument is not used by the loading below; only the filename decides what
 		// is read.
 		Debug.Log("SaveLoad is attempting to load file " + filename);

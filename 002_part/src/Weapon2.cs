@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 
 [System.Serializable]
-public class Weapon2 : InventoryItem, IPTBRItem
+public class Weapon2 : EquipmentItem, IPTBRItem
 {
 	[Header("Weapon2")]
 	public PTBRItemGender ptbrGender;

@@ -373,7 +373,7 @@ public class RocketLauncherRocket : MonoBehaviour
 		}
 	}
 
-	public void Explode(Collision2D coll)
+	public void Explode(Collision2D coll = null)
 	{
 		if (!this.hasExploded)
 		{

@@ -1,16 +1,16 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum ShadeState { Idle, Patrolling, MovingTowardsHero, Suiciding, Exclaiming };
+public enum BloatState { Idle, Patrolling, MovingTowardsHero, Suiciding, Exclaiming };
 
 /// <summary>
 /// Enemy that patrols, exclaims on seeing a hero, slides toward them, and plays a dagger animation
 /// while Suiciding that ends in its own death.
 /// </summary>
-public class Shade : MonoBehaviour
+public class Bloat : MonoBehaviour
 {
-    ////Shade
-    [Header("Shade")]
+    ////Bloat
+    [Header("Bloat")]
     public Rigidbody2D thisRigidbody;
     public static string fontColor = "#b11cd1";
     public Vector2 startSlidePosition;
@@ -18,7 +18,7 @@ public class Shade : MonoBehaviour
     public Timer slideTimer = new Timer();
 
     public Monster monster;
-    public ShadeState state;
+    public BloatState state;
     public GameObject rightArm;
     public GameObject rightShoulder;
     public GameObject leftArm;
@@ -89,7 +89,7 @@ public class Shade : MonoBehaviour
         
         SetNewNeckTargets();
         SetNewArmTargets();
-        state = ShadeState.Patrolling;
+        state = BloatState.Patrolling;
         origNeckPosition = neck.transform.localPosition;
     }
 
@@ -109,29 +109,29 @@ public class Shade : MonoBehaviour
 
         switch(state)
         {
-            case ShadeState.Idle: ////Through the Ages level prior to Final Rooms (not used)
+            case BloatState.Idle: ////Through the Ages level prior to Final Rooms (not used)
                 if(IsVisible() == true && CanSeeHero() == true)
                 {
                     Exclaim();
                 }
                 break;
-            case ShadeState.Patrolling:
+            case BloatState.Patrolling:
                 // The canSeeHero flag makes the exclaim fire only once per sighting.
                 if(IsVisible() == true && CanSeeHero() == true && canSeeHero == false)
                 {
                     Exclaim();
                     // The Exclaiming state waits for this timer before pursuing.
                     sshState = SmoothStepHelper.CreateWithDuration( (monster.iciclesAreActive == false) ? 0.5f : 1f ); ////When frozen, animations move 50% slower
-                    state = ShadeState.Exclaiming;
+                    state = BloatState.Exclaiming;
                 }
                 break;
-            case ShadeState.Exclaiming:
+            case BloatState.Exclaiming:
                 if(sshState.IsDone() == true)
                 {
-                    state = ShadeState.MovingTowardsHero;
+                    state = BloatState.MovingTowardsHero;
                 }
                 break;
-            case ShadeState.MovingTowardsHero: ////The bone slides towards the hero's position at regular intervals
+            case BloatState.MovingTowardsHero: ////The bone slides towards the hero's position at regular intervals
                 // Called for its side effects: it may retarget the closest visible hero and
                 // updates the sighting time.
                 CanSeeHero();
@@ -155,7 +155,7 @@ public class Shade : MonoBehaviour
                     SlideTowardsHero();
 
                 break;
-            case ShadeState.Suiciding:
+            case BloatState.Suiciding:
                 debugShouldUpdateArmRotations = false; ////Stop updating arm rotations
                 
                 if(sshSuicide.IsDone() == true)
@@ -415,7 +415,7 @@ public class Shade : MonoBehaviour
         // Patrolling state.
         canSeeHero = false;
         GetComponent<MonsterAlwaysFacesHero>().enabled = false;
-        if(monsterIsPatrolling.enabled == false && state == ShadeState.Patrolling)
+        if(monsterIsPatrolling.enabled == false && state == BloatState.Patrolling)
         {
             monsterIsPatrolling.enabled = true;
         }
@@ -424,7 +424,7 @@ public class Shade : MonoBehaviour
     public void OnBecameInvisible()
     {
         // Going off screen drops any pursuit, but a running self-destruct is left to finish.
-        if(state != ShadeState.Suiciding)
+        if(state != BloatState.Suiciding)
         {
             Reset();
         }
@@ -432,7 +432,7 @@ public class Shade : MonoBehaviour
     
     public void Reset()
     {
-        state = ShadeState.Patrolling;
+        state = BloatState.Patrolling;
         fastClickingSound.Stop();
         canSeeHero = false;
         GetComponent<MonsterAlwaysFacesHero>().enabled = false;

@@ -1,0 +1,6 @@
+public enum AlertColor
+{
+	Green,
+	Orange,
+	Red
+}

@@ -1,0 +1,6 @@
+public enum DamageImpactType
+{
+	Melee,
+	Explosion,
+	Ranged
+}

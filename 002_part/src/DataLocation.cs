@@ -1,0 +1,5 @@
+public enum DataLocation
+{
+	DataClass,
+	Disk
+}

@@ -1,0 +1,8 @@
+public enum ElementType
+{
+	Fire,
+	Physical,
+	Lightning,
+	Acid,
+	SacrificialKittens
+}

@@ -1,0 +1,6 @@
+public enum FriendlyBowState
+{
+	IdleWithArrow,
+	PullingBack,
+	ReleasedAndEmpty
+}

@@ -1,0 +1,6 @@
+public enum HeartStoneState
+{
+	Waiting,
+	Expanding,
+	Shrinking
+}

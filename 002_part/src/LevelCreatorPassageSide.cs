@@ -1,0 +1,5 @@
+public enum LevelCreatorPassageSide
+{
+	Right,
+	Left
+}

@@ -1,0 +1,16 @@
+public enum LevelCreatorRoomPrefab
+{
+	Encampment,
+	Forest,
+	HydraLair,
+	CTF,
+	JazzaLair,
+	KidnappingRoom,
+	KidnappingBoss,
+	ScreenShotSaturday,
+	AttackOfTheZaeries,
+	TimeFlux,
+	Vials,
+	TreasureShop,
+	Finale
+}

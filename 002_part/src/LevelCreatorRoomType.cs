@@ -1,0 +1,6 @@
+public enum LevelCreatorRoomType
+{
+	PoisonTest,
+	HomeTown,
+	DrunkenWalk
+}

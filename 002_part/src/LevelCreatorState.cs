@@ -1,0 +1,5 @@
+public enum LevelCreatorState
+{
+	Idle,
+	CreatingLevel
+}

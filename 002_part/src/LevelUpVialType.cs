@@ -1,0 +1,6 @@
+public enum LevelUpVialType
+{
+	MaxHealth,
+	AttackPower,
+	Mystery
+}

@@ -1,0 +1,5 @@
+public enum MonsterExclamationState
+{
+	Zooming,
+	Fading
+}

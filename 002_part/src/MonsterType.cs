@@ -1,0 +1,15 @@
+public enum MonsterType
+{
+	Archer,
+	Bloat,
+	Conductor,
+	FireMage,
+	Leaper,
+	Ogre,
+	Zaerie,
+	FlailKnight,
+	Feeler,
+	Shade,
+	Bat,
+	Slime
+}

@@ -1,0 +1,5 @@
+public enum OgreThrowingState
+{
+	WindingUp,
+	Releasing
+}

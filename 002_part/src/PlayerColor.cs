@@ -1,0 +1,11 @@
+public enum PlayerColor
+{
+	Green,
+	Red,
+	Blue,
+	Turquoise,
+	Pink,
+	Purple,
+	Orange,
+	Yellow
+}

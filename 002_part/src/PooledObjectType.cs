@@ -1,0 +1,9 @@
+public enum PooledObjectType
+{
+	Coin,
+	FloatingText,
+	HealthGlobe,
+	Soul,
+	ZaerieExplosion,
+	Heart
+}

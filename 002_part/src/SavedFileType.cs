@@ -1,0 +1,9 @@
+public enum SavedFileType
+{
+	SavedChallenges,
+	SavedLocalAchievements,
+	SavedGame,
+	HeroInput,
+	HighScoreList,
+	SavedSettings
+}

@@ -1,0 +1,9 @@
+public enum ShrineStoneType
+{
+	Regen,
+	DoubleDamage,
+	Haste,
+	Wealth,
+	Cold,
+	Fire
+}

@@ -1,0 +1,4 @@
+public static class Symbols
+{
+	public const string Checkmark = "\u2713";
+}

@@ -1,0 +1,12 @@
+public enum WeaponType
+{
+	Axe,
+	BaseballGrenade,
+	EmeraldDagger,
+	Flamethrower,
+	IceWand,
+	Katana,
+	MrBiggunsWeapon,
+	RocketLauncher,
+	SpikedClub
+}

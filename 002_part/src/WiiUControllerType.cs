@@ -1,0 +1,5 @@
+public enum WiiUControllerType
+{
+	ClassicController,
+	ProController
+}

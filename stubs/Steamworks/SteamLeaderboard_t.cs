@@ -1,0 +1,8 @@
+// Stand-in for Steamworks.SteamLeaderboard_t (platform service wrapper, not available here).
+namespace Steamworks
+{
+	public struct SteamLeaderboard_t
+	{
+		public ulong m_SteamLeaderboard;
+	}
+}

@@ -1,0 +1,78 @@
+// Stand-in for UnityEngine.Mathf (Unity engine, not available here).
+using System;
+
+namespace UnityEngine
+{
+	public static class Mathf
+	{
+		public const float Infinity = float.PositiveInfinity;
+
+		public static float Abs(float f)
+		{
+			return Math.Abs(f);
+		}
+
+		public static int Max(int a, int b)
+		{
+			return a > b ? a : b;
+		}
+
+		public static float Max(float a, float b)
+		{
+			return a > b ? a : b;
+		}
+
+		public static int Min(int a, int b)
+		{
+			return a < b ? a : b;
+		}
+
+		public static float Ceil(float f)
+		{
+			return (float)Math.Ceiling(f);
+		}
+
+		// Halves go to the even number, as in Unity (2.5 -> 2).
+		public static int RoundToInt(float f)
+		{
+			return (int)Math.Round(f);
+		}
+
+		public static int FloorToInt(float f)
+		{
+			return (int)Math.Floor(f);
+		}
+
+		public static int CeilToInt(float f)
+		{
+			return (int)Math.Ceiling(f);
+		}
+
+		public static float Clamp(float value, float min, float max)
+		{
+			return value < min ? min : (value > max ? max : value);
+		}
+
+		public static float Clamp01(float value)
+		{
+			return value < 0f ? 0f : (value > 1f ? 1f : value);
+		}
+
+		public static float Lerp(float a, float b, float t)
+		{
+			return a + (b - a) * Clamp01(t);
+		}
+
+		public static float InverseLerp(float a, float b, float value)
+		{
+			return a != b ? Clamp01((value - a) / (b - a)) : 0f;
+		}
+
+		public static float SmoothStep(float from, float to, float t)
+		{
+			t = Clamp01(t);
+			t = -2f * t * t * t + 3f * t * t;
+			return to * t + from * (1f - t);
+		}
+	}
+}

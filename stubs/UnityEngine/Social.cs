@@ -1,0 +1,50 @@
+// Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms (Unity engine, not available here).
+using System;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ILeaderboard
+	{
+		string id { get; set; }
+	}
+
+	public interface ILocalUser
+	{
+		bool authenticated { get; }
+	}
+}
+
+namespace UnityEngine
+{
+	// No social platform is signed in here: every report calls back with false.
+	public static class Social
+	{
+		class Leaderboard : ILeaderboard
+		{
+			public string id { get; set; }
+		}
+
+		class LocalUser : ILocalUser
+		{
+			public bool authenticated { get { return false; } }
+		}
+
+		public static ILocalUser localUser { get; } = new LocalUser();
+
+		public static ILeaderboard CreateLeaderboard()
+		{
+			return new Leaderboard();
+		}
+
+		public static void ReportScore(long score, string board, Action<bool> callback)
+		{
+			callback?.Invoke(false);
+		}
+
+		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+		{
+			callback?.Invoke(false);
+		}
+	}
+}
