@@ -83,6 +83,8 @@ public class SavedJSMessageHandler : MonoBehaviour
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator5, (object) savedHero);
 			savedGameBuilderObject.SendMessage("SetSavedHeroCoinsEarned", savedHero.coinsEarned);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator5, (object) savedHero);
+			savedGameBuilderObject.SendMessage("SetSavedHeroCoinsSpent", savedHero.coinsSpent);
+            UnityScript.Lang.UnityRuntimeServices.Update(enumerator5, (object) savedHero);
 			savedGameBuilderObject.SendMessage("SetSavedHeroEnemiesSlain", savedHero.enemiesSlain);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator5, (object) savedHero);
 			savedGameBuilderObject.SendMessage("SetSavedHeroTreasureChestsOpened", savedHero.treasureChestsOpened);

@@ -45,7 +45,9 @@ public class FpsManager : MonoBehaviour
     public void ToggleFpsCounter()
     {
         if (fpsCounter) {
-            fpsCounter.gameObject.SetActive(false);
+            fpsCounter.gameObject.SetActive(!fpsCounter.gameObject.activeSelf);
+            PlayerPrefs.SetInt ("ShowFPS", fpsCounter.gameObject.activeSelf ? 1 : 0);
+            PlayerPrefsManager.SavePlayerPrefs ();
         }
     }
 

@@ -63,8 +63,7 @@ public class Game : MonoBehaviour
 
 	public static KeyCode GetReturnKeyCode ()
 	{
-		// KeyCode 10 is the Return key.
-		return (KeyCode)10;
+		return KeyCode.Return;
 	}
 
 

@@ -215,7 +215,7 @@ public class Hero : MonoBehaviour
 	{
 		Hero fallenHero = coll.GetComponentInParent<Hero>();
 		if (coll.GetComponent<Shrine>() || coll.GetComponent<ElevatorButtonPanel>() || coll.GetComponent<LevelUpStatue>() || coll.GetComponent<LevelUpVial>()
-			|| coll.GetComponent<ControllerSetup>() || coll.GetComponent<LockedBlockTrigger>() || (fallenHero != null && coll.gameObject == fallenHero.reviveTrigger))
+			|| coll.GetComponent<ControllerSetup>() || coll.GetComponent<LockedBlockTrigger>() || coll.GetComponent<VsyncTerminal>() || (fallenHero != null && coll.gameObject == fallenHero.reviveTrigger))
 		{
 			interaction = coll;
 			interactionText.gameObject.SetActive(true);
@@ -271,6 +271,10 @@ public class Hero : MonoBehaviour
 			smallKeys--;
 			UpdateCollectablesText();
 			lockedBlock.Unlock(this);
+		}
+		else if (target.GetComponent<VsyncTerminal>())
+		{
+			target.GetComponent<VsyncTerminal>().ToggleVsync();
 		}
 		else
 		{

@@ -22,6 +22,7 @@ public class Vibrator : MonoBehaviour
 			if(PlayerPrefs.GetInt("Hero" + index + "_AllowVibration") == 1)
 			{
 				vibrations.Add(new Vector2(Mathf.Max(minIntensity,intensity),Time.time + duration));
+				enabled = true;
 			}
 		}
 	}

@@ -1,0 +1,472 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class GameplayTests : GameTest
+{
+	[Fact]
+	public void J30_WeaponHitsCritAndOnceASwingResistanceShieldAndDeathScreen()
+	{
+		Hero hero = Dungeon();
+		Monster monster = MakeMonster(hero, 30);
+		Axe axe = Child<Axe>(hero);
+
+		axe.DealMeleeDamageToMonster(monster, hero, 8, true);
+		axe.DealMeleeDamageToMonster(monster, hero, 8, true);
+		Assert.Equal(22, monster.health);
+		Assert.Equal(8, hero.stats.damageDealt);
+		axe.creaturesAttacked.Clear();
+		axe.DealMeleeDamageToMonster(monster, hero, 22, false);
+		Assert.False(monster.isAlive);
+
+		hero.passives.fireResistance = 3;
+		Assert.Equal(7, hero.DealDamage(10, ElementType.Fire));
+		Assert.Equal(93, hero.health);
+
+		// Spikes on the side the hero faces, shield raised: half the damage.
+		hero.shield = Child<Shield>(hero);
+		hero.shield.state = ShieldState.Raised;
+		Spikes spikes = new GameObject("Spikes").AddComponent<Spikes>();
+		spikes.transform.position = hero.transform.position + new Vector3(1f, 0f, 0f);
+		spikes.damage = 10;
+		Wire(spikes);
+		spikes.OnCollisionEnter2D(Collision(hero.gameObject));
+		Assert.Equal(88, hero.health);
+
+		hero.DealDamage(500, ElementType.Physical);
+		Assert.False(hero.isAlive);
+		Assert.True(hero.ui.youHaveDied.gameObject.activeSelf);
+		Assert.Equal(LanguageManager.GetString("YouHaveDied_YouHaveDied"), hero.ui.youHaveDied.youHaveDiedTextComponent.text);
+	}
+
+	[Fact]
+	public void J31_EliteMonsterSlainDropsLootSpikesFinaleWaveAndBoss()
+	{
+		Hero hero = Dungeon();
+		hero.ui.devConsole.forceElites = true;
+		Monster monster = MakeMonster(hero, 30);
+		hero.ui.devConsole.forceElites = false;
+		Assert.True(monster.isElite);
+		Assert.Equal(270, monster.maxHealth);
+		Assert.Equal(10, monster.baseDamage);
+		GameObject key = new GameObject("Loot");
+		monster.AddLoot(key);
+		Assert.False(key.activeSelf);
+
+		// Spikes hit a monster once a second.
+		EngineHost.RunFor(1.1f);
+		Spikes spikes = new GameObject("Spikes").AddComponent<Spikes>();
+		spikes.damage = 135;
+		Wire(spikes);
+		spikes.OnCollisionEnter2D(Collision(monster.gameObject));
+		Assert.False(monster.isAlive);
+		Assert.Equal(1, hero.stats.enemiesSlain);
+		Assert.Contains(">Bat</color>", hero.ui.combatLog.GetLastEntry());
+		Assert.True(key.activeSelf);
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<Coin>());
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<Soul>());
+
+		FinaleManager finale = new GameObject("FinaleManager").AddComponent<FinaleManager>();
+		finale.hero = hero;
+		Wire(finale);
+		for (int i = 0; i < 6; i++)
+		{
+			finale.monsterPrefabs.Add(MonsterPrefab(20).gameObject);
+			finale.monsterSpawnPoints.Add(new Vector2(i, 2f));
+		}
+		finale.SpawnNextWave();
+		EngineHost.RunFor(2f);
+		Monster[] wave = UnityEngine.Object.FindObjectsOfType<Monster>();
+		Assert.Equal(6, wave.Length);
+		Assert.All(wave, m => Assert.True(m.isForFinale && m.isElite && m.isAlive));
+
+		RhinoCatBossBody body = RhinoCatBoss(hero);
+		int souls = UnityEngine.Object.FindObjectsOfType<Soul>().Length;
+		body.DealDamageAndStuff(25, body.transform.position, true, false);
+		Assert.Equal(15, body.boss.health);
+		body.DealDamageAndStuff(25, body.transform.position, true, false);
+		Assert.False(body.boss.isAlive);
+		Assert.Equal(1, hero.eventsCompleted);
+		Assert.Equal(souls + 6, UnityEngine.Object.FindObjectsOfType<Soul>().Length);
+	}
+
+	[Fact]
+	public void J34_SoulFillsTheBarIntoASoulGroupTheStatueSpendsItOldManRaisesTheCap()
+	{
+		Hero hero = Dungeon();
+		Prefab<SoulGroup>("Prefabs/SoulGroup");
+		Wire(hero.soulGroupPoint.AddComponent<SoulGroupPoint>());
+		Soul soul = Pooled<Soul>(hero.ui.poolManager, PooledObjectType.Soul);
+		soul.levelUpExplosionPrefab = Prefab<SoulLevelUpExplosion>().gameObject;
+		soul.levelUpExplosionPrefab.AddComponent<AudioSource>();
+		hero.souls = 9;
+		hero.health = 40;
+		hero.ui.poolManager.PutSoulAtPosition(hero.transform.position, hero).FixedUpdate();
+		Assert.Equal(1, hero.level);
+		Assert.Equal(0, hero.souls);
+		Assert.Equal(20, hero.maxSouls);
+		Assert.Equal(100, hero.health);
+		SoulGroup group = Assert.Single(hero.soulGroups);
+		Assert.Same(hero, group.hero);
+		Assert.Equal(1, hero.healthVialMultiplier);
+		Assert.Same(soul, hero.ui.poolManager.souls[0]);
+
+		LevelUpStatue statue = Statue(hero);
+		int baseDamage = hero.baseDamage;
+		statue.StartSequence(hero);
+		Assert.True(statue.isBusy);
+		Assert.Equal(1, hero.soulGroupsTurnedIn);
+		for (int i = 0; i < 600 && statue.isBusy; i++)
+			EngineHost.Frame(0.1f);
+		Assert.False(statue.isBusy);
+		Assert.Empty(hero.soulGroups);
+		Assert.InRange(hero.maxHealth, 103, 110);
+		Assert.InRange(hero.baseDamage - baseDamage, 3, 6);
+		Assert.Equal(0, hero.healthVialMultiplier);
+
+		OldMan1 oldMan = new GameObject("OldMan").AddComponent<OldMan1>();
+		oldMan.gameObject.SetActive(false);
+		Wire(oldMan);
+		IncreaseMaxSouls increase = oldMan.gameObject.AddComponent<IncreaseMaxSouls>();
+		increase.oldMan = oldMan;
+		increase.ExecuteEvent(hero);
+		Assert.Equal(30, hero.maxSouls);
+	}
+
+	[Fact]
+	public void J35_ShrineStartsAnEffectASecondExtendsItAndItEnds()
+	{
+		Hero hero = Dungeon();
+		Shrine first = HasteShrine();
+		first.Activate(hero);
+		first.Activate(hero);
+		ShrineEffectsManager effects = ShrineEffectsManager.Global;
+		Assert.True(effects.hasteEffectIsActive);
+		Assert.True(hero.hasteEffect.activeSelf);
+		Assert.False(first.boxCollider2D.enabled);
+		ShrineEffect effect = Assert.Single(effects.effects);
+		Assert.Equal(ShrineStoneType.Haste, effect.stoneType);
+
+		EngineHost.RunFor(30f, 0.5f);
+		HasteShrine().Activate(hero);
+		Assert.Single(effects.effects);
+		EngineHost.RunFor(60f, 0.5f);
+		Assert.True(effects.hasteEffectIsActive);
+		EngineHost.RunFor(31f, 0.5f);
+		Assert.False(effects.hasteEffectIsActive);
+		Assert.False(hero.hasteEffect.activeSelf);
+		Assert.Empty(effects.effects);
+		Assert.True(effect == null);
+	}
+
+	[Fact]
+	public void J36_PoolReusesPickupsCoinsPayEveryLivingHeroHeartsAndGlobesHeal()
+	{
+		Hero hero = Dungeon();
+		Hero hero2 = CoopHero(hero);
+		PoolManager pool = hero.ui.poolManager;
+
+		Coin coin = Pooled<Coin>(pool, PooledObjectType.Coin);
+		Assert.False(coin.gameObject.activeSelf);
+		Assert.Same(coin, pool.PutCoinAtPosition(new Vector3(3f, 1f, 0f), 10));
+		Assert.True(coin.gameObject.activeSelf);
+		Assert.Empty(pool.coins);
+		coin.GetComponent<CoinTriggerHandler>().OnTriggerEnter2D(hero.GetComponent<Collider2D>());
+		Assert.Equal(10, hero.coins);
+		Assert.Equal(10, hero2.coins);
+		Assert.Same(coin, pool.coins[0]);
+		Assert.False(coin.gameObject.activeSelf);
+
+		Heart heart = Pooled<Heart>(pool, PooledObjectType.Heart);
+		HealthGlobe globe = Pooled<HealthGlobe>(pool, PooledObjectType.HealthGlobe);
+		Soul soul = Pooled<Soul>(pool, PooledObjectType.Soul);
+		Assert.Same(soul, pool.PutSoulAtPosition(Vector3.zero, hero2));
+		Assert.Same(hero2, soul.hero);
+		hero.health = 50;
+		hero2.health = 95;
+		Assert.Same(heart, pool.PutHeartAtPosition(Vector3.zero));
+		heart.OnTriggerEnter2D(hero.GetComponent<Collider2D>());
+		Assert.Equal(70, hero.health);
+		Assert.Same(globe, pool.PutHealthGlobeAtPosition(Vector3.zero));
+		globe.OnTriggerEnter2D(hero.GetComponent<Collider2D>());
+		Assert.Equal(80, hero.health);
+		Assert.Equal(100, hero2.health);
+		Assert.Same(heart, pool.hearts[0]);
+		Assert.Same(globe, pool.healthGlobes[0]);
+	}
+
+	// ---------------------------------------------------------------- wiring a scene would hold
+
+	/// <summary>
+	/// The dungeon from the rig, plus what these jobs reach that it leaves empty: a collider, a
+	/// vibrator, the punisher, sounds and particles, the combat log's rows and the line a room
+	/// opens it with, the current room, and the pickup prefabs.
+	/// </summary>
+	static Hero Dungeon()
+	{
+		Hero hero = Rig.BuildDungeon();
+		hero.gameObject.AddComponent<BoxCollider2D>();
+		hero.maxHealth = 100;
+		hero.health = 100;
+		hero.maxSouls = 10;
+		hero.passives.passiveTypes.AddRange((PassiveType[])Enum.GetValues(typeof(PassiveType)));
+		Wire(hero);
+		Wire(hero.ui);
+		hero.GetComponent<HeroIsFlinching>().hero = hero;
+		CombatLogController logController = new GameObject("CombatLogController").AddComponent<CombatLogController>();
+		logController.combatLog = hero.ui.combatLog;
+		hero.ui.combatLog.iconGroupPrefab = Prefab<CombatLogIconGroup>().gameObject;
+		logController.Start();
+		hero.ui.combatLog.AddEntry(string.Empty);
+		new GameObject("ShrineEffectsManager").AddComponent<ShrineEffectsManager>().hero = hero;
+		Wire(new GameObject("ParticleManager").AddComponent<ParticleManager>());
+		hero.ui.prefabMaster.bloodSplats = new Sprite[1];
+		Decal bloodSplat = Prefab<Decal>("Prefabs/BloodSplat3");
+		bloodSplat.thisDecal = bloodSplat;
+		bloodSplat.gameObject.AddComponent<SpriteRenderer>();
+		// One bare room stands in for the generated one.
+		hero.levelCreator.CancelInvoke("CreateNewLevel");
+		hero.levelCreator.currentLevelContainer = new GameObject("Room").AddComponent<LevelCreatorRoom>().gameObject;
+		Pickup<Coin>("Prefabs/Coin");
+		Pickup<Heart>("Prefabs/Heart");
+		Pickup<HealthGlobe>("Prefabs/HealthGlobe");
+		Pickup<Soul>("Prefabs/Soul");
+		Pickup<FloatingText>("Prefabs/FloatingText").rigidbodyPrefab.AddComponent<Rigidbody2D>();
+		return hero;
+	}
+
+	/// <summary>
+	/// A plain monster as a room spawns it, given to the hero by InitMonster.
+	/// </summary>
+	static Monster MakeMonster(Hero hero, int health)
+	{
+		GameObject go = new GameObject("Bat");
+		go.tag = "Monster";
+		go.SetActive(false);
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<BoxCollider2D>();
+		Monster monster = go.AddComponent<Monster>();
+		monster.monsterType = MonsterType.Bat;
+		monster.health = health;
+		monster.maxHealth = health;
+		monster.baseDamage = 5;
+		Wire(monster);
+		monster.gibs = null;
+		monster.spawnedGibContainer = null;
+		go.SetActive(true);
+		Monster.InitMonster(monster, hero, false);
+		return monster;
+	}
+
+	/// <summary>
+	/// A monster prefab as the finale lists them.
+	/// </summary>
+	static Monster MonsterPrefab(int health)
+	{
+		Monster monster = Prefab<Monster>();
+		monster.gameObject.name = "Bat";
+		monster.gameObject.tag = "Monster";
+		monster.gameObject.AddComponent<Rigidbody2D>();
+		monster.monsterType = MonsterType.Bat;
+		monster.health = health;
+		monster.maxHealth = health;
+		monster.gibs = null;
+		monster.spawnedGibContainer = null;
+		return monster;
+	}
+
+	/// <summary>
+	/// The rhino-cat boss as its lair holds it: body, bobbing head and tail, started by the engine.
+	/// </summary>
+	static RhinoCatBossBody RhinoCatBoss(Hero hero)
+	{
+		hero.levelCreator.biggunsStats = MonsterStats.Set(40, 12);
+		GameObject go = new GameObject("RhinoCatBoss");
+		go.SetActive(false);
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<SpriteHitFlasher>();
+		RhinoCatBoss boss = go.AddComponent<RhinoCatBoss>();
+		Wire(boss);
+		boss.bodySprites = new Sprite[4];
+		boss.headSprites = new Sprite[4];
+		boss.head.AddComponent<SpriteRenderer>();
+		boss.head.AddComponent<RhinoCatHead>();
+		boss.body.AddComponent<SpriteRenderer>();
+		GameObject tail = new GameObject("Tail");
+		tail.transform.parent = boss.body.transform;
+		tail.AddComponent<SpriteRenderer>();
+		tail.AddComponent<RhinoCatTail>();
+		RhinoCatBossBody body = boss.body.AddComponent<RhinoCatBossBody>();
+		body.boss = boss;
+		go.SetActive(true);
+		boss.Start();
+		return body;
+	}
+
+	/// <summary>
+	/// A level-up statue where the hero stands, its wings and its three kinds of soul.
+	/// </summary>
+	static LevelUpStatue Statue(Hero hero)
+	{
+		GameObject go = new GameObject("LevelUpStatue");
+		go.AddComponent<BoxCollider2D>();
+		LevelUpStatue statue = go.AddComponent<LevelUpStatue>();
+		Wire(statue);
+		statue.transform.position = hero.transform.position;
+		statue.leftWing = Child<LevelUpStatueWing>(statue);
+		statue.rightWing = Child<LevelUpStatueWing>(statue);
+		statue.spawnRate = 0.2f;
+		GameObject[] souls = new GameObject[3];
+		for (int i = 0; i < 3; i++)
+		{
+			LevelUpStatueSoul soul = Prefab<LevelUpStatueSoul>();
+			soul.gameObject.AddComponent<Rigidbody2D>();
+			soul.soulType = i + 1;
+			souls[i] = soul.gameObject;
+		}
+		statue.redSoulPrefab = souls[0];
+		statue.greenSoulPrefab = souls[1];
+		statue.purpleSoulPrefab = souls[2];
+		return statue;
+	}
+
+	/// <summary>
+	/// A shrine set with its haste stone, as a room places it.
+	/// </summary>
+	static Shrine HasteShrine()
+	{
+		Shrine shrine = new GameObject("Shrine").AddComponent<Shrine>();
+		Wire(shrine);
+		ShrineStone stone = Child<ShrineStone>(shrine);
+		stone.type = ShrineStoneType.Haste;
+		shrine.shrineStones.Add(stone);
+		shrine.InitWithRandomStone();
+		return shrine;
+	}
+
+	/// <summary>
+	/// What the engine hands a collision message: the other body.
+	/// </summary>
+	static Collision2D Collision(GameObject other)
+	{
+		Collision2D coll = new Collision2D();
+		coll.collider = other.GetComponent<Collider2D>();
+		return coll;
+	}
+
+	/// <summary>
+	/// A second player as GameModeInitialiser makes one: a copy of the first hero.
+	/// </summary>
+	static Hero CoopHero(Hero hero)
+	{
+		Hero hero2 = UnityEngine.Object.Instantiate(hero.gameObject).GetComponent<Hero>();
+		hero2.player.number = 2;
+		hero.ui.gameInfo.PlayerInputTypes.Add(LocalCoopSetupInputType.Keyboard);
+		hero.ui.gameInfo.totalPlayers = 2;
+		return hero2;
+	}
+
+	/// <summary>
+	/// A pooled pickup: built as its prefab is, then returned to its pool by its own PooledObject.
+	/// </summary>
+	static T Pooled<T>(PoolManager pool, PooledObjectType type) where T : Component
+	{
+		T t = Pickup<T>(null);
+		t.transform.parent = null;
+		PooledObject pooled = t.gameObject.AddComponent<PooledObject>();
+		pooled.type = type;
+		pooled.poolManager = pool;
+		pooled.AddToPool();
+		return t;
+	}
+
+	/// <summary>
+	/// A pickup's prefab (at its Resources path when given): the body, the game's component and its parts.
+	/// </summary>
+	static T Pickup<T>(string resourcePath) where T : Component
+	{
+		T t = Prefab<T>(resourcePath);
+		t.gameObject.AddComponent<Rigidbody2D>();
+		t.gameObject.AddComponent<CircleCollider2D>();
+		if (t is Coin)
+		{
+			t.gameObject.AddComponent<CoinTriggerHandler>().coin = t as Coin;
+			(t as Coin).thisRigidbody2D = t.GetComponent<Rigidbody2D>();
+			(t as Coin).pickupSparklesPrefab = Prefab<CoinPickupSparkles>().gameObject;
+		}
+		if (t is FloatingText)
+			(t as FloatingText).anchor = null;
+		return t;
+	}
+
+	static GameObject prefabs;
+
+	/// <summary>
+	/// A prefab outside the scene (an active object under an inactive root, so it never wakes),
+	/// kept at a Resources path when given, as the game loads it.
+	/// </summary>
+	static T Prefab<T>(string resourcePath = null) where T : Component
+	{
+		if (prefabs == null)
+		{
+			prefabs = new GameObject("Prefabs");
+			prefabs.SetActive(false);
+		}
+		GameObject go = new GameObject(typeof(T).Name);
+		go.transform.parent = prefabs.transform;
+		T t = go.AddComponent<T>();
+		Wire(t);
+		if (resourcePath != null)
+			Resources.AddAsset(resourcePath, go);
+		return t;
+	}
+
+	static readonly Dictionary<Type, Func<Component, object>> makers = new Dictionary<Type, Func<Component, object>>
+	{
+		{ typeof(Vibrator), c => { Vibrator v = Child<Vibrator>(c); v.hero = c as Hero; return v; } },
+		{ typeof(Punisher), c => Child<Punisher>(c) },
+		{ typeof(SoundHelper), c => Child<SoundHelper>(c) },
+		{ typeof(GuiIconGlow), c => Child<GuiIconGlow>(c) },
+		{ typeof(HeroHeartGradient), c => Child<HeroHeartGradient>(c) },
+		{ typeof(HeroSoulGradient), c => Child<HeroSoulGradient>(c) },
+		{ typeof(HeroBuffs), c => Child<HeroBuffs>(c) },
+		{ typeof(HeroIsStealthed), c => Child<HeroIsStealthed>(c) },
+		{ typeof(CreatureHealthBar), c => Child<CreatureHealthBar>(c) },
+		{ typeof(LevelUpSoulExplosion), c => { LevelUpSoulExplosion e = Child<LevelUpSoulExplosion>(c); e.gameObject.AddComponent<CircleCollider2D>(); return e; } },
+	};
+
+	/// <summary>
+	/// Blank art, text and sound for every empty engine-typed field, and the few game parts above.
+	/// </summary>
+	static void Wire(Component owner)
+	{
+		foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			object value = f.GetValue(owner);
+			if (value != null && (!(value is UnityEngine.Object) || (UnityEngine.Object)value != null)) continue;
+			Type t = f.FieldType;
+			Func<Component, object> make;
+			if (makers.TryGetValue(t, out make))
+			{
+				f.SetValue(owner, make(owner));
+				continue;
+			}
+			if (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine") || t.IsAbstract) continue;
+			if (t != typeof(GameObject) && !(typeof(Component).IsAssignableFrom(t) && (!typeof(MonoBehaviour).IsAssignableFrom(t) || t.Namespace == "UnityEngine.UI"))) continue;
+			GameObject go = new GameObject(f.Name);
+			go.transform.parent = owner.transform;
+			f.SetValue(owner, t == typeof(GameObject) ? (object)go : go.AddComponent(t));
+		}
+	}
+
+	static T Child<T>(Component owner) where T : Component
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.transform.parent = owner.transform;
+		T t = go.AddComponent<T>();
+		Wire(t);
+		return t;
+	}
+}

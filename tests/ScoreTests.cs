@@ -1,0 +1,255 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class ScoreTests : GameTest
+{
+	// The death screen and the high-score table as the dungeon scene holds them (inactive until shown).
+	static void WireDeathScreen(Hero hero)
+	{
+		MyUI ui = hero.ui;
+		ui.youHaveDied.gameObject.tag = "YouHaveDied";
+		ui.combatLog.gameObject.SetActive(false);
+		Blanks(ui.youHaveDied);
+		if (ui.punisher == null) ui.punisher = new GameObject("Punisher").AddComponent<Punisher>();
+		if (hero.inputAxisHelper == null)
+		{
+			hero.inputAxisHelper = hero.gameObject.AddComponent<HeroInputAxisHelper>();
+			hero.inputAxisHelper.hero = hero;
+		}
+		if (hero.GetComponent<HeroIsFlinching>().hero == null) hero.GetComponent<HeroIsFlinching>().hero = hero;
+
+		HighScoresGUI gui = ui.highScoresGUI;
+		Blanks(gui);
+		gui.gameObject.AddComponent<AudioSource>();
+		gui.highScoreLists = new HighScoreList[10];
+		gui.rowToHighlight = -1;
+		gui.highlightColor = new Color(1f, 0.8f, 0f, 1f);
+		GameObject row = new GameObject("Row1");
+		row.transform.parent = gui.rowsContainer.transform;
+		row.AddComponent<GUIText>();
+		gui.highScoreRows.Add(row.AddComponent<HighScoreRow>());
+		Blanks(gui.highScoreRows[0]);
+	}
+
+	// What a scene gives a script's empty fields: empty strings and lists, serialized classes, blank art/text/sound.
+	static T Blanks<T>(T owner) where T : Component
+	{
+		foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+		{
+			Type t = f.FieldType;
+			if ((object)f.GetValue(owner) != null || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+			if (t == typeof(string))
+				f.SetValue(owner, "");
+			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
+				f.SetValue(owner, Activator.CreateInstance(t));
+			else if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && t.Namespace != null && t.Namespace.StartsWith("UnityEngine") && !t.IsAbstract && (!typeof(MonoBehaviour).IsAssignableFrom(t) || t.Namespace == "UnityEngine.UI"))
+			{
+				GameObject go = new GameObject(f.Name);
+				go.transform.parent = owner.transform;
+				f.SetValue(owner, t == typeof(GameObject) ? (object)go : go.AddComponent(t));
+			}
+		}
+		return owner;
+	}
+
+	static void Press(KeyCode key)
+	{
+		EngineHost.SetKey(key, true);
+		EngineHost.Frame();
+		EngineHost.SetKey(key, false);
+		EngineHost.Frame();
+	}
+
+	static void SaveScore(Hero hero, int kittens, int rooms, int seconds)
+	{
+		YouHaveDied death = hero.ui.youHaveDied;
+		death.hero = hero;
+		death.score = new HighScore { kittensSacrificed = kittens, roomsCleared = rooms, secondsPlayed = seconds, dateTime = new DateTime(2019, 3, 4) };
+		death.SaveScore();
+	}
+
+	string TableFile(int kittens)
+	{
+		string[] files = Directory.GetFiles(dataFolder, "HighScoreList_KittensSacrificed_" + kittens + ".*");
+		return files.Length == 1 ? files[0] : null;
+	}
+
+	[Fact]
+	public void J14_DeathShowsStatsSavesTheRankedScoreAndShowsTheTables()
+	{
+		Hero hero = Rig.BuildDungeon();
+		WireDeathScreen(hero);
+		hero.levelCreator.CancelInvoke();
+		for (int rooms = 0; rooms <= 10; rooms++)
+			SaveScore(hero, 0, rooms, 100);
+		SaveScore(hero, 1, 42, 600);
+		hero.ui.highScoresGUI.rowToHighlight = -1;
+		string suffix = Path.GetFileName(TableFile(0)).Substring("HighScoreList_KittensSacrificed_0".Length);
+		string runSave = Path.Combine(dataFolder, "SavedGame_1Player" + suffix);
+		File.WriteAllText(runSave, "run");
+
+		hero.levelCreator.roomsClearedInPreviousGame = 7;
+		hero.timeElapsedFromPreviousSavedGame = 50.5f;
+		hero.health = 1;
+		hero.DealDamage(5, ElementType.Physical);
+		YouHaveDied death = hero.ui.youHaveDied;
+		Assert.True(death.gameObject.activeSelf);
+		Assert.False(File.Exists(runSave));
+
+		EngineHost.RunFor(2.1f);
+		Press(KeyCode.Space);
+		EngineHost.RunFor(1.5f);
+		Assert.Equal(1, death.phase);
+		Assert.EndsWith("  5", death.roomsCleared.text);
+		HighScoreList table = FileLoader.GetHighScoreList(0, DataLocation.Disk);
+		Assert.Equal(11, table.highScores.Count);
+		Assert.Equal(new[] { 10, 9, 8, 7, 6, 5, 5, 4, 3, 2, 1 }, table.highScores.ConvertAll(s => s.roomsCleared));
+		Assert.Equal(50, table.highScores[5].secondsPlayed);
+		Assert.Equal(6, hero.ui.highScoresGUI.rowToHighlight);
+
+		Press(KeyCode.Space);
+		EngineHost.RunFor(2f);
+		Assert.Equal(3, death.phase);
+		HighScoresGUI gui = hero.ui.highScoresGUI;
+		Assert.Equal(10, gui.highScoreRows.Count);
+		Assert.Equal("5", gui.highScoreRows[5].roomsCleared.text);
+		Assert.Equal("0:00:50", gui.highScoreRows[5].timePlayed.text);
+		Assert.Equal(gui.highlightColor, gui.highScoreRows[5].roomsCleared.color);
+		Assert.Equal(Color.white, gui.highScoreRows[6].roomsCleared.color);
+		Assert.Equal("0:01:40", gui.highScoreRows[6].timePlayed.text);
+
+		Press(KeyCode.D);
+		Assert.Equal(1, gui.currentKittenNumber);
+		Assert.Equal("42", gui.highScoreRows[0].roomsCleared.text);
+		Assert.Equal("0:10:00", gui.highScoreRows[0].timePlayed.text);
+		Assert.Equal(string.Empty, gui.highScoreRows[1].roomsCleared.text);
+	}
+
+	[Fact]
+	public void J14_VisibleCheatLineSavesNoScore()
+	{
+		Hero hero = Rig.BuildDungeon();
+		WireDeathScreen(hero);
+		hero.ui.devConsole.cheatLines.gameObject.SetActive(true);
+		SaveScore(hero, 0, 9, 10);
+		Assert.Null(TableFile(0));
+	}
+
+	[Fact]
+	public void J15_ChallengeProgressIsRecordedSavedAndReadBack()
+	{
+		Hero hero = Rig.BuildDungeon();
+		ChallengeManager challengeManager = ChallengeManager.Get();
+		Assert.Equal(24, challengeManager.challenges.Count);
+		Challenge bloat = challengeManager.challenges.Find(c => c.type == ChallengeType.BloatChallenge);
+		challengeManager.SetCurrentChallenge(bloat);
+		Assert.NotNull(GameObject.FindWithTag("CHALLENGE_MODE_IS_ACTIVE"));
+		hero.levelCreator.roomsClearedInPreviousGame = 20;
+		FinishRoom(hero);
+		Assert.Equal(20, bloat.highestRoomReached);
+		Assert.True(bloat.timeAchieved > 1);
+		Assert.Single(Directory.GetFiles(dataFolder, "Challenges.*"));
+
+		Restart();
+		hero = Rig.BuildDungeon();
+		EngineHost.Frame();
+		challengeManager = ChallengeManager.Get();
+		Challenge loaded = challengeManager.challenges.Find(c => c.type == ChallengeType.BloatChallenge);
+		Assert.Equal(20, loaded.highestRoomReached);
+		Assert.Equal(bloat.timeAchieved, loaded.timeAchieved);
+		Assert.Equal(ChallengeType.None, challengeManager.currentChallenge.type);
+		challengeManager.UpdateBreadcrumbs(hero);
+		string breadcrumb = hero.ui.massiveGui.challengesCat.breadcrumbName;
+		Assert.Contains("1 / 24", breadcrumb);
+		Assert.Contains("20 ", breadcrumb);
+	}
+
+	// RoomCreator's last step for a room the earlier steps (J6) would have built.
+	static void FinishRoom(Hero hero)
+	{
+		LevelCreator lc = hero.levelCreator;
+		lc.CancelInvoke();
+		hero.ui.combatLog.gameObject.SetActive(false);
+		lc.roomToCreate = Blanks(new GameObject("Room").AddComponent<LevelCreatorRoom>());
+		lc.roomToCreate.gameObject.AddComponent<AudioSource>();
+		lc.currentLevelContainer = lc.roomToCreate.gameObject;
+		hero.ui.roomName.AddComponent<GUIText>();
+		Blanks(hero.ui.roomName.AddComponent<RoomNumber>());
+		hero.ui.challengeInfo = Blanks(new GameObject("ChallengeInfo").AddComponent<RoomNumber>());
+		hero.ui.challengeInfo.gameObject.AddComponent<GUIText>();
+		hero.ui.newCanvas = Blanks(new GameObject("NewCanvas").AddComponent<NewCanvas>());
+		RoomCreator roomCreator = lc.gameObject.AddComponent<RoomCreator>();
+		roomCreator.lc = lc;
+		roomCreator.hero = hero;
+		roomCreator.step = 10;
+		EngineHost.Frame();
+	}
+
+	[Fact]
+	public void J16_ScoresQueueOnlyForAnInitialisedSteamAndBetaDropsThem()
+	{
+		new GameObject("IS_STEAM").tag = "IS_STEAM";
+		GameObject steam = new GameObject("SteamManager");
+		steam.tag = "SteamManager";
+		steam.AddComponent<SteamManager>();
+		Hero hero = Rig.BuildDungeon();
+		Assert.Equal(steam, hero.ui.steamManager);
+		hero.ui.achievementHelper = new GameObject("AchievementHelper");
+		LeaderboardSubmissionHelper helper = new GameObject("LeaderboardSubmissionHelper").AddComponent<LeaderboardSubmissionHelper>();
+		EngineHost.Frame();
+		Assert.Equal("LeaderboardSubmissionHelper", helper.gameObject.tag);
+		LeaderboardSubmissionHelper copy = new GameObject().AddComponent<LeaderboardSubmissionHelper>();
+		EngineHost.Frame();
+		Assert.True(copy == null);
+
+		new GameObject("HighScoreSubmitter").AddComponent<HighScoreSubmitter>().SubmitScore(hero);
+		LeaderboardSubmissionHelper.AddScoreToSubmit(0, 7);
+		Assert.Empty(helper.scoresToSubmit);
+		helper.scoresToSubmit.Add(new LeaderboardScoreToSubmit { leaderboardIndex = 0, score = 7 });
+		EngineHost.RunFrames(3);
+		Assert.Single(helper.scoresToSubmit);
+		Assert.False(helper.submitting);
+
+		new GameObject("SteamBetaManager").AddComponent<SteamBetaManager>();
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { LeaderboardSubmissionHelper.AddScoreToSubmit(0, 8); }
+		finally { Console.SetOut(console); }
+		Assert.Contains("Beta mode is active", log.ToString());
+		Assert.Single(helper.scoresToSubmit);
+	}
+
+	[Fact]
+	public void J17_EarnedLocalAchievementIsSavedAndReadBackAfterRestart()
+	{
+		LocalAchievementManager manager = BuildLocalAchievements();
+		manager.EarnAchievement("Hydra Slayer");
+		Assert.Equal(1, manager.GetNumberOfAchievementsEarned());
+		Assert.Single(Directory.GetFiles(dataFolder, "LocalAchievements.*"));
+		double earnedAt = manager.GetAchievement("Hydra Slayer").timeAchieved;
+		Assert.True(Math.Abs(LocalAchievementManager.GetUnixTimestampFromDateTime(DateTime.Now) - earnedAt) < 60);
+
+		Restart();
+		manager = BuildLocalAchievements();
+		Assert.Equal(earnedAt, manager.GetAchievement("Hydra Slayer").timeAchieved);
+		Assert.Equal(0, manager.GetAchievement("Room 10").timeAchieved);
+		Assert.Equal(1, manager.GetNumberOfAchievementsEarned());
+	}
+
+	// The scene's manager with its list of achievements by English title.
+	static LocalAchievementManager BuildLocalAchievements()
+	{
+		GameObject go = new GameObject("LocalAchievementManager");
+		go.tag = "LOCAL_ACHIEVEMENT_MANAGER";
+		go.SetActive(false);
+		LocalAchievementManager manager = go.AddComponent<LocalAchievementManager>();
+		manager.achievements.Add(new LocalAchievement { title = "Room 10" });
+		manager.achievements.Add(new LocalAchievement { title = "Hydra Slayer" });
+		go.SetActive(true);
+		return LocalAchievementManager.Get();
+	}
+}
