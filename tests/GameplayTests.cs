@@ -97,7 +97,9 @@ public class GameplayTests : GameTest
 	{
 		Hero hero = Dungeon();
 		Prefab<SoulGroup>("Prefabs/SoulGroup");
-		Wire(hero.soulGroupPoint.AddComponent<SoulGroupPoint>());
+		SoulGroupPoint soulGroupPoint = hero.soulGroupPoint.AddComponent<SoulGroupPoint>();
+		soulGroupPoint.hero = hero;
+		Wire(soulGroupPoint);
 		Soul soul = Pooled<Soul>(hero.ui.poolManager, PooledObjectType.Soul);
 		soul.levelUpExplosionPrefab = Prefab<SoulLevelUpExplosion>().gameObject;
 		soul.levelUpExplosionPrefab.AddComponent<AudioSource>();
@@ -211,6 +213,12 @@ public class GameplayTests : GameTest
 		hero.maxHealth = 100;
 		hero.health = 100;
 		hero.maxSouls = 10;
+		HudPart<GUITexture>(hero.ui.heroHealthText, "HEART");
+		HudPart<GUITexture>(hero.ui.heroHealthText, "SWORD");
+		HudPart<GUIText>(hero.ui.heroHealthText, "HeroAttackPowerText");
+		hero.ui.heroHealthText.AddComponent<GUIText>();
+		hero.ui.collectablesText.instructionsText.gameObject.AddComponent<GUITexture>();
+		new GameObject("AboveTheGUICamera").AddComponent<Camera>().gameObject.tag = "AboveTheGUICamera";
 		hero.passives.passiveTypes.AddRange((PassiveType[])Enum.GetValues(typeof(PassiveType)));
 		Wire(hero);
 		Wire(hero.ui);
@@ -316,7 +324,9 @@ public class GameplayTests : GameTest
 		Wire(statue);
 		statue.transform.position = hero.transform.position;
 		statue.leftWing = Child<LevelUpStatueWing>(statue);
+		statue.leftWing.statue = statue;
 		statue.rightWing = Child<LevelUpStatueWing>(statue);
+		statue.rightWing.statue = statue;
 		statue.spawnRate = 0.2f;
 		GameObject[] souls = new GameObject[3];
 		for (int i = 0; i < 3; i++)
@@ -432,7 +442,7 @@ public class GameplayTests : GameTest
 		{ typeof(HeroHeartGradient), c => Child<HeroHeartGradient>(c) },
 		{ typeof(HeroSoulGradient), c => Child<HeroSoulGradient>(c) },
 		{ typeof(HeroBuffs), c => Child<HeroBuffs>(c) },
-		{ typeof(HeroIsStealthed), c => Child<HeroIsStealthed>(c) },
+		{ typeof(HeroIsStealthed), c => { HeroIsStealthed h = Child<HeroIsStealthed>(c); h.hero = c as Hero; return h; } },
 		{ typeof(CreatureHealthBar), c => Child<CreatureHealthBar>(c) },
 		{ typeof(LevelUpSoulExplosion), c => { LevelUpSoulExplosion e = Child<LevelUpSoulExplosion>(c); e.gameObject.AddComponent<CircleCollider2D>(); return e; } },
 	};
@@ -459,6 +469,13 @@ public class GameplayTests : GameTest
 			go.transform.parent = owner.transform;
 			f.SetValue(owner, t == typeof(GameObject) ? (object)go : go.AddComponent(t));
 		}
+	}
+
+	static void HudPart<T>(GameObject hud, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.AddComponent<T>();
+		go.transform.parent = hud.transform;
 	}
 
 	static T Child<T>(Component owner) where T : Component

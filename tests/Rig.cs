@@ -1,9 +1,9 @@
 // The dungeon scene's managers and its Hero as the engine would load them: objects wired inactive,
 // then activated (the Hero first, as Find sees a loaded scene whole), so each Awake sees its fields.
 // Fields get what a scene holds: empty lists and strings, serialized classes, and blank placeholders
-// for art, text and sound. Prefabs (Resources.Load) are not here.
+// for art, text and sound. Of the Resources prefabs only FloatingText is given; a test adds others
+// with Rig.Prefab and Resources.AddAsset.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -50,7 +50,6 @@ public static class Rig
 		Script<GameSaver>("GameSaver", null, scene);
 		VersionChecker versionChecker = Script<VersionChecker>("VersionChecker", "VersionChecker", scene);
 		versionChecker.thisVersion = 194;
-		versionChecker.latestVersion = 194;
 		Script<NewsParser>("NewsParser", "NewsParser", scene);
 		PrefabEnabler prefabEnabler = Script<PrefabEnabler>("PrefabEnabler", "PrefabEnabler", scene);
 		foreach (FieldInfo f in typeof(PrefabEnabler).GetFields())
@@ -58,7 +57,6 @@ public static class Rig
 		PrefabMaster prefabMaster = Script<PrefabMaster>("PrefabMaster", "PrefabMaster", scene);
 		LevelCreator levelCreator = Script<LevelCreator>("LevelCreator", "LevelCreator", scene, false);
 		levelCreator.gameObject.AddComponent<AudioSource>();
-		levelCreator.scale = 1f;
 		hero.levelCreator = levelCreator;
 
 		MyUI ui = Script<MyUI>("UI", "UI", scene);

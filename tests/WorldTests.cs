@@ -217,7 +217,7 @@ public class WorldTests : GameTest
 
 	static T Place<T>(Component prefab) where T : Component
 	{
-		return UnityEngine.Object.Instantiate(prefab.gameObject).GetComponent<T>();
+		return UnityEngine.Object.Instantiate(prefab.gameObject).GetComponentInChildren<T>();
 	}
 
 	static void PressInteract()
@@ -272,6 +272,7 @@ public class WorldTests : GameTest
 		CollectSouls collect = Rig.Add<CollectSouls>(oldMan.conversation);
 		collect.oldMan = oldMan;
 		collect.soulPrefab = Rig.Prefab<SoulForOldMan>("SoulForOldMan").gameObject;
+		collect.soulPrefab.AddComponent<Rigidbody2D>();
 		Transform door = LockedBlock();
 		door.parent = oldMan.transform;
 		oldMan.door = door.GetComponentsInChildren<LockedBlockTrigger>(true)[0];

@@ -162,12 +162,12 @@ public class Hero : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Player one, the scene's own Hero; co-op clones are named "Hero2" and up, so they are never
-	/// found here.
+	/// Player one, the scene's own Hero, also while an elevator carries it; co-op clones are named
+	/// "Hero2" and up, so they are never found here.
 	/// </summary>
 	public static Hero GetHero()
 	{
-		return GameObject.Find("/Hero").GetComponent<Hero>();
+		return GameObject.Find("Hero").GetComponent<Hero>();
 	}
 
 	public static bool AutoEquipBetterLoot()
