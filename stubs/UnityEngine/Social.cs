@@ -8,11 +8,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		string id { get; set; }
 	}
-
-	public interface ILocalUser
-	{
-		bool authenticated { get; }
-	}
 }
 
 namespace UnityEngine
@@ -25,24 +20,12 @@ namespace UnityEngine
 			public string id { get; set; }
 		}
 
-		class LocalUser : ILocalUser
-		{
-			public bool authenticated { get { return false; } }
-		}
-
-		public static ILocalUser localUser { get; } = new LocalUser();
-
 		public static ILeaderboard CreateLeaderboard()
 		{
 			return new Leaderboard();
 		}
 
 		public static void ReportScore(long score, string board, Action<bool> callback)
-		{
-			callback?.Invoke(false);
-		}
-
-		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			callback?.Invoke(false);
 		}

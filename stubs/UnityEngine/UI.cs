@@ -31,15 +31,12 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text { get; set; } = "";
-		public Font font { get; set; }
 		public int fontSize { get; set; } = 14;
 		public float lineSpacing { get; set; } = 1f;
-		public TextAnchor alignment { get; set; }
 	}
 
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite { get; set; }
-		public float fillAmount { get; set; } = 1f;
 	}
 }
