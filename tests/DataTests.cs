@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -191,33 +190,9 @@ public class DataTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("EnableXInput"));
 	}
 
-	/// <summary>
-	/// An inactive scene object holding one script, its engine-typed fields (sounds, particles,
-	/// objects) given blank child objects as a scene would.
-	/// </summary>
-	static T Part<T>(string name, string tag) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		if (tag != null) go.tag = tag;
-		T part = go.AddComponent<T>();
-		foreach (FieldInfo f in typeof(T).GetFields())
-		{
-			Type t = f.FieldType;
-			if ((object)f.GetValue(part) != null || t.Namespace != "UnityEngine" || t.IsAbstract) continue;
-			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && !typeof(MonoBehaviour).IsAssignableFrom(t))
-			{
-				GameObject child = new GameObject(f.Name);
-				child.transform.parent = go.transform;
-				f.SetValue(part, t == typeof(GameObject) ? (object)child : child.AddComponent(t));
-			}
-		}
-		return part;
-	}
-
 	static T Gear<T>(string textID) where T : Component
 	{
-		T gear = Part<T>(textID, null);
+		T gear = Rig.Script<T>(textID);
 		typeof(T).GetField("textID").SetValue(gear, textID);
 		gear.gameObject.AddComponent<EquipmentAttributes>().stringIDForName = textID;
 		return gear;
@@ -226,14 +201,13 @@ public class DataTests : GameTest
 	/// <summary>
 	/// Scene parts the save and load reach that the shared rig leaves out: the hero's starting gear
 	/// (a second item, a shield, an outfit, attributes on each), the weapon wheel, the loaded notice,
-	/// the punisher, the home town, the room name, the combat log overlay hidden, and the first room
-	/// with its small key and two locked blocks.
+	/// and the first room with its small key and two locked blocks.
 	/// </summary>
 	static Hero BuildDungeonForSaves()
 	{
 		Hero hero = Rig.BuildDungeon();
 		hero.inventory.items[0].gameObject.AddComponent<EquipmentAttributes>().stringIDForName = "Weapon_Axe_10";
-		HealthPotion potion = Part<HealthPotion>("HealthPotion", null);
+		HealthPotion potion = Rig.Script<HealthPotion>("HealthPotion");
 		potion.quantity = 2;
 		hero.inventory.items.Add(potion);
 		hero.em = hero.gameObject.AddComponent<EquipmentManager>();
@@ -243,12 +217,12 @@ public class DataTests : GameTest
 		hero.outfit = Gear<Outfit>("AdventurerOutfit");
 		hero.em.outfits.Add(hero.outfit);
 
-		WeaponWheel wheel = Part<WeaponWheel>("WeaponWheel", null);
+		WeaponWheel wheel = Rig.Script<WeaponWheel>("WeaponWheel");
 		wheel.hero = hero;
 		wheel.wheel = new GameObject("Wheel");
 		for (int i = 0; i < 8; i++)
 		{
-			WeaponWheelSlot slot = Part<WeaponWheelSlot>("Slot" + i, null);
+			WeaponWheelSlot slot = Rig.Script<WeaponWheelSlot>("Slot" + i);
 			slot.weaponWheel = wheel;
 			wheel.slots.Add(slot);
 		}
@@ -257,22 +231,13 @@ public class DataTests : GameTest
 		hero.ui.weaponWheel = wheel;
 		hero.ui.savedGameLoadedOkay = new GameObject("SavedGameLoadedOkay");
 		hero.ui.savedGameLoadedOkay.SetActive(false);
-		hero.ui.punisher = Part<Punisher>("Punisher", null);
-		hero.ui.punisher.conversation = hero.ui.punisher.gameObject.AddComponent<Conversation>();
-		hero.ui.punisher.gameObject.SetActive(true);
-		hero.ui.combatLog.gameObject.SetActive(false);
-		hero.ui.homeTownManager = Part<HomeTownManager>("HomeTownManager", null);
-		hero.ui.roomName.AddComponent<GUIText>();
 
-		LevelCreatorRoom room = Part<LevelCreatorRoom>("Room1", null);
-		room.gameObject.AddComponent<AudioSource>();
-		hero.levelCreator.roomsCreated.Add(room);
-		hero.levelCreator.currentLevelContainer = room.gameObject;
+		hero.levelCreator.roomsCreated.Add(Rig.WithoutRoom(hero));
 		new GameObject("SmallKey").tag = "SmallKey";
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject door = new GameObject("LockedDoor" + i);
-			LockedBlockTrigger trigger = Part<LockedBlockTrigger>("LockedBlockTrigger", "LockedBlock");
+			LockedBlockTrigger trigger = Rig.Script<LockedBlockTrigger>("LockedBlockTrigger", "LockedBlock");
 			trigger.transform.parent = door.transform;
 			trigger.gameObject.AddComponent<BoxCollider2D>();
 			trigger.enabled = false;

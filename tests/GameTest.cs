@@ -31,6 +31,17 @@ public abstract class GameTest : IDisposable
 		EngineHost.SetDataPath(dataFolder);
 	}
 
+	/// <summary>
+	/// One frame with the key down, then one with it up.
+	/// </summary>
+	protected static void Press(KeyCode key)
+	{
+		EngineHost.SetKey(key, true);
+		EngineHost.Frame();
+		EngineHost.SetKey(key, false);
+		EngineHost.Frame();
+	}
+
 	public void Dispose()
 	{
 		EngineHost.Reset();

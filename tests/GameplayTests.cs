@@ -199,17 +199,123 @@ public class GameplayTests : GameTest
 		Assert.Same(globe, pool.healthGlobes[0]);
 	}
 
+	[Fact]
+	public void J32_ChestLootRolledNamedAddedEquippedAndOnTheWheel()
+	{
+		Hero hero = LootDungeon();
+		GameObject go = new GameObject("TreasureChest");
+		go.SetActive(false);
+		TreasureChest chest = Rig.Add<TreasureChest>(go.transform);
+		chest.contents = Rig.Add<TreasureChestContents>(chest.lid);
+		chest.possibleContents.Add(AxePrefab().gameObject);
+		chest.loot = null;
+		chest.lockedByBoss = true;
+		chest.gameObject.SetActive(true);
+		chest.Init(hero);
+		EquipmentAttributes loot = chest.loot.GetComponent<EquipmentAttributes>();
+		Assert.InRange(loot.rarity, 3, 7);
+		Assert.Equal(loot.rarity, loot.attributes.Count);
+		Assert.Equal(LanguageManager.GetString("Rarity_Fabled"), loot.GetFinalName());
+
+		chest.Open();
+		Assert.Equal(1, hero.stats.treasureChestsOpened);
+		TreasureChest.InitLootForHero(chest, chest.loot, hero, Hero.AutoEquipBetterLoot());
+		Axe axe = chest.loot.GetComponent<Axe>();
+		Assert.Same(axe, hero.inventory.equippedItem);
+		Assert.Equal(2, hero.inventory.items.Count);
+		Assert.Same(axe, hero.inventory.items[0]);
+		Assert.Same(axe, hero.ui.weaponWheel.slots[0].correspondingInventoryItem);
+		int baseDamage = 0;
+		foreach (EquipmentAttribute a in loot.attributes)
+			if (a.attributeType == EquipmentAttributeType.BaseDamage) baseDamage += a.amount;
+		Assert.Equal(baseDamage, hero.passives.gear_baseDamage);
+		Assert.Contains(hero.ui.massiveGui.weaponsCat.items, i => i.correspondingGameObject == axe.gameObject);
+	}
+
+	[Fact]
+	public void J33_MerchantSellsAtPricePlusSurchargeBuysAtFortyPercentKeepsTheLastWeapon()
+	{
+		Hero hero = LootDungeon();
+		Axe oldAxe = hero.inventory.items[0] as Axe;
+		Merchant merchant = hero.homeTownMerchant;
+		Axe stock = AxePrefab();
+		stock.gameObject.AddComponent<EquipmentAttributes>();
+		merchant.stockPrefabs.Add(stock.gameObject);
+		merchant.InitWithType(MerchantType.Home, hero);
+		new ShowMerchantInventory { merchant = merchant }.DoEnding();
+		EngineHost.RunFor(0.5f);
+		MassiveGui gui = hero.ui.massiveGui;
+		Assert.True(gui.IsVisible);
+		Assert.Same(merchant.mainCat, gui.currentCategory);
+		GameObject forSale = Assert.Single(merchant.itemsForSale);
+		EquipmentAttributes attributes = forSale.GetComponent<EquipmentAttributes>();
+		int price = attributes.rarity * 100 + MassiveGui.GetExtraCoinCostWhenBuyingSomething(attributes);
+		hero.coins = price + 5;
+
+		Choose(gui, merchant.merchantItemsCat, forSale);
+		Assert.Equal(5, hero.coins);
+		Assert.Same(forSale.GetComponent<Axe>(), hero.inventory.equippedItem);
+		Assert.Empty(merchant.itemsForSale);
+		Assert.Equal(2, merchant.heroItemsCat.items.Count);
+
+		Choose(gui, merchant.heroItemsCat, oldAxe.gameObject);
+		Assert.Equal(5 + 40, hero.coins);
+		Choose(gui, merchant.heroItemsCat, forSale);
+		Assert.Equal(5 + 40, hero.coins);
+		Assert.Single(hero.inventory.items);
+	}
+
+	[Fact]
+	public void J30_J34_PotionsHealAndGuardFromStunsAVialRaisesMaxHealth()
+	{
+		Hero hero = LootDungeon();
+		hero.maxHealth = 100;
+		hero.health = 40;
+		hero.neck.AddComponent<CreatureNeck>();
+		hero.buffs = Rig.Add<HeroBuffs>(hero);
+		hero.heartGradient = Rig.Add<HeroHeartGradient>(new GameObject("HeartGradient").transform);
+		HealthPotion health = Potion<HealthPotion>(hero);
+		health.healthPotionEffectPrefab = Rig.Prefab<HealthPotionEffect>("HealthPotionEffect").gameObject;
+		health.gameObject.SetActive(true);
+		Press(hero.input.attack.keyboardKeyCode);
+		EngineHost.RunFor(3f);
+		Assert.Equal(90, hero.health);
+		Assert.Equal(0, health.quantity);
+
+		health.gameObject.SetActive(false);
+		AntiStunPotion antiStun = Potion<AntiStunPotion>(hero);
+		antiStun.gameObject.SetActive(true);
+		Press(hero.input.attack.keyboardKeyCode);
+		Assert.True(hero.buffs.antiStunPotionEnabled);
+		Assert.Equal(Time.time + 300f, hero.buffs.antiStunPotionEndTime, 0.1f);
+
+		GameObject go = new GameObject("LevelUpVial");
+		go.SetActive(false);
+		go.AddComponent<BoxCollider2D>();
+		go.AddComponent<Rigidbody2D>();
+		LevelUpVial vial = Rig.Add<LevelUpVial>(go.transform);
+		vial.vialType = LevelUpVialType.MaxHealth;
+		vial.strawTop.AddComponent<SpriteRenderer>();
+		vial.cork.AddComponent<SpriteRenderer>();
+		Rig.Add<LevelUpVialCork>(vial.cork.transform);
+		vial.enabled = false;
+		go.SetActive(true);
+		vial.Consume(hero);
+		EngineHost.RunFor(10f);
+		Assert.InRange(hero.maxHealth, 101, 105);
+		Assert.Equal(hero.maxHealth, hero.health);
+		Assert.Null(hero.drinkingVial);
+	}
+
 	// ---------------------------------------------------------------- wiring a scene would hold
 
 	/// <summary>
-	/// The dungeon from the rig, plus what these jobs reach that it leaves empty: a collider, a
-	/// vibrator, the punisher, sounds and particles, the combat log's rows and the line a room
+	/// The dungeon from the rig, plus what these jobs reach that it leaves empty: sounds and particles, the combat log's rows and the line a room
 	/// opens it with, the current room, and the pickup prefabs.
 	/// </summary>
 	static Hero Dungeon()
 	{
 		Hero hero = Rig.BuildDungeon();
-		hero.gameObject.AddComponent<BoxCollider2D>();
 		hero.maxHealth = 100;
 		hero.health = 100;
 		hero.maxSouls = 10;
@@ -217,12 +323,10 @@ public class GameplayTests : GameTest
 		HudPart<GUITexture>(hero.ui.heroHealthText, "SWORD");
 		HudPart<GUIText>(hero.ui.heroHealthText, "HeroAttackPowerText");
 		hero.ui.heroHealthText.AddComponent<GUIText>();
-		hero.ui.collectablesText.instructionsText.gameObject.AddComponent<GUITexture>();
 		new GameObject("AboveTheGUICamera").AddComponent<Camera>().gameObject.tag = "AboveTheGUICamera";
 		hero.passives.passiveTypes.AddRange((PassiveType[])Enum.GetValues(typeof(PassiveType)));
 		Wire(hero);
 		Wire(hero.ui);
-		hero.GetComponent<HeroIsFlinching>().hero = hero;
 		CombatLogController logController = new GameObject("CombatLogController").AddComponent<CombatLogController>();
 		logController.combatLog = hero.ui.combatLog;
 		hero.ui.combatLog.iconGroupPrefab = Prefab<CombatLogIconGroup>().gameObject;
@@ -234,9 +338,7 @@ public class GameplayTests : GameTest
 		Decal bloodSplat = Prefab<Decal>("Prefabs/BloodSplat3");
 		bloodSplat.thisDecal = bloodSplat;
 		bloodSplat.gameObject.AddComponent<SpriteRenderer>();
-		// One bare room stands in for the generated one.
-		hero.levelCreator.CancelInvoke("CreateNewLevel");
-		hero.levelCreator.currentLevelContainer = new GameObject("Room").AddComponent<LevelCreatorRoom>().gameObject;
+		Rig.WithoutRoom(hero);
 		Pickup<Coin>("Prefabs/Coin");
 		Pickup<Heart>("Prefabs/Heart");
 		Pickup<HealthGlobe>("Prefabs/HealthGlobe");
@@ -411,34 +513,22 @@ public class GameplayTests : GameTest
 		return t;
 	}
 
-	static GameObject prefabs;
-
 	/// <summary>
 	/// A prefab outside the scene (an active object under an inactive root, so it never wakes),
 	/// kept at a Resources path when given, as the game loads it.
 	/// </summary>
 	static T Prefab<T>(string resourcePath = null) where T : Component
 	{
-		if (prefabs == null)
-		{
-			prefabs = new GameObject("Prefabs");
-			prefabs.SetActive(false);
-		}
-		GameObject go = new GameObject(typeof(T).Name);
-		go.transform.parent = prefabs.transform;
-		T t = go.AddComponent<T>();
+		T t = Rig.Prefab<T>(typeof(T).Name);
 		Wire(t);
 		if (resourcePath != null)
-			Resources.AddAsset(resourcePath, go);
+			Resources.AddAsset(resourcePath, t.gameObject);
 		return t;
 	}
 
 	static readonly Dictionary<Type, Func<Component, object>> makers = new Dictionary<Type, Func<Component, object>>
 	{
-		{ typeof(Vibrator), c => { Vibrator v = Child<Vibrator>(c); v.hero = c as Hero; return v; } },
-		{ typeof(Punisher), c => Child<Punisher>(c) },
 		{ typeof(SoundHelper), c => Child<SoundHelper>(c) },
-		{ typeof(GuiIconGlow), c => Child<GuiIconGlow>(c) },
 		{ typeof(HeroHeartGradient), c => Child<HeroHeartGradient>(c) },
 		{ typeof(HeroSoulGradient), c => Child<HeroSoulGradient>(c) },
 		{ typeof(HeroBuffs), c => Child<HeroBuffs>(c) },
@@ -485,5 +575,61 @@ public class GameplayTests : GameTest
 		T t = go.AddComponent<T>();
 		Wire(t);
 		return t;
+	}
+
+
+	/// <summary>
+	/// The dungeon above with its menu built, the starting axe as a saved game holds it
+	/// (rarity 1, on the wheel), the gear kit and the attribute types the equipment manager lists.
+	/// </summary>
+	static Hero LootDungeon()
+	{
+		Hero hero = Dungeon();
+		EngineHost.Frame();
+		Axe axe = hero.inventory.items[0] as Axe;
+		axe.gameObject.tag = "Axe";
+		axe.gameObject.AddComponent<EquipmentAttributes>().rarity = 1;
+		axe.weaponWheelSlotItemPrefab = Rig.Prefab<WeaponWheelSlotItem>("AxeSlotItem").gameObject;
+		hero.em = Rig.Add<EquipmentManager>(hero);
+		hero.em.hero = hero;
+		for (int i = 0; i < 8; i++)
+			hero.ui.weaponWheel.slots.Add(Rig.Add<WeaponWheelSlot>(new GameObject("Slot" + i).transform));
+		hero.em.equipmentAttributeTypes.AddRange((EquipmentAttributeType[])Enum.GetValues(typeof(EquipmentAttributeType)));
+		hero.ui.weaponWheel.AddInventoryItemToWheel(axe, null);
+		return hero;
+	}
+
+	/// <summary>
+	/// A potion the hero holds, not yet active.
+	/// </summary>
+	static T Potion<T>(Hero hero) where T : Consumable
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		go.transform.parent = hero.transform;
+		go.AddComponent<SpriteRenderer>();
+		T potion = Rig.Add<T>(go.transform);
+		potion.hero = hero;
+		potion.quantity = 1;
+		return potion;
+	}
+
+	/// <summary>
+	/// The player picks the item's row on that page of the menu and confirms it.
+	/// </summary>
+	static void Choose(MassiveGui gui, MassiveGuiCategory cat, GameObject item)
+	{
+		cat.SetAsCurrentCategory();
+		cat.SetSelectedItem(cat.items.Find(i => i.correspondingGameObject == item));
+		Press(KeyCode.Return);
+	}
+
+	static Axe AxePrefab()
+	{
+		Axe axe = Rig.Prefab<Axe>("Axe");
+		axe.gameObject.tag = "Axe";
+		axe.weaponWheelSlotItemPrefab = Rig.Prefab<WeaponWheelSlotItem>("AxeSlotItem").gameObject;
+		Rig.Add<RarityNames>(axe).stringIDsForName.Add("Rarity_Fabled");
+		return axe;
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -128,9 +127,6 @@ public class InputTests : GameTest
 		Hero hero = Dungeon();
 		InputDevice pad = Pad("Pad");
 		hero.inputDevice = pad;
-		Vibrator vibrator = hero.gameObject.AddComponent<Vibrator>();
-		vibrator.hero = hero;
-		hero.vibrator = vibrator;
 		EngineHost.Frame();
 
 		hero.vibrator.AddVibration(0.5f, 1f);
@@ -152,7 +148,6 @@ public class InputTests : GameTest
 	public void J28_InteractingWithTheWizardBuildsOnePressLinePerButton()
 	{
 		Hero hero = Dungeon();
-		hero.gameObject.AddComponent<ObjectIsFlipping>().enabled = false;
 		GameObject npc = new GameObject("IxreNex");
 		npc.SetActive(false);
 		IxreNex ixreNex = npc.AddComponent<IxreNex>();
@@ -323,7 +318,7 @@ public class InputTests : GameTest
 
 		GameObject go = new GameObject("LocalCoopSetup");
 		go.SetActive(false);
-		LocalCoopSetup setup = Fill(go.AddComponent<LocalCoopSetup>());
+		LocalCoopSetup setup = Rig.Add<LocalCoopSetup>(go.transform);
 		foreach (GUIText choice in new GUIText[] { setup.choice0, setup.choice1, setup.choice2, setup.choice3 })
 			new GameObject("TextShadow").AddComponent<GUIText>().transform.parent = choice.transform;
 		setup.letsPlay.clip = new AudioClip { length = 2f };
@@ -332,13 +327,12 @@ public class InputTests : GameTest
 		GameObject keyboard = new GameObject("OnscreenKeyboard");
 		keyboard.SetActive(false);
 		keyboard.transform.parent = go.transform;
-		setup.onscreenKeyboard = Fill(keyboard.AddComponent<OnscreenKeyboard>());
+		setup.onscreenKeyboard = Rig.Add<OnscreenKeyboard>(keyboard.transform);
 		setup.onscreenKeyboard.localCoopSetup = setup;
-		setup.onscreenKeyboard.keys = new List<OnscreenKeyboardKey>();
 		GameObject key = new GameObject("KeyboardKey A");
 		key.transform.parent = keyboard.transform;
 		key.AddComponent<UnityEngine.UI.Image>();
-		setup.onscreenKeyboard.currentKey = Fill(key.AddComponent<OnscreenKeyboardKey>());
+		setup.onscreenKeyboard.currentKey = Rig.Add<OnscreenKeyboardKey>(key.transform);
 		setup.cameraShaker = camera.AddComponent<LocalCoopSetupCameraShaker>();
 		setup.cameraShaker.enabled = false;
 		go.SetActive(true);
@@ -352,8 +346,6 @@ public class InputTests : GameTest
 	{
 		Hero hero = Dungeon();
 		MyUI ui = hero.ui;
-		new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
-		ui.fontManager = ui.gameObject.AddComponent<FontManager>();
 		hero.gameObject.AddComponent<AudioListener>();
 		hero.multiplayerGlow = Child<HeroMultiplayerGlow>(hero.gameObject, "MultiplayerGlow");
 		hero.player.indicatorPoint = Child<Transform>(hero.gameObject, "IndicatorPoint").gameObject;
@@ -365,7 +357,6 @@ public class InputTests : GameTest
 		ui.playerHudManager.huds.Add(hud);
 		for (int i = 0; i < 4; i++)
 			ui.playerIndicators.Add(Child<PlayerIndicator>(ui.gameObject, "PlayerIndicator" + i));
-		ui.playerColumnManager = Child<PlayerColumnManager>(ui.gameObject, "PlayerColumnManager");
 		Resources.AddAsset("Prefabs/Hero", hero.gameObject);
 		Resources.AddAsset("Prefabs/PlayerColumn", Child<PlayerColumn>(ui.gameObject, "PlayerColumn").gameObject);
 		new GameObject("GameModeInitialiser").AddComponent<GameModeInitialiser>();
@@ -376,10 +367,10 @@ public class InputTests : GameTest
 	/// </summary>
 	static T Child<T>(GameObject parent, string name) where T : Component
 	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		go.transform.parent = parent.transform;
-		return typeof(T) == typeof(Transform) ? (T)(Component)go.transform : Fill(go.AddComponent<T>());
+		T t = typeof(T) == typeof(Transform) ? (T)(Component)new GameObject(name).transform : Rig.Script<T>(name);
+		t.gameObject.SetActive(false);
+		t.transform.parent = parent.transform;
+		return t;
 	}
 
 	/// <summary>
@@ -389,9 +380,7 @@ public class InputTests : GameTest
 	static MobileButtonArea MobileControls(Hero hero)
 	{
 		MyUI ui = hero.ui;
-		new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
 		ui.cutsceneBlackBars.SetActive(false);
-		ui.tutorial = Child<Tutorial>(ui.gameObject, "Tutorial");
 		ui.tutorial.enabled = false;
 		ui.tutorial.gameObject.SetActive(true);
 		EditScreen(hero);
@@ -447,35 +436,19 @@ public class InputTests : GameTest
 	static Hero Dungeon()
 	{
 		Hero hero = Rig.BuildDungeon();
-		// No room is built here (its prefabs are not in these tests).
-		hero.levelCreator.CancelInvoke();
-		hero.inputAxisHelper = hero.gameObject.AddComponent<HeroInputAxisHelper>();
-		hero.inputAxisHelper.hero = hero;
+		Rig.WithoutRoom(hero);
 		return hero;
 	}
 
 	/// <summary>
-	/// What the menu's input actions reach that the rig leaves empty: its alert, the device
-	/// reassigner prompt and the automatic-selection setting.
+	/// What the menu's input actions reach that the rig leaves empty: the device reassigner prompt.
 	/// </summary>
 	static void MenuWiring(Hero hero)
 	{
-		GameObject alert = new GameObject("MassiveGuiAlert");
-		alert.SetActive(false);
-		alert.transform.parent = hero.ui.massiveGui.transform;
-		hero.ui.massiveGui.alert = Fill(alert.AddComponent<MassiveGuiAlert>());
 		GameObject reassigner = new GameObject("InputDeviceReassigner");
 		reassigner.SetActive(false);
 		reassigner.transform.parent = hero.ui.transform;
-		hero.ui.inputDeviceReassigner = Fill(reassigner.AddComponent<InputDeviceReassigner>());
-		new GameObject("AutomaticDeviceSelectionManager").AddComponent<AutomaticDeviceSelectionManager>();
-		hero.ui.heroEquipmentText.SetActive(false);
-		hero.ui.heroEquipmentText.AddComponent<GUIText>();
-		Fill(hero.ui.heroEquipmentText.AddComponent<HeroEquipmentText>());
-		hero.ui.heroEquipmentText.SetActive(true);
-		hero.ui.heroEquipmentTextFadeOut = Fill(hero.ui.heroEquipmentText.AddComponent<HeroEquipmentTextFadeOut>());
-		hero.ui.heroEquipmentTextFadeOut.enabled = false;
-		hero.ui.fontManager = hero.ui.gameObject.AddComponent<FontManager>();
+		hero.ui.inputDeviceReassigner = Rig.Add<InputDeviceReassigner>(reassigner.transform);
 	}
 
 	/// <summary>
@@ -506,52 +479,18 @@ public class InputTests : GameTest
 		go.SetActive(false);
 		go.transform.parent = hero.ui.transform;
 		go.AddComponent<GUIText>();
-		EditControls edit = Fill(go.AddComponent<EditControls>());
+		EditControls edit = Rig.Add<EditControls>(go.transform);
 		foreach (KeyBind bind in rows)
 		{
 			GameObject row = new GameObject(bind.ToString());
 			row.transform.parent = go.transform;
 			row.AddComponent<GUIText>();
-			KeybindOption option = Fill(row.AddComponent<KeybindOption>());
+			KeybindOption option = Rig.Add<KeybindOption>(row.transform);
 			option.keyBind = bind;
 			option.player1ControllerKeyBind = bind;
 			edit.keybindOptions.Add(option);
 		}
 		hero.ui.editControls = edit;
 		return edit;
-	}
-
-	/// <summary>
-	/// One frame with the key down, then one with it up.
-	/// </summary>
-	static void Press(KeyCode key)
-	{
-		EngineHost.SetKey(key, true);
-		EngineHost.Frame();
-		EngineHost.SetKey(key, false);
-		EngineHost.Frame();
-	}
-
-	/// <summary>
-	/// Blank placeholders for the engine-typed fields a scene fills (texts, textures, sounds,
-	/// objects), as children of the owner.
-	/// </summary>
-	static T Fill<T>(T owner) where T : Component
-	{
-		foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			if ((object)f.GetValue(owner) != null) continue;
-			if (t == typeof(string))
-				f.SetValue(owner, "");
-			else if (t == typeof(GameObject) || t.Namespace != null && t.Namespace.StartsWith("UnityEngine") && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract
-				&& (!typeof(MonoBehaviour).IsAssignableFrom(t) || t.Namespace == "UnityEngine.UI"))
-			{
-				GameObject go = new GameObject(f.Name);
-				go.transform.parent = owner.transform;
-				f.SetValue(owner, t == typeof(GameObject) ? (object)go : go.AddComponent(t));
-			}
-		}
-		return owner;
 	}
 }

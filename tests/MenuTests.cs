@@ -8,51 +8,22 @@ public class MenuTests : GameTest
 {
 	static readonly Color Highlight = new Color(1f, 0.8f, 0f, 1f);
 
-	static void Press(KeyCode key)
-	{
-		EngineHost.SetKey(key, true);
-		EngineHost.Frame();
-		EngineHost.SetKey(key, false);
-		EngineHost.Frame();
-	}
-
 	static T Hidden<T>() where T : Component
 	{
-		GameObject go = new GameObject(typeof(T).Name);
-		go.SetActive(false);
-		return Rig.Add<T>(go.transform);
+		return Rig.Script<T>(typeof(T).Name);
 	}
 
 	/// <summary>
-	/// The dungeon scene plus what the pause menu reaches that the rig leaves out.
-	/// </summary>
-	static Hero BuildScene()
-	{
-		Hero hero = Rig.BuildDungeon();
-		hero.ui.playerColumnManager = Hidden<PlayerColumnManager>();
-		hero.ui.heroEquipmentTextFadeOut = Hidden<HeroEquipmentTextFadeOut>();
-		hero.ui.tutorial = Hidden<Tutorial>();
-		hero.inputAxisHelper = Rig.Add<HeroInputAxisHelper>(hero);
-		hero.inputAxisHelper.hero = hero;
-		hero.ui.massiveGui.alert = Hidden<MassiveGuiAlert>();
-		hero.ui.heroEquipmentText = Hidden<HeroEquipmentText>().gameObject;
-		hero.ui.heroEquipmentText.AddComponent<GUIText>();
-		new GameObject("AutomaticDeviceSelectionManager").AddComponent<AutomaticDeviceSelectionManager>();
-		new GameObject("Main Camera").AddComponent<Camera>().tag = "MainCamera";
-		return hero;
-	}
-
-	/// <summary>
-	/// No room is generated here (its prefabs are art): the overlay is lifted as RevealRoom does.
+	/// The overlay is lifted as RevealRoom does.
 	/// </summary>
 	static Hero Dungeon()
 	{
-		return Reveal(BuildScene());
+		return Reveal(Rig.BuildDungeon());
 	}
 
 	static Hero Reveal(Hero hero)
 	{
-		hero.levelCreator.CancelInvoke("CreateNewLevel");
+		Rig.WithoutRoom(hero);
 		EngineHost.Frame();
 		hero.ui.bigBlackScreenOverlay.HideOverlay(hero);
 		EngineHost.RunFor(0.6f);
@@ -207,7 +178,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void J4_NewGameAndQuickRestartDeleteTheRunSaveAndReloadTheDungeon()
 	{
-		EngineHost.RegisterScene("Dungeon-Day14", () => BuildScene());
+		EngineHost.RegisterScene("Dungeon-Day14", () => Rig.BuildDungeon());
 		EngineHost.LoadScene("Dungeon-Day14");
 		Hero hero = Reveal(Hero.GetHero());
 		SettingsManager.Global.SaveSettings();
@@ -223,7 +194,7 @@ public class MenuTests : GameTest
 		Assert.NotSame(hero, Hero.GetHero());
 
 		hero = Hero.GetHero();
-		hero.levelCreator.CancelInvoke("CreateNewLevel");
+		Rig.WithoutRoom(hero);
 		EngineHost.Frame();
 		YouHaveDied death = hero.ui.youHaveDied;
 		death.hero = hero;
@@ -355,7 +326,7 @@ public class MenuTests : GameTest
 			fps.fpsCounter = new GameObject("FpsCounter").AddComponent<FpsCounter>();
 			fps.fpsCounter.text = fps.fpsCounter.gameObject.AddComponent<UnityEngine.UI.Text>();
 			fpsObj.SetActive(true);
-			Hero hero = BuildScene();
+			Hero hero = Rig.BuildDungeon();
 			hero.ui.fontSizeHelper = new GameObject("FontSizeHelper").AddComponent<FontSizeHelper>();
 			hero.ui.fontSizeHelper.hero = hero;
 			GameObject terminalObj = new GameObject("VsyncTerminal");

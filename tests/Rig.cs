@@ -31,6 +31,9 @@ public static class Rig
 		hero.vibrator.hero = hero;
 		foreach (Type t in new Type[] { typeof(HeroIsFlinching), typeof(HeroIsStunned), typeof(ScreenIsShaking), typeof(ObjectIsFlipping) })
 			Fill((Behaviour)hero.gameObject.AddComponent(t), true).enabled = false;
+		hero.GetComponent<HeroIsFlinching>().hero = hero;
+		hero.inputAxisHelper = Add<HeroInputAxisHelper>(hero);
+		hero.inputAxisHelper.hero = hero;
 		hero.reviveTrigger.SetActive(false);
 		Axe axe = Script<Axe>("Axe", null, null);
 		axe.transform.parent = hero.transform;
@@ -43,6 +46,7 @@ public static class Rig
 
 		Script<Game>("Game", null, scene);
 		Script<PlayerPrefsManager>("PlayerPrefsManager", null, scene);
+		Script<AutomaticDeviceSelectionManager>("AutomaticDeviceSelectionManager", null, scene);
 		GameInfo gameInfo = Script<GameInfo>("GameInfo", null, scene);
 		gameInfo.PlayerInputTypes.Add(LocalCoopSetupInputType.Keyboard);
 		gameInfo.totalPlayers = 1;
@@ -72,6 +76,17 @@ public static class Rig
 		ui.heroCollectablesInstructions.enabled = false;
 		ui.bigBlackScreenOverlay = Script<BigBlackScreenOverlay>("BigBlackScreenOverlay", null, null);
 		ui.collectablesText = Script<HeroCollectablesText>("HeroCollectablesText", null, scene);
+		ui.collectablesText.instructionsText.gameObject.AddComponent<GUITexture>();
+		ui.homeTownManager = Script<HomeTownManager>("HomeTownManager", null, scene);
+		ui.fontManager = Add<FontManager>(ui);
+		ui.playerColumnManager = Script<PlayerColumnManager>("PlayerColumnManager");
+		ui.tutorial = Script<Tutorial>("Tutorial");
+		ui.tutorial.ui = ui;
+		ui.heroEquipmentText.SetActive(false);
+		ui.heroEquipmentText.AddComponent<GUIText>();
+		Fill(ui.heroEquipmentText.AddComponent<HeroEquipmentText>(), true);
+		ui.heroEquipmentTextFadeOut = Fill(ui.heroEquipmentText.AddComponent<HeroEquipmentTextFadeOut>(), true);
+		ui.heroEquipmentTextFadeOut.enabled = false;
 		Fill(ui.heroHealthText.AddComponent<HeroHealthText>(), true);
 		ui.highScoresGUI = Script<HighScoresGUI>("HighScoresGUI", null, null);
 		ui.poolManager = Script<PoolManager>("PoolManager", null, scene);
@@ -121,6 +136,8 @@ public static class Rig
 		massiveGui.rightPanel.canvasTextRectTransform.gameObject.AddComponent<UnityEngine.UI.Text>();
 		massiveGui.breadcrumbTrail = Script<MassiveGuiBreadcrumbTrail>("MassiveGuiBreadcrumbTrail", null, null);
 		massiveGui.breadcrumbTrail.massiveGui = massiveGui;
+		massiveGui.alert = Script<MassiveGuiAlert>("MassiveGuiAlert", null, null);
+		massiveGui.alert.transform.parent = massiveGui.transform;
 		ui.massiveGui = massiveGui;
 
 		foreach (GameObject go in scene) go.SetActive(true);
@@ -128,9 +145,22 @@ public static class Rig
 	}
 
 	/// <summary>
+	/// No room is generated (its prefabs are art): an empty one, filled as a scene object is, stands
+	/// in as the current room.
+	/// </summary>
+	public static LevelCreatorRoom WithoutRoom(Hero hero)
+	{
+		hero.levelCreator.CancelInvoke("CreateNewLevel");
+		LevelCreatorRoom room = Fill(new GameObject("Room").AddComponent<LevelCreatorRoom>(), true);
+		room.gameObject.AddComponent<AudioSource>();
+		hero.levelCreator.currentLevelContainer = room.gameObject;
+		return room;
+	}
+
+	/// <summary>
 	/// A scene object holding one game script, inactive until the scene is activated (when listed).
 	/// </summary>
-	static T Script<T>(string name, string tag, List<GameObject> scene, bool placeholders = true) where T : Component
+	public static T Script<T>(string name, string tag = null, List<GameObject> scene = null, bool placeholders = true) where T : Component
 	{
 		GameObject go = new GameObject(name);
 		if (tag != null) go.tag = tag;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,18 +10,7 @@ public class ScoreTests : GameTest
 	{
 		MyUI ui = hero.ui;
 		ui.youHaveDied.gameObject.tag = "YouHaveDied";
-		ui.combatLog.gameObject.SetActive(false);
-		Blanks(ui.youHaveDied);
-		if (ui.punisher == null) ui.punisher = new GameObject("Punisher").AddComponent<Punisher>();
-		if (hero.inputAxisHelper == null)
-		{
-			hero.inputAxisHelper = hero.gameObject.AddComponent<HeroInputAxisHelper>();
-			hero.inputAxisHelper.hero = hero;
-		}
-		if (hero.GetComponent<HeroIsFlinching>().hero == null) hero.GetComponent<HeroIsFlinching>().hero = hero;
-
 		HighScoresGUI gui = ui.highScoresGUI;
-		Blanks(gui);
 		gui.gameObject.AddComponent<AudioSource>();
 		gui.highScoreLists = new HighScoreList[10];
 		gui.rowToHighlight = -1;
@@ -30,37 +18,7 @@ public class ScoreTests : GameTest
 		GameObject row = new GameObject("Row1");
 		row.transform.parent = gui.rowsContainer.transform;
 		row.AddComponent<GUIText>();
-		gui.highScoreRows.Add(row.AddComponent<HighScoreRow>());
-		Blanks(gui.highScoreRows[0]);
-	}
-
-	// What a scene gives a script's empty fields: empty strings and lists, serialized classes, blank art/text/sound.
-	static T Blanks<T>(T owner) where T : Component
-	{
-		foreach (FieldInfo f in owner.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			if ((object)f.GetValue(owner) != null || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
-			if (t == typeof(string))
-				f.SetValue(owner, "");
-			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(System.Collections.Generic.List<>))
-				f.SetValue(owner, Activator.CreateInstance(t));
-			else if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && t.Namespace != null && t.Namespace.StartsWith("UnityEngine") && !t.IsAbstract && (!typeof(MonoBehaviour).IsAssignableFrom(t) || t.Namespace == "UnityEngine.UI"))
-			{
-				GameObject go = new GameObject(f.Name);
-				go.transform.parent = owner.transform;
-				f.SetValue(owner, t == typeof(GameObject) ? (object)go : go.AddComponent(t));
-			}
-		}
-		return owner;
-	}
-
-	static void Press(KeyCode key)
-	{
-		EngineHost.SetKey(key, true);
-		EngineHost.Frame();
-		EngineHost.SetKey(key, false);
-		EngineHost.Frame();
+		gui.highScoreRows.Add(Rig.Add<HighScoreRow>(row.transform));
 	}
 
 	static void SaveScore(Hero hero, int kittens, int rooms, int seconds)
@@ -82,7 +40,7 @@ public class ScoreTests : GameTest
 	{
 		Hero hero = Rig.BuildDungeon();
 		WireDeathScreen(hero);
-		hero.levelCreator.CancelInvoke();
+		Rig.WithoutRoom(hero);
 		for (int rooms = 0; rooms <= 10; rooms++)
 			SaveScore(hero, 0, rooms, 100);
 		SaveScore(hero, 1, 42, 600);
@@ -171,16 +129,7 @@ public class ScoreTests : GameTest
 	static void FinishRoom(Hero hero)
 	{
 		LevelCreator lc = hero.levelCreator;
-		lc.CancelInvoke();
-		hero.ui.combatLog.gameObject.SetActive(false);
-		lc.roomToCreate = Blanks(new GameObject("Room").AddComponent<LevelCreatorRoom>());
-		lc.roomToCreate.gameObject.AddComponent<AudioSource>();
-		lc.currentLevelContainer = lc.roomToCreate.gameObject;
-		hero.ui.roomName.AddComponent<GUIText>();
-		Blanks(hero.ui.roomName.AddComponent<RoomNumber>());
-		hero.ui.challengeInfo = Blanks(new GameObject("ChallengeInfo").AddComponent<RoomNumber>());
-		hero.ui.challengeInfo.gameObject.AddComponent<GUIText>();
-		hero.ui.newCanvas = Blanks(new GameObject("NewCanvas").AddComponent<NewCanvas>());
+		lc.roomToCreate = Rig.WithoutRoom(hero);
 		RoomCreator roomCreator = lc.gameObject.AddComponent<RoomCreator>();
 		roomCreator.lc = lc;
 		roomCreator.hero = hero;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,22 +10,9 @@ public class StoryAndHudTests : GameTest
 	/// </summary>
 	static T Make<T>(string name, Transform parent = null, bool active = true) where T : Component
 	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		if (parent != null) go.transform.parent = parent;
-		T c = go.AddComponent<T>();
-		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-		{
-			Type t = f.FieldType;
-			if ((object)f.GetValue(c) != null || t.Namespace == null || !t.Namespace.StartsWith("UnityEngine") || t.IsAbstract) continue;
-			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t) && (!typeof(MonoBehaviour).IsAssignableFrom(t) || t.Namespace == "UnityEngine.UI"))
-			{
-				GameObject child = new GameObject(f.Name);
-				child.transform.parent = go.transform;
-				f.SetValue(c, t == typeof(GameObject) ? (object)child : child.AddComponent(t));
-			}
-		}
-		go.SetActive(active);
+		T c = Rig.Script<T>(name);
+		c.transform.parent = parent;
+		c.gameObject.SetActive(active);
 		return c;
 	}
 
@@ -35,40 +21,23 @@ public class StoryAndHudTests : GameTest
 	/// </summary>
 	static T Prefab<T>(string path) where T : Component
 	{
-		GameObject holder = new GameObject("Prefabs");
-		holder.SetActive(false);
-		T c = Make<T>(path, holder.transform);
+		T c = Rig.Prefab<T>(path);
 		Resources.AddAsset("Prefabs/" + path, c.gameObject);
 		return c;
 	}
 
-	static void Press(KeyCode key)
-	{
-		EngineHost.SetKey(key, true);
-		EngineHost.Frame();
-		EngineHost.SetKey(key, false);
-		EngineHost.Frame();
-	}
-
 	/// <summary>
-	/// The cutscene widgets, the story flags and a main camera, which the dungeon scene holds.
+	/// The cutscene widgets, which the dungeon scene holds; the story pieces stand in an empty room.
 	/// </summary>
 	static Hero BuildStoryScene()
 	{
 		Hero hero = Rig.BuildDungeon();
-		// No room is generated here: the story pieces stand in an empty level.
-		hero.levelCreator.CancelInvoke("CreateNewLevel");
+		Rig.WithoutRoom(hero);
 		hero.levelCreator.enabled = false;
-		hero.gameObject.AddComponent<ObjectIsFlipping>().enabled = false;
-		hero.ui.homeTownManager = Make<HomeTownManager>("HomeTownManager");
-		Camera camera = Make<Camera>("MainCamera", hero.ui.cameraContainer.transform);
-		camera.tag = "MainCamera";
-		hero.ui.cameraContainer.cameras.Add(camera);
 		Cutscene cutscene = Make<Cutscene>("Cutscene");
 		cutscene.rigidbodyJumper = Make<CutsceneRigidbodyJumper>("Jumper");
 		cutscene.enabled = false;
 		hero.ui.cutscene = cutscene;
-		hero.levelCreator.currentLevelContainer = new GameObject("Level");
 		return hero;
 	}
 
@@ -124,12 +93,10 @@ public class StoryAndHudTests : GameTest
 	public void J38_OldManTellsOfTheLaxativeAndHandsItOverThroughHisEvent()
 	{
 		Hero hero = BuildStoryScene();
-		hero.gameObject.AddComponent<BoxCollider2D>();
 		hero.itemGet = Make<HeroItemGet>("ItemGet", hero.transform);
 		hero.itemGet.hero = hero;
 		hero.itemGet.neck = Make<CreatureNeck>("Neck", hero.transform, false);
 		hero.ui.homeTownManager.biggunsNeedsLaxative = true;
-		hero.ui.collectablesText.instructionsText.gameObject.AddComponent<GUITexture>();
 		HeroGotLaxativeCC cc = Prefab<HeroGotLaxativeCC>("HeroGotLaxativeCC");
 		cc.anchor = new GameObject("Anchor");
 		cc.anchor.transform.parent = cc.transform;
@@ -218,12 +185,10 @@ public class StoryAndHudTests : GameTest
 		Hero hero = BuildStoryScene();
 		hero.maxHealth = 10;
 		hero.health = 10;
-		hero.gameObject.AddComponent<BoxCollider2D>();
 		hero.reviveTrigger.AddComponent<BoxCollider2D>();
 		hero.reviveBar = Make<ReviveBar>("ReviveBar", hero.transform, false);
 		hero.gameObject.AddComponent<RevivingAHero>().enabled = false;
 		hero.GetComponent<RevivingAHero>().hero = hero;
-		hero.GetComponent<HeroIsFlinching>().hero = hero;
 		hero.ui.gameInfo.playerNames.Add("Ann");
 		hero.ui.gameInfo.playerNames.Add("Bob");
 		hero.ui.gameInfo.PlayerInputTypes.Add(LocalCoopSetupInputType.Xbox);
@@ -319,11 +284,8 @@ public class StoryAndHudTests : GameTest
 
 	static Tutorial MakeTutorial(Hero hero)
 	{
-		Tutorial tutorial = Make<Tutorial>("Tutorial", null, false);
-		tutorial.ui = hero.ui;
-		hero.ui.tutorial = tutorial;
-		tutorial.gameObject.SetActive(true);
-		return tutorial;
+		hero.ui.tutorial.gameObject.SetActive(true);
+		return hero.ui.tutorial;
 	}
 
 	[Fact]
@@ -381,7 +343,6 @@ public class StoryAndHudTests : GameTest
 		hero.timeElapsedFromPreviousSavedGame = 3600f;
 		CombatLog combatLog = hero.ui.combatLog;
 		combatLog.iconGroupPrefab = Prefab<CombatLogIconGroup>("CombatLogIconGroup").gameObject;
-		combatLog.gameObject.SetActive(false);
 		CombatLogController controller = Make<CombatLogController>("CombatLogController");
 		controller.combatLog = combatLog;
 		EngineHost.Frame();
@@ -468,10 +429,6 @@ public class StoryAndHudTests : GameTest
 		hero.maxHealth = 100;
 		EngineHost.Frame();
 		MassiveGui massiveGui = hero.ui.massiveGui;
-		massiveGui.alert = Make<MassiveGuiAlert>("MassiveGuiAlert", massiveGui.transform, false);
-		hero.ui.heroEquipmentText.SetActive(false);
-		hero.inputAxisHelper = hero.gameObject.AddComponent<HeroInputAxisHelper>();
-		hero.inputAxisHelper.enabled = false;
 		MassiveGuiPanelItem cheat = massiveGui.leftPanel.CreateItem("Max Health Up", "#ffffff", "", null, massiveGui.mainCat);
 		cheat.action = MassiveGuiPanelItemAction.MaxHealthUp;
 		massiveGui.mainCat.SetAsCurrentCategory();

@@ -166,12 +166,12 @@ public class WorldTests : GameTest
 		Vector3 shut = block.transform.parent.position;
 		hero.OnTriggerEnter2D(block.GetComponent<Collider2D>());
 		Assert.True(hero.interactionText.gameObject.activeSelf);
-		PressInteract();
+		Press(KeyCode.E);
 		Assert.Equal(0, hero.smallKeys);
 		Assert.False(block.GetComponent<Collider2D>().enabled);
 		LockedBlockTrigger second = Place<LockedBlockTrigger>(LockedBlock());
 		hero.OnTriggerEnter2D(second.GetComponent<Collider2D>());
-		PressInteract();
+		Press(KeyCode.E);
 		Assert.True(second.GetComponent<Collider2D>().enabled);
 		string log = RunLogged(1.5f);
 		Assert.Equal(shut.y + 2.66f, block.transform.parent.position.y, 3);
@@ -220,14 +220,6 @@ public class WorldTests : GameTest
 		return UnityEngine.Object.Instantiate(prefab.gameObject).GetComponentInChildren<T>();
 	}
 
-	static void PressInteract()
-	{
-		EngineHost.SetKey(KeyCode.E, true);
-		EngineHost.Frame();
-		EngineHost.SetKey(KeyCode.E, false);
-		EngineHost.Frame();
-	}
-
 	/// <summary>
 	/// A locked block: the door, and under it the trigger that takes the key.
 	/// </summary>
@@ -266,7 +258,8 @@ public class WorldTests : GameTest
 		OldMan1 oldMan = Rig.Prefab<OldMan1>("OldMan1");
 		Rig.Add<ObjectIsFlipping>(oldMan).enabled = false;
 		Rig.Add<ObjectAlwaysFacesHero>(oldMan);
-		oldMan.conversation = Rig.Prefab<Conversation>("Conversation");
+		oldMan.conversation = Rig.Prefab<Conversation>("Conversation", false);
+		oldMan.conversation.speechBubblePrefab = Rig.Prefab<UnityEngine.UI.Text>("SpeechBubble").gameObject;
 		oldMan.conversation.gameObject.AddComponent<CircleCollider2D>();
 		oldMan.conversation.transform.parent = oldMan.transform;
 		CollectSouls collect = Rig.Add<CollectSouls>(oldMan.conversation);
