@@ -217,10 +217,14 @@ public class GameplayTests : GameTest
 		Assert.Equal(loot.rarity, loot.attributes.Count);
 		Assert.Equal(LanguageManager.GetString("Rarity_Fabled"), loot.GetFinalName());
 
-		chest.Open();
+		hero.OnTriggerEnter2D(go.AddComponent<BoxCollider2D>());
+		Press(hero.input.interact.keyboardKeyCode);
 		Assert.Equal(1, hero.stats.treasureChestsOpened);
-		TreasureChest.InitLootForHero(chest, chest.loot, hero, Hero.AutoEquipBetterLoot());
-		Axe axe = chest.loot.GetComponent<Axe>();
+		EngineHost.RunFor(2f);
+		GameObject taken = chest.loot;
+		Press(hero.input.interact.keyboardKeyCode);
+		Assert.Null(chest.loot);
+		Axe axe = taken.GetComponent<Axe>();
 		Assert.Same(axe, hero.inventory.equippedItem);
 		Assert.Equal(2, hero.inventory.items.Count);
 		Assert.Same(axe, hero.inventory.items[0]);

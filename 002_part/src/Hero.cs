@@ -215,7 +215,7 @@ public class Hero : MonoBehaviour
 	{
 		Hero fallenHero = coll.GetComponentInParent<Hero>();
 		if (coll.GetComponent<Shrine>() || coll.GetComponent<ElevatorButtonPanel>() || coll.GetComponent<LevelUpStatue>() || coll.GetComponent<LevelUpVial>()
-			|| coll.GetComponent<ControllerSetup>() || coll.GetComponent<LockedBlockTrigger>() || coll.GetComponent<VsyncTerminal>() || (fallenHero != null && coll.gameObject == fallenHero.reviveTrigger))
+			|| coll.GetComponent<ControllerSetup>() || coll.GetComponent<LockedBlockTrigger>() || coll.GetComponent<VsyncTerminal>() || coll.GetComponent<TreasureChest>() || (fallenHero != null && coll.gameObject == fallenHero.reviveTrigger))
 		{
 			interaction = coll;
 			interactionText.gameObject.SetActive(true);
@@ -275,6 +275,21 @@ public class Hero : MonoBehaviour
 		else if (target.GetComponent<VsyncTerminal>())
 		{
 			target.GetComponent<VsyncTerminal>().ToggleVsync();
+		}
+		else if (target.GetComponent<TreasureChest>())
+		{
+			// The first press opens the chest; once open, a press takes the loot and closes it.
+			TreasureChest chest = target.GetComponent<TreasureChest>();
+			if (chest.state == TreasureChestState.Closed)
+			{
+				chest.Open();
+			}
+			else if (chest.state == TreasureChestState.Open && chest.loot != null)
+			{
+				TreasureChest.InitLootForHero(chest, chest.loot, this, AutoEquipBetterLoot());
+				chest.loot = null;
+				chest.Close();
+			}
 		}
 		else
 		{
