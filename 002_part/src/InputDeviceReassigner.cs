@@ -54,7 +54,6 @@ public class InputDeviceReassigner : MonoBehaviour
 		{
 			hero.ui.gameInfo.playerJoystickKeycodes[playerIndex].inputDevice = device;
 		}
-		Debug.Log("Player " + hero.player.number + " now uses " + device.Name);
 		Close();
 	}
 

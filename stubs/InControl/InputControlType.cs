@@ -3,7 +3,6 @@ namespace InControl
 {
 	public enum InputControlType
 	{
-		None,
 		LeftStickUp,
 		LeftStickDown,
 		LeftStickLeft,

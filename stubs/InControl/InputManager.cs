@@ -20,14 +20,6 @@ namespace InControl
 				ActiveDevice = device;
 		}
 
-		// Host side: unplug a device.
-		public static void DetachDevice(InputDevice device)
-		{
-			devices.Remove(device);
-			if (ActiveDevice == device)
-				ActiveDevice = devices.Count > 0 ? devices[0] : null;
-		}
-
 		// Host side, once at the start of each frame (as the engine's input is): values set since
 		// the last call take effect, and WasPressed / WasReleased hold for this one frame.
 		public static void UpdateDevices()

@@ -4,7 +4,6 @@ namespace Steamworks
 	public struct LeaderboardScoreUploaded_t
 	{
 		public byte m_bSuccess;
-		public SteamLeaderboard_t m_hSteamLeaderboard;
 		public int m_nScore;
 	}
 }

@@ -3,6 +3,5 @@ namespace Steamworks
 {
 	public struct SteamLeaderboard_t
 	{
-		public ulong m_SteamLeaderboard;
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static int targetFrameRate = -1;
 		public static bool isShowingSplashScreen;
-		public static int loadedLevel { get; internal set; } = -1;
 		public static string loadedLevelName { get; internal set; } = "";
 
 		// From the setting UNITY_PERSISTENT_DATA_PATH (or EngineHost.SetDataPath), else ./data.

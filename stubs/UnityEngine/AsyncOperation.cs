@@ -5,17 +5,5 @@ namespace UnityEngine
 	public class AsyncOperation
 	{
 		public bool allowSceneActivation = true;
-
-		public bool isDone { get; private set; }
-
-		public float progress
-		{
-			get { return isDone ? 1f : 0.9f; }
-		}
-
-		internal void Finish()
-		{
-			isDone = true;
-		}
 	}
 }

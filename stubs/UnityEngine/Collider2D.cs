@@ -11,23 +11,13 @@ namespace UnityEngine
 	{
 		public Vector2 offset { get; set; }
 		public PhysicsMaterial2D sharedMaterial { get; set; }
-
-		public virtual Bounds bounds
-		{
-			get { return new Bounds(transform.TransformPoint(offset), Vector3.zero); }
-		}
-
-		public virtual bool OverlapPoint(Vector2 point)
-		{
-			return false;
-		}
 	}
 
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size { get; set; } = new Vector2(1f, 1f);
 
-		public override Bounds bounds
+		public Bounds bounds
 		{
 			get
 			{
@@ -36,7 +26,7 @@ namespace UnityEngine
 			}
 		}
 
-		public override bool OverlapPoint(Vector2 point)
+		public bool OverlapPoint(Vector2 point)
 		{
 			Bounds b = bounds;
 			return enabled && point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
@@ -56,12 +46,12 @@ namespace UnityEngine
 			}
 		}
 
-		public override Bounds bounds
+		public Bounds bounds
 		{
 			get { return new Bounds(transform.TransformPoint(offset), new Vector3(worldRadius * 2f, worldRadius * 2f, 0f)); }
 		}
 
-		public override bool OverlapPoint(Vector2 point)
+		public bool OverlapPoint(Vector2 point)
 		{
 			return enabled && Vector2.Distance(point, transform.TransformPoint(offset)) <= worldRadius;
 		}
@@ -76,7 +66,6 @@ namespace UnityEngine
 	{
 		public Collider2D collider { get; set; }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	public class Joint2D : Behaviour

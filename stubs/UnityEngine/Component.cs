@@ -24,17 +24,6 @@ namespace UnityEngine
 			set { owner.name = value; }
 		}
 
-		public string tag
-		{
-			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return owner.CompareTag(tag);
-		}
-
 		public T GetComponent<T>()
 		{
 			return owner.GetComponent<T>();
@@ -70,29 +59,9 @@ namespace UnityEngine
 			return owner.GetComponentsInChildren(type);
 		}
 
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return owner.GetComponentsInChildren(type, includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			owner.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			owner.SendMessage(methodName, value);
-		}
-
 		public void BroadcastMessage(string methodName)
 		{
 			owner.BroadcastMessage(methodName);
-		}
-
-		public void BroadcastMessage(string methodName, object value)
-		{
-			owner.BroadcastMessage(methodName, value);
 		}
 	}
 }

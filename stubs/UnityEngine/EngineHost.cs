@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's player loop: the host side that the start program and the tests drive.
-//
+
 // EngineHost (what a player build does, here by hand):
 //   RegisterScene(name, build)   a scene = a builder that makes its objects; index = registration order.
 //   LoadScene(name | index)      loads a scene now (the first one); the game's own loads happen at a frame's end.
@@ -8,8 +8,7 @@
 //   RunFrames(n[, dt]), RunFor(seconds[, dt])  many frames; they stop once the game asked to quit.
 //   quitRequested                set by Application.Quit.
 //   lastRequestedScene, lastSceneNotInBuild   the last scene the game asked for / one that no one registered.
-//   SetKey, SetMouseButton, SetMousePosition, SetAxis, SetTouches   input for the coming frames
-//                                (GetKeyDown/Up see the change for one frame).
+//   SetKey, SetTouches           input for the coming frames (GetKeyDown/Up see the change for one frame).
 //   SetDataPath(path)            Application.persistentDataPath (PlayerPrefs reload from there).
 //   SetRandomSeed(seed)          seeds UnityEngine.Random.
 //   Shutdown()                   OnApplicationQuit to every script, then PlayerPrefs.Save(), as a player quits.
@@ -70,7 +69,6 @@ namespace UnityEngine
 			quitRequested = false;
 			lastRequestedScene = null;
 			lastSceneNotInBuild = null;
-			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
 			Time.Reset();
 			Input.Reset();
@@ -118,11 +116,9 @@ namespace UnityEngine
 			if (pendingScene >= 0 && (pendingOperation == null || pendingOperation.allowSceneActivation))
 			{
 				int index = pendingScene;
-				AsyncOperation op = pendingOperation;
 				pendingScene = -1;
 				pendingOperation = null;
 				LoadNow(index);
-				if (op != null) op.Finish();
 			}
 		}
 
@@ -147,21 +143,6 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool down)
 		{
 			Input.SetKey(key, down);
-		}
-
-		public static void SetMouseButton(int button, bool down)
-		{
-			Input.SetKey(KeyCode.Mouse0 + button, down);
-		}
-
-		public static void SetMousePosition(Vector3 position)
-		{
-			Input.mousePosition = position;
-		}
-
-		public static void SetAxis(string axisName, float value)
-		{
-			Input.SetAxis(axisName, value);
 		}
 
 		public static void SetTouches(params Touch[] touches)
@@ -530,7 +511,6 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && (object)go.transform.parentTransform == null && !go.keepOnLoad) DestroyNow(go);
 			destroys.RemoveAll(d => d.target.destroyed);
-			Application.loadedLevel = index;
 			Application.loadedLevelName = sceneNames[index];
 			Time.timeSinceLevelLoad = 0f;
 			sceneBuilders[index]();

@@ -12,7 +12,7 @@ namespace UnityEngine
 
 	public enum TextAlignment
 	{
-		Left, Center, Right
+		Left
 	}
 
 	// Nothing is drawn. Placement follows the legacy GUI: the transform's x/y are viewport

@@ -10,21 +10,15 @@ namespace UnityEngine
 		static HashSet<KeyCode> current = new HashSet<KeyCode>();
 		static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 		static HashSet<KeyCode> released = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
 		static bool resetThisFrame;
 
-		public static Vector3 mousePosition { get; internal set; }
+		public static Vector3 mousePosition { get; }
 
 		internal static void SetKey(KeyCode key, bool down)
 		{
 			if (down) held.Add(key);
 			else held.Remove(key);
-		}
-
-		internal static void SetAxis(string axisName, float value)
-		{
-			axes[axisName] = value;
 		}
 
 		internal static void SetTouches(Touch[] touches)
@@ -49,9 +43,7 @@ namespace UnityEngine
 			current.Clear();
 			pressed.Clear();
 			released.Clear();
-			axes.Clear();
 			touchList = new Touch[0];
-			mousePosition = Vector3.zero;
 			resetThisFrame = false;
 		}
 
@@ -84,8 +76,7 @@ namespace UnityEngine
 
 		public static float GetAxis(string axisName)
 		{
-			float value;
-			return !resetThisFrame && axes.TryGetValue(axisName, out value) ? value : 0f;
+			return 0f;
 		}
 
 		public static float GetAxisRaw(string axisName)

@@ -1,8 +1,8 @@
 // Stand-in for UnityEngine.MonoBehaviour (Unity engine, not available here).
-// It declares no Awake/Start/Update...: the engine finds those by reflection on the real type.
 
 namespace UnityEngine
 {
+	// It declares no Awake/Start/Update...: the engine finds those by reflection on the real type.
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string methodName, float time)

@@ -17,11 +17,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return instanceId;
-		}
-
 		public override string ToString()
 		{
 			return name + " (" + GetType().FullName + ")";
@@ -93,16 +88,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			return (T)EngineHost.Clone(original, true, position, rotation);
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return EngineHost.Clone(original, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return EngineHost.Clone(original, true, position, rotation);
 		}
 
 		public static Object FindObjectOfType(Type type)

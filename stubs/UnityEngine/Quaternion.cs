@@ -62,7 +62,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Normalize(ex), Normalize(ey), Normalize(ez));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Normalize(double radians)

@@ -6,9 +6,7 @@ namespace UnityEngine
 	{
 		Began,
 		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Stationary
 	}
 
 	public struct Touch

@@ -51,7 +51,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles
 		{
 			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 up

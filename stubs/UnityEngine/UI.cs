@@ -31,7 +31,6 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 		public float lineSpacing { get; set; } = 1f;
 	}
 

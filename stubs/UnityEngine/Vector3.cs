@@ -29,11 +29,6 @@ namespace UnityEngine
 			get { return new Vector3(0f, 0f, 0f); }
 		}
 
-		public static Vector3 one
-		{
-			get { return new Vector3(1f, 1f, 1f); }
-		}
-
 		public float magnitude
 		{
 			get { return (float)Math.Sqrt(x * x + y * y + z * z); }
@@ -121,11 +116,6 @@ namespace UnityEngine
 		}
 
 		public static Vector3 operator *(Vector3 a, float d)
-		{
-			return new Vector3(a.x * d, a.y * d, a.z * d);
-		}
-
-		public static Vector3 operator *(float d, Vector3 a)
 		{
 			return new Vector3(a.x * d, a.y * d, a.z * d);
 		}
