@@ -159,8 +159,8 @@ public class StoryAndHudTests : GameTest
 		Assert.Equal(LanguageManager.GetString("Esmerelda_SacrificeAKittenForPlus10MaxHealth"), catLady.conversation.sentences[2].words);
 
 		GameObject firstKitten = basket.topRowKittens[3];
-		basket.SacrificeKitten(hero);
-		EngineHost.Frame();
+		hero.OnTriggerEnter2D(basket.gameObject.AddComponent<BoxCollider2D>());
+		Press(hero.input.interact.keyboardKeyCode);
 		Assert.True(firstKitten == null);
 		Assert.Equal(3, basket.topRowKittens.Count);
 		Assert.Equal(1, hero.kittensSacrificed);

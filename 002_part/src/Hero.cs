@@ -215,7 +215,7 @@ public class Hero : MonoBehaviour
 	{
 		Hero fallenHero = coll.GetComponentInParent<Hero>();
 		if (coll.GetComponent<Shrine>() || coll.GetComponent<ElevatorButtonPanel>() || coll.GetComponent<LevelUpStatue>() || coll.GetComponent<LevelUpVial>()
-			|| coll.GetComponent<ControllerSetup>() || coll.GetComponent<LockedBlockTrigger>() || coll.GetComponent<VsyncTerminal>() || coll.GetComponent<TreasureChest>() || (fallenHero != null && coll.gameObject == fallenHero.reviveTrigger))
+			|| coll.GetComponent<ControllerSetup>() || coll.GetComponent<LockedBlockTrigger>() || coll.GetComponent<VsyncTerminal>() || coll.GetComponent<TreasureChest>() || coll.GetComponent<PixelKittenBasket>() || (fallenHero != null && coll.gameObject == fallenHero.reviveTrigger))
 		{
 			interaction = coll;
 			interactionText.gameObject.SetActive(true);
@@ -290,6 +290,10 @@ public class Hero : MonoBehaviour
 				chest.loot = null;
 				chest.Close();
 			}
+		}
+		else if (target.GetComponent<PixelKittenBasket>())
+		{
+			target.GetComponent<PixelKittenBasket>().SacrificeKitten(this);
 		}
 		else
 		{

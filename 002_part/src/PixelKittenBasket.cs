@@ -33,7 +33,7 @@ public class PixelKittenBasket : MonoBehaviour
 	}
 
 	/// <summary>
-	/// No code in the project calls this yet; it is the sacrifice the cat lady's lines describe.
+	/// The hero's Interact press at the basket; the sacrifice the cat lady's lines describe.
 	/// </summary>
 	public void SacrificeKitten(Hero sacrificingHero)
 	{
