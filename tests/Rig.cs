@@ -80,6 +80,7 @@ public static class Rig
 		ui.homeTownManager = Script<HomeTownManager>("HomeTownManager", null, scene);
 		ui.fontManager = Add<FontManager>(ui);
 		ui.playerColumnManager = Script<PlayerColumnManager>("PlayerColumnManager");
+		ui.achievementHelper = Script<AchievementHelper>("AchievementHelper", null, scene).gameObject;
 		ui.tutorial = Script<Tutorial>("Tutorial");
 		ui.tutorial.ui = ui;
 		ui.heroEquipmentText.SetActive(false);

@@ -146,7 +146,6 @@ public class ScoreTests : GameTest
 		steam.AddComponent<SteamManager>();
 		Hero hero = Rig.BuildDungeon();
 		Assert.Equal(steam, hero.ui.steamManager);
-		hero.ui.achievementHelper = new GameObject("AchievementHelper");
 		LeaderboardSubmissionHelper helper = new GameObject("LeaderboardSubmissionHelper").AddComponent<LeaderboardSubmissionHelper>();
 		EngineHost.Frame();
 		Assert.Equal("LeaderboardSubmissionHelper", helper.gameObject.tag);
@@ -173,18 +172,21 @@ public class ScoreTests : GameTest
 	}
 
 	[Fact]
-	public void J17_EarnedLocalAchievementIsSavedAndReadBackAfterRestart()
+	public void J17_AchievementMessageReachesItsReceiverIsSavedAndReadBackAfterRestart()
 	{
 		LocalAchievementManager manager = BuildLocalAchievements();
-		manager.EarnAchievement("Hydra Slayer");
+		Hero hero = Rig.BuildDungeon();
+		Resources.AddAsset("Prefabs/Heart", Rig.Prefab<Heart>("Heart").gameObject);
+		hero.health = 1;
+		HealHero.GiveSuperHeart(hero);
 		Assert.Equal(1, manager.GetNumberOfAchievementsEarned());
 		Assert.Single(Directory.GetFiles(dataFolder, "LocalAchievements.*"));
-		double earnedAt = manager.GetAchievement("Hydra Slayer").timeAchieved;
+		double earnedAt = manager.GetAchievement("Heal Please").timeAchieved;
 		Assert.True(Math.Abs(LocalAchievementManager.GetUnixTimestampFromDateTime(DateTime.Now) - earnedAt) < 60);
 
 		Restart();
 		manager = BuildLocalAchievements();
-		Assert.Equal(earnedAt, manager.GetAchievement("Hydra Slayer").timeAchieved);
+		Assert.Equal(earnedAt, manager.GetAchievement("Heal Please").timeAchieved);
 		Assert.Equal(0, manager.GetAchievement("Room 10").timeAchieved);
 		Assert.Equal(1, manager.GetNumberOfAchievementsEarned());
 	}
@@ -197,7 +199,7 @@ public class ScoreTests : GameTest
 		go.SetActive(false);
 		LocalAchievementManager manager = go.AddComponent<LocalAchievementManager>();
 		manager.achievements.Add(new LocalAchievement { title = "Room 10" });
-		manager.achievements.Add(new LocalAchievement { title = "Hydra Slayer" });
+		manager.achievements.Add(new LocalAchievement { title = "Heal Please" });
 		go.SetActive(true);
 		return LocalAchievementManager.Get();
 	}
