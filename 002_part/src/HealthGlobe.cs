@@ -49,14 +49,8 @@ public class HealthGlobe : MonoBehaviour
 		{
 			// A tenth of max health rounded up, never more than is missing: max 100 heals up to 10.
 			int amount = Mathf.Min(Mathf.CeilToInt(h.maxHealth * 0.1f), h.maxHealth - h.health);
-			if (h.isAlive && amount > 0)
+			if (h.isAlive && Heart.RestoreHealth(h, amount))
 			{
-				h.health += amount;
-				h.stats.healthRecovered += amount;
-				h.heartSparkles.Emit(20);
-				h.heartGradient.gameObject.SetActive(false);
-				h.heartGradient.gameObject.SetActive(true);
-				FloatingText.CreateFloatingText(h.transform.position, "+" + amount + " " + LanguageManager.GetString("Passive_Health"), FloatingText.HeartColor, FloatingText.HealthReceivedFontSize, h);
 				h.ui.combatLog.AddEntryWithTextures("A <color=" + fontColor + ">health globe</color> restored <color=" + Heart.healingFontColor + ">" + amount + " health</color>.", h.ui.combatLog.healthGlobeTexture, h.ui.combatLog.plusTexture, h.ui.combatLog.heartTexture);
 			}
 		}

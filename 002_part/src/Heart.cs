@@ -73,8 +73,18 @@ public class Heart : MonoBehaviour
 
 	public void HealHero(Hero h, int amount)
 	{
+		if (RestoreHealth(h, amount))
+			h.ui.combatLog.AddEntryWithTextures("You picked up a <color=" + fontColor + ">heart</color> and recovered <color=" + healingFontColor + ">" + amount + " health</color>.", h.ui.combatLog.heartTexture, h.ui.combatLog.plusTexture, h.ui.combatLog.heartTexture);
+	}
+
+	/// <summary>
+	/// Heals with the sparkles, the gradient and the floating text that hearts and health globes
+	/// share; false, and nothing shown, when there is nothing to heal.
+	/// </summary>
+	public static bool RestoreHealth(Hero h, int amount)
+	{
 		if (amount <= 0)
-			return;
+			return false;
 
 		h.health += amount;
 		h.stats.healthRecovered += amount;
@@ -83,6 +93,6 @@ public class Heart : MonoBehaviour
 		h.heartGradient.gameObject.SetActive(false);
 		h.heartGradient.gameObject.SetActive(true);
 		FloatingText.CreateFloatingText(h.transform.position, "+" + amount + " " + LanguageManager.GetString("Passive_Health"), FloatingText.HeartColor, FloatingText.HealthReceivedFontSize, h);
-		h.ui.combatLog.AddEntryWithTextures("You picked up a <color=" + fontColor + ">heart</color> and recovered <color=" + healingFontColor + ">" + amount + " health</color>.", h.ui.combatLog.heartTexture, h.ui.combatLog.plusTexture, h.ui.combatLog.heartTexture);
+		return true;
 	}
 }
