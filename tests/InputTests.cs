@@ -223,6 +223,8 @@ public class InputTests : GameTest
 		Press(KeyCode.Return);
 
 		InputDevice pad = Pad("Pad 1");
+		EngineHost.Frame();
+		Assert.EndsWith("\nPad 1", setup.connectedGamepads.text);
 		pad.Action1.SetPressed(true);
 		EngineHost.Frame();
 		pad.Action1.SetPressed(false);

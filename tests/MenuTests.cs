@@ -132,7 +132,9 @@ public class MenuTests : GameTest
 		Assert.Null(Object.FindObjectOfType<TitleMenu>());
 
 		EngineHost.LoadScene("Title");
-		Press(KeyCode.S);
+		EngineHost.SetAxis("Mouse ScrollWheel", -0.1f);
+		EngineHost.Frame();
+		EngineHost.SetAxis("Mouse ScrollWheel", 0f);
 		Press(KeyCode.S);
 		Press(KeyCode.Return);
 		Assert.True(EngineHost.quitRequested);

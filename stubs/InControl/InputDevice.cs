@@ -25,12 +25,11 @@ namespace InControl
 			return controls.ContainsKey(type);
 		}
 
-		// A control the device lacks is null.
+		// A control the device lacks is one that is never pressed.
 		public InputControl GetControl(InputControlType type)
 		{
 			InputControl control;
-			controls.TryGetValue(type, out control);
-			return control;
+			return controls.TryGetValue(type, out control) ? control : new InputControl();
 		}
 
 		public InputControl LeftStickUp { get { return GetControl(InputControlType.LeftStickUp); } }

@@ -3,12 +3,12 @@
 // EngineHost (what a player build does, here by hand):
 //   RegisterScene(name, build)   a scene = a builder that makes its objects; index = registration order.
 //   LoadScene(name | index)      loads a scene now (the first one); the game's own loads happen at a frame's end.
-//   Frame(dt = 1/60)             one frame: Start, FixedUpdate, Update, due Invokes, LateUpdate, then
+//   Frame(dt = 1/60)             one frame: Start, FixedUpdate, Update, due Invokes (once each), LateUpdate, then
 //                                deferred Destroys and a requested scene load.
 //   RunFrames(n[, dt]), RunFor(seconds[, dt])  many frames; they stop once the game asked to quit.
 //   quitRequested                set by Application.Quit.
 //   lastRequestedScene, lastSceneNotInBuild   the last scene the game asked for / one that no one registered.
-//   SetKey, SetTouches           input for the coming frames (GetKeyDown/Up see the change for one frame).
+//   SetKey, SetAxis, SetTouches  input for the coming frames (GetKeyDown/Up see the change for one frame).
 //   SetDataPath(path)            Application.persistentDataPath (PlayerPrefs reload from there).
 //   SetRandomSeed(seed)          seeds UnityEngine.Random.
 //   Shutdown()                   OnApplicationQuit to every script, then PlayerPrefs.Save(), as a player quits.
@@ -17,6 +17,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -143,6 +144,11 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool down)
 		{
 			Input.SetKey(key, down);
+		}
+
+		public static void SetAxis(string axisName, float value)
+		{
+			Input.SetAxis(axisName, value);
 		}
 
 		public static void SetTouches(params Touch[] touches)
@@ -310,12 +316,9 @@ namespace UnityEngine
 
 		static void RunInvokes()
 		{
-			while (true)
+			foreach (PendingInvoke next in invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToList())
 			{
-				PendingInvoke next = null;
-				foreach (PendingInvoke i in invokes)
-					if (i.time <= Time.time && (next == null || i.time < next.time)) next = i;
-				if (next == null) return;
+				if (!invokes.Contains(next)) continue;
 				if (next.repeatRate > 0f) next.time += next.repeatRate;
 				else invokes.Remove(next);
 				if (!next.target.destroyed) Call(next.target, FindMethod(next.target.GetType(), next.method, false), null);
@@ -460,6 +463,13 @@ namespace UnityEngine
 		{
 			object mapped;
 			if (value is Object) return map.TryGetValue(value, out mapped) ? mapped : value;
+			if (value is Array)
+			{
+				Array array = (Array)((Array)value).Clone();
+				if (!array.GetType().GetElementType().IsValueType && array.Rank == 1)
+					for (int i = 0; i < array.Length; i++) array.SetValue(Remap(array.GetValue(i), map), i);
+				return array;
+			}
 			if (value != null && value.GetType().IsClass && value.GetType().IsSerializable && value.GetType().Namespace == null)
 			{
 				if (map.TryGetValue(value, out mapped)) return mapped;
@@ -469,13 +479,6 @@ namespace UnityEngine
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						f.SetValue(copy, Remap(f.GetValue(value), map));
 				return copy;
-			}
-			if (value is Array)
-			{
-				Array array = (Array)((Array)value).Clone();
-				if (!array.GetType().GetElementType().IsValueType && array.Rank == 1)
-					for (int i = 0; i < array.Length; i++) array.SetValue(Remap(array.GetValue(i), map), i);
-				return array;
 			}
 			if (value != null && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
 			{

@@ -10,6 +10,7 @@ namespace UnityEngine
 		static HashSet<KeyCode> current = new HashSet<KeyCode>();
 		static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 		static HashSet<KeyCode> released = new HashSet<KeyCode>();
+		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
 		static bool resetThisFrame;
 
@@ -19,6 +20,11 @@ namespace UnityEngine
 		{
 			if (down) held.Add(key);
 			else held.Remove(key);
+		}
+
+		internal static void SetAxis(string axisName, float value)
+		{
+			axes[axisName] = value;
 		}
 
 		internal static void SetTouches(Touch[] touches)
@@ -43,6 +49,7 @@ namespace UnityEngine
 			current.Clear();
 			pressed.Clear();
 			released.Clear();
+			axes.Clear();
 			touchList = new Touch[0];
 			resetThisFrame = false;
 		}
@@ -76,7 +83,8 @@ namespace UnityEngine
 
 		public static float GetAxis(string axisName)
 		{
-			return 0f;
+			float value;
+			return !resetThisFrame && axes.TryGetValue(axisName, out value) ? value : 0f;
 		}
 
 		public static float GetAxisRaw(string axisName)
@@ -121,7 +129,7 @@ namespace UnityEngine
 
 		public static string[] GetJoystickNames()
 		{
-			return new string[0];
+			return InControl.InputManager.devices.ConvertAll(d => d.Name).ToArray();
 		}
 
 		public static void ResetInputAxes()
