@@ -144,31 +144,34 @@ public class DataTests : GameTest
 		Assert.Equal(new[] { false, true, true, false }, new[] { inputLoaded.invertDPadXAxis, inputLoaded.invertDPadYAxis, inputLoaded.invertThumbstickXAxis, inputLoaded.invertThumbstickYAxis });
 	}
 
-	static SettingsManager WakeSettingsManager()
+	static void StartTitle()
 	{
-		GameObject go = new GameObject("SettingsManager");
-		go.SetActive(false);
-		SettingsManager settings = go.AddComponent<SettingsManager>();
-		go.SetActive(true);
-		return settings;
+		EngineHost.RegisterScene("Title", TitleScene.Build);
+		EngineHost.RegisterScene("Dungeon-Day14", () => Rig.BuildDungeon());
+		EngineHost.LoadScene("Title");
 	}
 
 	[Fact]
-	public void J12_SettingsFileIsWrittenAndReadBackOnTheNextRun()
+	public void J12_LanguagePickedInTheDungeonIsSavedAndReadOnTheNextStart()
 	{
-		SavedSettings defaults = WakeSettingsManager().savedSettings;
-		Assert.Equal((Language.Null, false, true, true), (defaults.language, defaults.languageHasBeenSet, defaults.allowBlood, defaults.lockCursorToWindow));
+		Application.systemLanguage = SystemLanguage.German;
+		try
+		{
+			StartTitle();
+			Assert.Equal(Language.German, SettingsManager.Global.savedSettings.language);
+			for (int i = 0; i < 1200 && Application.loadedLevelName != "Dungeon-Day14"; i++)
+				EngineHost.Frame();
+			MassiveGui gui = MenuTests.Reveal(Hero.GetHero()).ui.massiveGui;
+			MenuTests.Confirm(gui, gui.languagesCat.items.Find(i => i.languageToUse == Language.English));
 
-		SettingsManager.Global.savedSettings.language = Language.German;
-		SettingsManager.Global.savedSettings.languageHasBeenSet = true;
-		SettingsManager.Global.savedSettings.allowBlood = false;
-		SettingsManager.Global.savedSettings.lockCursorToWindow = false;
-		SettingsManager.Global.SaveSettings();
-		Assert.Single(Directory.GetFiles(dataFolder, "SavedSettings." + SaveLoad.FileExtension + ".*"));
-
-		Restart();
-		SavedSettings read = WakeSettingsManager().savedSettings;
-		Assert.Equal((Language.German, true, false, false), (read.language, read.languageHasBeenSet, read.allowBlood, read.lockCursorToWindow));
+			Restart();
+			StartTitle();
+			Assert.Equal(Language.English, SettingsManager.Global.savedSettings.language);
+		}
+		finally
+		{
+			Application.systemLanguage = SystemLanguage.English;
+		}
 	}
 
 	[Fact]

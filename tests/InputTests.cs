@@ -124,7 +124,7 @@ public class InputTests : GameTest
 	[Fact]
 	public void J26_LiveRumblesAddUpOnThePadUntilTheyEndAndThePrefStopsThem()
 	{
-		Hero hero = Dungeon();
+		Hero hero = MenuTests.Reveal(Rig.BuildDungeon());
 		InputDevice pad = Pad("Pad");
 		hero.inputDevice = pad;
 		EngineHost.Frame();
@@ -138,7 +138,13 @@ public class InputTests : GameTest
 		EngineHost.RunFor(1f);
 		Assert.Equal(0f, pad.RightMotorVibration);
 
-		PlayerPrefs.SetInt("Hero0_AllowVibration", 0);
+		MassiveGui gui = hero.ui.massiveGui;
+		MenuTests.Confirm(gui, gui.inputOptionsCat.items.Find(i => i.action == MassiveGuiPanelItemAction.AllowVibration));
+		Press(KeyCode.Escape);
+		Press(KeyCode.Escape);
+		Press(KeyCode.Escape);
+		EngineHost.RunFor(0.4f);
+		Assert.Equal(0, PlayerPrefs.GetInt("Hero0_AllowVibration"));
 		hero.vibrator.AddVibration(0.5f, 1f);
 		EngineHost.Frame();
 		Assert.Equal(0f, pad.LeftMotorVibration);

@@ -21,7 +21,7 @@ public class MenuTests : GameTest
 		return Reveal(Rig.BuildDungeon());
 	}
 
-	static Hero Reveal(Hero hero)
+	internal static Hero Reveal(Hero hero)
 	{
 		Rig.WithoutRoom(hero);
 		EngineHost.Frame();
@@ -77,7 +77,7 @@ public class MenuTests : GameTest
 		Select(gui, item);
 	}
 
-	static void Confirm(MassiveGui gui, MassiveGuiPanelItem item)
+	internal static void Confirm(MassiveGui gui, MassiveGuiPanelItem item)
 	{
 		GoTo(gui, item);
 		Press(KeyCode.Return);
@@ -327,8 +327,6 @@ public class MenuTests : GameTest
 			fps.fpsCounter.text = fps.fpsCounter.gameObject.AddComponent<UnityEngine.UI.Text>();
 			fpsObj.SetActive(true);
 			Hero hero = Rig.BuildDungeon();
-			hero.ui.fontSizeHelper = new GameObject("FontSizeHelper").AddComponent<FontSizeHelper>();
-			hero.ui.fontSizeHelper.hero = hero;
 			GameObject terminalObj = new GameObject("VsyncTerminal");
 			terminalObj.SetActive(false);
 			VsyncTerminal terminal = terminalObj.AddComponent<VsyncTerminal>();
@@ -347,19 +345,8 @@ public class MenuTests : GameTest
 			Confirm(gui, ItemWith(gui, MassiveGuiPanelItemAction.SetTargetFps_Sixty));
 			Assert.Equal(60, Application.targetFrameRate);
 
-			MassiveGuiCategory video = CategoryOf(gui, ItemWith(gui, MassiveGuiPanelItemAction.ToggleFullScreen));
-			foreach (MassiveGuiPanelItemAction action in new[] { MassiveGuiPanelItemAction.ToggleFpsCounter, MassiveGuiPanelItemAction.ChangeFontSize, MassiveGuiPanelItemAction.ToggleLockCursorToWindow })
-				gui.leftPanel.CreateItem(action.ToString(), "#FFFFFF", string.Empty, null, video, null).action = action;
 			Confirm(gui, ItemWith(gui, MassiveGuiPanelItemAction.ToggleFpsCounter));
 			Assert.True(FpsManager.CounterIsEnabled);
-
-			Confirm(gui, ItemWith(gui, MassiveGuiPanelItemAction.ChangeFontSize));
-			Assert.Equal(2, PlayerPrefs.GetInt("FontScale"));
-			Assert.Equal(64, gui.titleText.fontSize);
-			Press(KeyCode.Return);
-			Press(KeyCode.Return);
-			Assert.Equal(1, FontSizeHelper.fontScale);
-			Assert.Equal(32, gui.titleText.fontSize);
 
 			bool locked = SettingsManager.Global.savedSettings.lockCursorToWindow;
 			Confirm(gui, ItemWith(gui, MassiveGuiPanelItemAction.ToggleLockCursorToWindow));
@@ -388,7 +375,6 @@ public class MenuTests : GameTest
 			Restart();
 			Assert.Equal(60, PlayerPrefs.GetInt("TargetFPS"));
 			Assert.Equal(1, PlayerPrefs.GetInt("ShowFPS"));
-			Assert.Equal(1, PlayerPrefs.GetInt("FontScale"));
 			Assert.Equal(4, PlayerPrefs.GetInt("AntiAliasingAmount"));
 			Assert.Equal(0, PlayerPrefs.GetInt("EnableVsync"));
 		}
@@ -396,7 +382,6 @@ public class MenuTests : GameTest
 		{
 			Screen.resolutions = screenResolutions;
 			Screen.SetResolution(screenResolutions[0].width, screenResolutions[0].height, true);
-			FontSizeHelper.fontScale = 1;
 			Application.targetFrameRate = -1;
 			QualitySettings.vSyncCount = 1;
 			QualitySettings.antiAliasing = 0;

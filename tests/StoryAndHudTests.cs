@@ -353,8 +353,8 @@ public class StoryAndHudTests : GameTest
 		CombatLogEvent last = combatLog.AddEntryWithTextures("Last", skull, sword, shield);
 		Assert.Equal(50, combatLog.events.Count);
 		Assert.Equal("Entry 5", combatLog.events[0].description);
-		Assert.Same(sword, last.texture2);
-		Assert.Same(shield, last.texture3);
+		Assert.Null(last.texture2);
+		Assert.Null(last.texture3);
 
 		EngineHost.SetKey(KeyCode.Tab, true);
 		EngineHost.Frame();

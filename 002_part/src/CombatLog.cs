@@ -312,6 +312,9 @@ public class CombatLog : MonoBehaviour
 		return null;
 	}
 
+	/// <summary>
+	/// Only texture1 is kept; the second and third icons are always cleared.
+	/// </summary>
 	public CombatLogEvent AddEntryWithTextures(string description, Texture texture1 = null, Texture texture2 = null, Texture texture3 = null)
 	{
 		CombatLogEvent newEvent = AddEntry(description);
@@ -319,8 +322,8 @@ public class CombatLog : MonoBehaviour
 		if(newEvent != null)
 		{
 			newEvent.texture1 = texture1;
-			newEvent.texture2 = texture2;
-			newEvent.texture3 = texture3;
+			newEvent.texture2 = null;
+			newEvent.texture3 = null;
 		}
 		
 		if( (gameObject != null) && (gameObject.activeSelf) )

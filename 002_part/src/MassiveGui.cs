@@ -556,6 +556,11 @@ public class MassiveGui : MonoBehaviour
 			videoPanelItem.categoryToActivate = settingsVideoCat;
 			videoPanelItem.actionText = LanguageManager.GetString("MassiveGui_VideoOptions_Dots");
 			videoPanelItem.mobileActionText = LanguageManager.GetString("MassiveGui_VideoOptions_Caps_Dots");
+
+			MassiveGuiPanelItem fpsCounterPanelItem = leftPanel.CreateItem(LanguageManager.GetString("PanelLeft_ShowFramerate"), "#FFFFFF" , LanguageManager.GetString("PanelLeft_ShowFramerate"), null, settingsVideoCat, null);
+			fpsCounterPanelItem.action = MassiveGuiPanelItemAction.ToggleFpsCounter;
+			fpsCounterPanelItem.actionText = LanguageManager.GetString("MassiveGui_ToggleOnOff");
+			fpsCounterPanelItem.mobileActionText = LanguageManager.GetString("MassiveGui_ToggleOnOff_Caps");
 		}
 
 		MassiveGuiCategory settingsAudioCat = CreateCategory(LanguageManager.GetString("MassiveGui_AudioOptions_Caps"), LanguageManager.GetString("MassiveGui_Audio"));
@@ -630,6 +635,11 @@ public class MassiveGui : MonoBehaviour
 			fullscreenPanelItem.action = MassiveGuiPanelItemAction.ToggleFullScreen;
 			fullscreenPanelItem.actionText = LanguageManager.GetString("MassiveGui_ToggleFullscreen_Caps");
 			fullscreenPanelItem.mobileActionText = LanguageManager.GetString("MassiveGui_ToggleFullscreen_Caps");
+
+			MassiveGuiPanelItem lockCursorPanelItem = leftPanel.CreateItem(LanguageManager.GetString("LockCursorToWindow"), "#FFFFFF" , LanguageManager.GetString("LockCursorToWindow"), null, settingsVideoCat, null);
+			lockCursorPanelItem.action = MassiveGuiPanelItemAction.ToggleLockCursorToWindow;
+			lockCursorPanelItem.actionText = LanguageManager.GetString("MassiveGui_ToggleOnOff");
+			lockCursorPanelItem.mobileActionText = LanguageManager.GetString("MassiveGui_ToggleOnOff_Caps");
 
 			string screenResTitle = LanguageManager.GetString("MassiveGui_ScreenResolution_Caps");
 			MassiveGuiCategory resolutionsCat = CreateCategory(screenResTitle, screenResTitle);
@@ -999,6 +1009,11 @@ public class MassiveGui : MonoBehaviour
 			autoSelectControllerInputPanelItem.actionText = LanguageManager.GetString("MassiveGui_ToggleOnOff");
 			autoSelectControllerInputPanelItem.mobileActionText = LanguageManager.GetString("MassiveGui_ToggleOnOff_Caps");
 			autoSelectControllerInputPanelItem.action = MassiveGuiPanelItemAction.ToggleAutomaticControllerInputSelection;
+
+			MassiveGuiPanelItem vibrationPanelItem = leftPanel.CreateItem(LanguageManager.GetString("MassiveGui_AllowControllerVibration_Caps"), "#FFFFFF" , LanguageManager.GetString("MassiveGui_AllowControllerVibration_Caps"), null, inputOptionsCat, null);
+			vibrationPanelItem.action = MassiveGuiPanelItemAction.AllowVibration;
+			vibrationPanelItem.actionText = LanguageManager.GetString("MassiveGui_ToggleOnOff");
+			vibrationPanelItem.mobileActionText = LanguageManager.GetString("MassiveGui_ToggleOnOff_Caps");
 		}
 
 		if (hero.mobileButtonArea==null && GameObject.FindWithTag("IS_AMAZON_FIRE_TV")==null)

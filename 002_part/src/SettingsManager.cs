@@ -22,6 +22,7 @@ public class SettingsManager : MonoBehaviour
         // Detaches from any parent, so the object sits at the scene root.
         transform.parent = null;
         Global = this;
+        DontDestroyOnLoad(gameObject);
         
         DataLocation dataLocation = DataLocation.Disk;
         savedSettings = FileLoader.GetSavedSettings(dataLocation);
