@@ -138,12 +138,13 @@ public class ScoreTests : GameTest
 	}
 
 	[Fact]
-	public void J16_ScoresQueueOnlyForAnInitialisedSteamAndBetaDropsThem()
+	public void J16_DeathScoresQueueThenUploadInTurnAndBetaDropsThem()
 	{
 		new GameObject("IS_STEAM").tag = "IS_STEAM";
 		GameObject steam = new GameObject("SteamManager");
 		steam.tag = "SteamManager";
 		steam.AddComponent<SteamManager>();
+		new GameObject("SteamCallbackHelper").AddComponent<SteamCallbackHelper>().gameObject.tag = "SteamCallbackHelper";
 		Hero hero = Rig.BuildDungeon();
 		Assert.Equal(steam, hero.ui.steamManager);
 		LeaderboardSubmissionHelper helper = new GameObject("LeaderboardSubmissionHelper").AddComponent<LeaderboardSubmissionHelper>();
@@ -153,19 +154,30 @@ public class ScoreTests : GameTest
 		EngineHost.Frame();
 		Assert.True(copy == null);
 
-		new GameObject("HighScoreSubmitter").AddComponent<HighScoreSubmitter>().SubmitScore(hero);
-		LeaderboardSubmissionHelper.AddScoreToSubmit(0, 7);
-		Assert.Empty(helper.scoresToSubmit);
-		helper.scoresToSubmit.Add(new LeaderboardScoreToSubmit { leaderboardIndex = 0, score = 7 });
-		EngineHost.RunFrames(3);
-		Assert.Single(helper.scoresToSubmit);
-		Assert.False(helper.submitting);
-
-		new GameObject("SteamBetaManager").AddComponent<SteamBetaManager>();
+		hero.levelCreator.roomsClearedInPreviousGame = 7;
+		YouHaveDied.CreateNewGame();
+		Assert.Equal(new[] { "0:5", "1:5" }, helper.scoresToSubmit.ConvertAll(s => s.leaderboardIndex + ":" + s.score));
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(log);
-		try { LeaderboardSubmissionHelper.AddScoreToSubmit(0, 8); }
+		try
+		{
+			EngineHost.Frame();
+			Assert.Single(helper.scoresToSubmit);
+			EngineHost.Frame();
+			Assert.Empty(helper.scoresToSubmit);
+			Assert.False(helper.submitting);
+			Assert.Equal(2, log.ToString().Split("Leaderboard score upload failed.").Length - 1);
+
+			Challenge bloat = ChallengeManager.Get().challenges.Find(c => c.type == ChallengeType.BloatChallenge);
+			ChallengeManager.Get().SetCurrentChallenge(bloat);
+			bloat.highestRoomReached = 20;
+			new GameObject("HighScoreSubmitter").AddComponent<HighScoreSubmitter>().SubmitScore(hero);
+			Assert.Equal(new[] { "32:20" }, helper.scoresToSubmit.ConvertAll(s => s.leaderboardIndex + ":" + s.score));
+
+			new GameObject("SteamBetaManager").AddComponent<SteamBetaManager>();
+			new GameObject("HighScoreSubmitter").AddComponent<HighScoreSubmitter>().SubmitScore(hero);
+		}
 		finally { Console.SetOut(console); }
 		Assert.Contains("Beta mode is active", log.ToString());
 		Assert.Single(helper.scoresToSubmit);

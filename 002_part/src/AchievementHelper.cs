@@ -1,10 +1,11 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// The script on MyUI's achievementHelper object, which receives the achievement messages the game
 /// sends there. Each earns the local achievement of that English title (the titles LanguageManager
-/// localises) when a LocalAchievementManager is present. The leaderboard submissions and the
-/// rescue message sent to the same object have no receiver here.
+/// localises) when a LocalAchievementManager is present. Leaderboard scores go to the Steam queue;
+/// the Submit10..60RoomChallenge messages (no slot) and the rescue message have no receiver here.
 /// </summary>
 public class AchievementHelper : MonoBehaviour
 {
@@ -27,6 +28,12 @@ public class AchievementHelper : MonoBehaviour
 	public void LegendaryShield() { Earn("Legendary Shieldbearer"); }
 	public void MythicalShield() { Earn("Mythical Shieldbearer"); }
 	public void OtherworldlyShield() { Earn("Otherworldly Shieldbearer"); }
+
+	// Leaderboard slots: 0 standard, 1 monthly, 2..7 speedrun milestones 1..6, 8..32 the challenge's own.
+	public void SubmitScoreToStandardLeaderboard(int rooms) { LeaderboardSubmissionHelper.AddScoreToSubmit(0, rooms); }
+	public void SubmitScoreToMonthlyLeaderboard(int rooms) { LeaderboardSubmissionHelper.AddScoreToSubmit(1, rooms); }
+	public void SubmitSpeedrunScore(List<int> milestoneAndSeconds) { LeaderboardSubmissionHelper.AddScoreToSubmit(milestoneAndSeconds[0] + 1, milestoneAndSeconds[1]); }
+	public void SubmitScoreToChallengeLeaderboard(List<int> slotRoomAndPoints) { LeaderboardSubmissionHelper.AddScoreToSubmit(slotRoomAndPoints[0], slotRoomAndPoints[1]); }
 
 	private void Earn(string englishTitle)
 	{

@@ -7,7 +7,8 @@ using Steamworks;
 /// </summary>
 public class SteamCallbackHelper : MonoBehaviour
 {
-	public SteamLeaderboard_t[] leaderboards;
+	// One handle for each slot submitted to (0 to 32); no leaderboard is looked up here, so they stay blank.
+	public SteamLeaderboard_t[] leaderboards = new SteamLeaderboard_t[33];
 	public CallResult<LeaderboardScoreUploaded_t> m_LeaderboardScoreUploaded;
 
 	public void Awake()
