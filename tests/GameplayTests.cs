@@ -117,7 +117,7 @@ public class GameplayTests : GameTest
 
 		LevelUpStatue statue = Statue(hero);
 		int baseDamage = hero.baseDamage;
-		statue.StartSequence(hero);
+		Interact(hero, statue.GetComponent<Collider2D>());
 		Assert.True(statue.isBusy);
 		Assert.Equal(1, hero.soulGroupsTurnedIn);
 		for (int i = 0; i < 600 && statue.isBusy; i++)
@@ -142,8 +142,8 @@ public class GameplayTests : GameTest
 	{
 		Hero hero = Dungeon();
 		Shrine first = HasteShrine();
-		first.Activate(hero);
-		first.Activate(hero);
+		Interact(hero, first.boxCollider2D);
+		Press(hero.input.interact.keyboardKeyCode);
 		ShrineEffectsManager effects = ShrineEffectsManager.Global;
 		Assert.True(effects.hasteEffectIsActive);
 		Assert.True(hero.hasteEffect.activeSelf);
@@ -152,7 +152,7 @@ public class GameplayTests : GameTest
 		Assert.Equal(ShrineStoneType.Haste, effect.stoneType);
 
 		EngineHost.RunFor(30f, 0.5f);
-		HasteShrine().Activate(hero);
+		Interact(hero, HasteShrine().boxCollider2D);
 		Assert.Single(effects.effects);
 		EngineHost.RunFor(60f, 0.5f);
 		Assert.True(effects.hasteEffectIsActive);
@@ -217,7 +217,13 @@ public class GameplayTests : GameTest
 		Assert.Equal(loot.rarity, loot.attributes.Count);
 		Assert.Equal(LanguageManager.GetString("Rarity_Fabled"), loot.GetFinalName());
 
-		hero.OnTriggerEnter2D(go.AddComponent<BoxCollider2D>());
+		// The boss's chest stays shut until the boss is slain.
+		Interact(hero, go.AddComponent<BoxCollider2D>());
+		Assert.Equal(TreasureChestState.Closed, chest.state);
+		Assert.True(hero.GetComponent<ScreenIsShaking>().enabled);
+		RhinoCatBossBody body = RhinoCatBoss(hero);
+		body.boss.treasureChests.Add(chest);
+		body.DealDamageAndStuff(40, body.transform.position, true, false);
 		Press(hero.input.interact.keyboardKeyCode);
 		Assert.Equal(1, hero.stats.treasureChestsOpened);
 		EngineHost.RunFor(2f);
@@ -304,11 +310,30 @@ public class GameplayTests : GameTest
 		Rig.Add<LevelUpVialCork>(vial.cork.transform);
 		vial.enabled = false;
 		go.SetActive(true);
-		vial.Consume(hero);
+		Interact(hero, go.GetComponent<Collider2D>());
 		EngineHost.RunFor(10f);
 		Assert.InRange(hero.maxHealth, 101, 105);
 		Assert.Equal(hero.maxHealth, hero.health);
 		Assert.Null(hero.drinkingVial);
+	}
+
+	[Fact]
+	public void J49_MoveKeyWalksAndTurnsTheHeroJumpSendsItUp()
+	{
+		Hero hero = Dungeon();
+		hero.shield = Child<Shield>(hero);
+		EngineHost.SetKey(hero.input.moveLeft.keyboardKeyCode, true);
+		EngineHost.Frame();
+		Assert.Equal(new Vector2(-hero.moveSpeed, 0f), hero.thisRigidbody2D.velocity);
+		Assert.Equal(hero.thisRigidbody2D.velocity, hero.fakeVelocity);
+		Assert.True(hero.transform.localScale.x < 0f);
+		Assert.True(hero.GetComponent<HeroIsWalking>().enabled);
+
+		EngineHost.SetKey(hero.input.moveLeft.keyboardKeyCode, false);
+		Press(hero.input.jump.keyboardKeyCode);
+		Assert.Equal(new Vector2(0f, hero.jumpStrength), hero.fakeVelocity);
+		Assert.True(hero.transform.localScale.x < 0f);
+		Assert.False(hero.GetComponent<HeroIsWalking>().enabled);
 	}
 
 	// ---------------------------------------------------------------- wiring a scene would hold
@@ -454,12 +479,22 @@ public class GameplayTests : GameTest
 	static Shrine HasteShrine()
 	{
 		Shrine shrine = new GameObject("Shrine").AddComponent<Shrine>();
+		shrine.boxCollider2D = shrine.gameObject.AddComponent<BoxCollider2D>();
 		Wire(shrine);
 		ShrineStone stone = Child<ShrineStone>(shrine);
 		stone.type = ShrineStoneType.Haste;
 		shrine.shrineStones.Add(stone);
 		shrine.InitWithRandomStone();
 		return shrine;
+	}
+
+	/// <summary>
+	/// The hero steps into the object's trigger and presses Interact.
+	/// </summary>
+	static void Interact(Hero hero, Collider2D trigger)
+	{
+		hero.OnTriggerEnter2D(trigger);
+		Press(hero.input.interact.keyboardKeyCode);
 	}
 
 	/// <summary>

@@ -29,7 +29,7 @@ public static class Rig
 		Add<HeroHealthWarning>(hero);
 		hero.vibrator = Add<Vibrator>(hero);
 		hero.vibrator.hero = hero;
-		foreach (Type t in new Type[] { typeof(HeroIsFlinching), typeof(HeroIsStunned), typeof(ScreenIsShaking), typeof(ObjectIsFlipping) })
+		foreach (Type t in new Type[] { typeof(HeroIsFlinching), typeof(HeroIsStunned), typeof(ScreenIsShaking), typeof(ObjectIsFlipping), typeof(HeroIsWalking), typeof(HeroIsWaypointing) })
 			Fill((Behaviour)hero.gameObject.AddComponent(t), true).enabled = false;
 		hero.GetComponent<HeroIsFlinching>().hero = hero;
 		hero.inputAxisHelper = Add<HeroInputAxisHelper>(hero);

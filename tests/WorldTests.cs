@@ -146,7 +146,7 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
-	public void J9_KeysUnlockBlocksWaypointsRegisterElevatorsRideAndSoulsOpenTheDoor()
+	public void J9_KeysUnlockBlocksWaypointsCarryElevatorsRideAndSoulsOpenTheDoor()
 	{
 		Hero hero = Rig.BuildDungeon();
 		LevelCreator lc = hero.levelCreator;
@@ -177,19 +177,38 @@ public class WorldTests : GameTest
 		Assert.Equal(shut.y + 2.66f, block.transform.parent.position.y, 3);
 		Assert.Equal(shut.y, second.transform.parent.position.y, 3);
 
-		// A waypoint the hero reaches becomes the far end of the waypoint pair.
-		Waypoint waypoint = Place<Waypoint>(Rig.Prefab<Waypoint>("Waypoint"));
+		// A waypoint the hero reaches becomes the far end of the pair; Interact there takes the
+		// hero to the first waypoint, which an earlier room holds.
+		Waypoint prefab = Rig.Prefab<Waypoint>("Waypoint");
+		prefab.gameObject.AddComponent<BoxCollider2D>();
+		Waypoint waypoint = Place<Waypoint>(prefab);
+		Waypoint first = Place<Waypoint>(prefab);
+		first.heroSpawnVector = new Vector2(4f, 3f);
+		LevelCreatorRoom earlier = Room(new GameObject("Earlier").AddComponent<LevelCreatorRoom>(), "Earlier");
+		earlier.gameObject.SetActive(false);
+		hero.ui.waypointManager.waypointA = first;
+		hero.ui.waypointManager.roomA = earlier;
 		log += RunLogged(0.1f);
 		waypoint.OnTriggerEnter2D(heroCollider);
 		Assert.Same(waypoint, hero.ui.waypointManager.waypointB);
 		Assert.Same(room, hero.ui.waypointManager.roomB);
+		hero.OnTriggerEnter2D(waypoint.GetComponent<Collider2D>());
+		Press(KeyCode.E);
+		Assert.True(hero.isWaypointing);
+		Assert.Equal(LevelCreatorState.CreatingLevel, lc.state);
+		log += RunLogged(2f);
+		Assert.Same(earlier.gameObject, lc.currentLevelContainer);
+		Assert.False(room.gameObject.activeSelf);
+		Assert.Equal((Vector3)(first.heroSpawnVector * lc.scale) - new Vector3(0f, 0.25f), hero.transform.position);
+		Assert.False(hero.isWaypointing);
 
 		// The elevator carries the hero 54 units down and opens its bottom door.
 		Elevator elevator = Place<Elevator>(ElevatorPrefab());
 		elevator.topDoor.InitOpen();
 		elevator.bottomDoor.InitClosed();
 		Vector3 top = elevator.transform.position;
-		elevator.buttonPanel.Activate(hero);
+		hero.OnTriggerEnter2D(elevator.buttonPanel.GetComponent<Collider2D>());
+		Press(KeyCode.E);
 		Assert.Same(elevator.transform, hero.transform.parent);
 		log += RunLogged(4f);
 		Assert.Equal(top.y - 54f, elevator.transform.position.y, 3);

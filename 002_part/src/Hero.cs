@@ -46,6 +46,8 @@ public class Hero : MonoBehaviour
 	public bool hitByGrenade;
 	public bool hitByRocketLauncher;
 	public Vector2 fakeVelocity;
+	public float moveSpeed = 6f;
+	public float jumpStrength = 12f;
 	public float attackRateLimit;
 	public float timeLastAttacked;
 	public float timeLastHit;
@@ -201,11 +203,36 @@ public class Hero : MonoBehaviour
 
 	public void Update()
 	{
+		if (CanDoStuff())
+		{
+			Move();
+		}
 		// The object switches its own trigger off once used, which ends the offer.
 		if (interaction != null && interaction.isActiveAndEnabled && CanDoStuff() && !ui.massiveGui.IsVisible && HeroInput.GetActionDown(MimAction.Interact, this))
 		{
 			Interact(interaction.gameObject);
 		}
+	}
+
+	/// <summary>
+	/// Walks on MoveLeft/MoveRight through the Rigidbody2D, the gear's movement speed a percentage
+	/// on top, facing the way it walks; Jump sets the upward velocity.
+	/// </summary>
+	private void Move()
+	{
+		float direction = (HeroInput.GetAction(MimAction.MoveRight, this) ? 1f : 0f) - (HeroInput.GetAction(MimAction.MoveLeft, this) ? 1f : 0f);
+		Vector2 velocity = new Vector2(direction * moveSpeed * (1f + passives.gear_movementSpeed / 100f), thisRigidbody2D.velocity.y);
+		if (direction != 0f)
+		{
+			transform.localScale = new Vector3(direction * Mathf.Abs(transform.localScale.x), transform.localScale.y, transform.localScale.z);
+		}
+		if (HeroInput.GetActionDown(MimAction.Jump, this))
+		{
+			velocity.y = jumpStrength;
+			DoJumpEffects(true);
+		}
+		thisRigidbody2D.velocity = fakeVelocity = velocity;
+		GetComponent<HeroIsWalking>().enabled = direction != 0f;
 	}
 
 	/// <summary>
@@ -215,7 +242,7 @@ public class Hero : MonoBehaviour
 	{
 		Hero fallenHero = coll.GetComponentInParent<Hero>();
 		if (coll.GetComponent<Shrine>() || coll.GetComponent<ElevatorButtonPanel>() || coll.GetComponent<LevelUpStatue>() || coll.GetComponent<LevelUpVial>()
-			|| coll.GetComponent<ControllerSetup>() || coll.GetComponent<LockedBlockTrigger>() || coll.GetComponent<VsyncTerminal>() || coll.GetComponent<TreasureChest>() || coll.GetComponent<PixelKittenBasket>() || (fallenHero != null && coll.gameObject == fallenHero.reviveTrigger))
+			|| coll.GetComponent<ControllerSetup>() || coll.GetComponent<LockedBlockTrigger>() || coll.GetComponent<VsyncTerminal>() || coll.GetComponent<TreasureChest>() || coll.GetComponent<PixelKittenBasket>() || coll.GetComponent<Waypoint>() || (fallenHero != null && coll.gameObject == fallenHero.reviveTrigger))
 		{
 			interaction = coll;
 			interactionText.gameObject.SetActive(true);
@@ -232,17 +259,26 @@ public class Hero : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A statue takes the hero's soul groups and a locked door one small key; without them the
-	/// press is refused with the key-required sound.
+	/// A statue takes the hero's soul groups and a locked door one small key; without them, or at
+	/// a chest its boss or elite still guards, the press is refused with the key-required sound.
+	/// A waypoint leads to the other one of the pair, if there is one.
 	/// </summary>
 	private void Interact(GameObject target)
 	{
 		LevelUpStatue statue = target.GetComponent<LevelUpStatue>();
 		LockedBlockTrigger lockedBlock = target.GetComponent<LockedBlockTrigger>();
-		if ((statue != null && (soulGroups.Count == 0 || statue.isBusy)) || (lockedBlock != null && smallKeys <= 0))
+		TreasureChest chest = target.GetComponent<TreasureChest>();
+		if ((statue != null && (soulGroups.Count == 0 || statue.isBusy)) || (lockedBlock != null && smallKeys <= 0) || (chest != null && (chest.lockedByBoss || chest.lockedByElite)))
 		{
 			ui.vm.PlaySoundEffect(keyRequiredSound);
 			ShakeScreen();
+			return;
+		}
+		Waypoint waypoint = target.GetComponent<Waypoint>();
+		bool atA = waypoint != null && waypoint == ui.waypointManager.waypointA;
+		Waypoint otherEnd = atA ? ui.waypointManager.waypointB : ui.waypointManager.waypointA;
+		if (waypoint != null && otherEnd == null)
+		{
 			return;
 		}
 		interactionText.gameObject.SetActive(false);
@@ -276,10 +312,9 @@ public class Hero : MonoBehaviour
 		{
 			target.GetComponent<VsyncTerminal>().ToggleVsync();
 		}
-		else if (target.GetComponent<TreasureChest>())
+		else if (chest != null)
 		{
 			// The first press opens the chest; once open, a press takes the loot and closes it.
-			TreasureChest chest = target.GetComponent<TreasureChest>();
 			if (chest.state == TreasureChestState.Closed)
 			{
 				chest.Open();
@@ -294,6 +329,21 @@ public class Hero : MonoBehaviour
 		else if (target.GetComponent<PixelKittenBasket>())
 		{
 			target.GetComponent<PixelKittenBasket>().SacrificeKitten(this);
+		}
+		else if (waypoint != null)
+		{
+			// Every hero swirls out; the level creator brings them in at the other end.
+			levelCreator.state = LevelCreatorState.CreatingLevel;
+			levelCreator.containerToEnable = (atA ? ui.waypointManager.roomB : ui.waypointManager.roomA).gameObject;
+			levelCreator.waypointHeroIsEntering = otherEnd;
+			levelCreator.passageHeroIsEntering = null;
+			ui.vm.PlaySoundEffect(waypoint.departureSound);
+			foreach (Hero hero in ui.gameInfo.heroes)
+			{
+				hero.GetComponent<HeroIsWaypointing>().isDeparting = true;
+				hero.GetComponent<HeroIsWaypointing>().enabled = true;
+			}
+			levelCreator.Invoke("SwitchLevel", Waypoint.swirlDuration);
 		}
 		else
 		{
@@ -491,11 +541,11 @@ public class Hero : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A visible cheat line keeps achievements from being sent.
+	/// A visible cheat line or a challenge in play keeps achievements from being sent.
 	/// </summary>
 	public bool CanSubmitAchievements()
 	{
-		return !ui.devConsole.cheatLines.gameObject.activeSelf;
+		return !ui.devConsole.cheatLines.gameObject.activeSelf && GameObject.FindWithTag("CHALLENGE_MODE_IS_ACTIVE") == null;
 	}
 
 	/// <summary>
