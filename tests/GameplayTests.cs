@@ -90,6 +90,20 @@ public class GameplayTests : GameTest
 		Assert.False(body.boss.isAlive);
 		Assert.Equal(1, hero.eventsCompleted);
 		Assert.Equal(souls + 6, UnityEngine.Object.FindObjectsOfType<Soul>().Length);
+
+		// Jazza as its lair holds it: an ice wand bolt reaches its tagged body and kills it.
+		Jazza jazza = Jazza(hero);
+		IceWandBolt bolt = new GameObject("IceWandBolt").AddComponent<IceWandBolt>();
+		Wire(bolt);
+		bolt.hero = hero;
+		bolt.damage = 30;
+		bolt.targetBossBody = GameObject.FindWithTag("Jazza").GetComponent<BossBody>();
+		EngineHost.Frame();
+		Assert.False(jazza.isAlive);
+		Assert.Equal(0, jazza.health);
+		Assert.False(jazza.treasureChests[0].lockedByBoss);
+		Assert.Equal(2, hero.eventsCompleted);
+		Assert.EndsWith(">Jazza</color> has been slain.", hero.ui.combatLog.GetLastEntry());
 	}
 
 	[Fact]
@@ -317,7 +331,7 @@ public class GameplayTests : GameTest
 	/// The dungeon from the rig, plus what these jobs reach that it leaves empty: sounds and particles, the combat log's rows and the line a room
 	/// opens it with, the current room, and the pickup prefabs.
 	/// </summary>
-	static Hero Dungeon()
+	internal static Hero Dungeon()
 	{
 		Hero hero = Rig.BuildDungeon();
 		hero.maxHealth = 100;
@@ -394,7 +408,7 @@ public class GameplayTests : GameTest
 	/// <summary>
 	/// The rhino-cat boss as its lair holds it: body, bobbing head and tail, started by the engine.
 	/// </summary>
-	static RhinoCatBossBody RhinoCatBoss(Hero hero)
+	internal static RhinoCatBossBody RhinoCatBoss(Hero hero)
 	{
 		hero.levelCreator.biggunsStats = MonsterStats.Set(40, 12);
 		GameObject go = new GameObject("RhinoCatBoss");
@@ -415,8 +429,31 @@ public class GameplayTests : GameTest
 		RhinoCatBossBody body = boss.body.AddComponent<RhinoCatBossBody>();
 		body.boss = boss;
 		go.SetActive(true);
-		boss.Start();
+		EngineHost.Frame();
 		return body;
+	}
+
+	/// <summary>
+	/// Jazza as RoomCreator makes it: its tagged body, a waypoint, one boss-locked chest; then Init.
+	/// </summary>
+	static Jazza Jazza(Hero hero)
+	{
+		GameObject go = new GameObject("Jazza");
+		go.SetActive(false);
+		Jazza jazza = go.AddComponent<Jazza>();
+		Wire(jazza);
+		GameObject body = new GameObject("Body");
+		body.tag = "Jazza";
+		body.transform.parent = go.transform;
+		jazza.waypoints.Add(new GameObject("JazzaWaypoint"));
+		TreasureChest chest = Rig.Add<TreasureChest>(new GameObject("TreasureChest").transform);
+		chest.lockedByBoss = true;
+		jazza.treasureChests.Add(chest);
+		jazza.maxHealth = 30;
+		jazza.health = 30;
+		go.SetActive(true);
+		jazza.Init(hero);
+		return jazza;
 	}
 
 	/// <summary>

@@ -28,10 +28,11 @@ public class StoryAndHudTests : GameTest
 
 	/// <summary>
 	/// The cutscene widgets, which the dungeon scene holds; the story pieces stand in an empty room.
+	/// With loot, the dungeon also holds what a slain boss drops and shows (GameplayTests).
 	/// </summary>
-	static Hero BuildStoryScene()
+	static Hero BuildStoryScene(bool withLoot = false)
 	{
-		Hero hero = Rig.BuildDungeon();
+		Hero hero = withLoot ? GameplayTests.Dungeon() : Rig.BuildDungeon();
 		Rig.WithoutRoom(hero);
 		hero.levelCreator.enabled = false;
 		Cutscene cutscene = Make<Cutscene>("Cutscene");
@@ -52,9 +53,9 @@ public class StoryAndHudTests : GameTest
 	}
 
 	[Fact]
-	public void J37_LaxativeErrandSceneRunsItsStepsAndSetsTheStoryFlag()
+	public void J37_TriggersStartTheStoryScenesAndTheCaretakerEscapesWhenMrBiggunsFalls()
 	{
-		Hero hero = BuildStoryScene();
+		Hero hero = BuildStoryScene(true);
 		GoGetLaxativeFromTownCC scene = Make<GoGetLaxativeFromTownCC>("GoGetLaxativeFromTownCC");
 		scene.enabled = false;
 		scene.mrBigguns = Speaker<RhinoCat>("MrBigguns");
@@ -64,8 +65,10 @@ public class StoryAndHudTests : GameTest
 		scene.anchor = new GameObject("Anchor");
 		scene.humanCage = new GameObject("Cage");
 		scene.leaperGibs = new GameObject("Gibs");
+		// The prefab's trigger area holds the starter, pointing at its scene.
+		scene.trigger.gameObject.AddComponent<CutsceneTrigger>().cutsceneController = scene;
 
-		scene.StartScene(hero);
+		scene.trigger.gameObject.SendMessage("OnTriggerEnter2D", hero.GetComponent<Collider2D>());
 		Assert.True(hero.ui.homeTownManager.biggunsNeedsLaxative);
 		Assert.Same(scene, hero.cutsceneController);
 		Assert.False(hero.CanTakeDamage());
@@ -87,6 +90,46 @@ public class StoryAndHudTests : GameTest
 		Assert.False(hero.ui.cutsceneBlackBars.activeSelf);
 		Assert.True(hero.ui.cameraContainer.enabled);
 		Assert.Equal(LanguageManager.GetString("Cutscene_Instructions_ReturnHome"), hero.ui.collectablesText.instructionsText.text);
+
+		// Caged as RoomCreator holds her, she escapes when Mr Bigguns falls and mourns him to the end.
+		QuestGiver ladyT = scene.ladyT;
+		ladyT.Init(hero);
+		UnityEngine.Object.DestroyImmediate(ladyT.GetComponent<Rigidbody2D>());
+		ladyT.gameObject.AddComponent<BoxCollider2D>().enabled = false;
+		ladyT.transform.parent = scene.humanCage.transform;
+		ladyT.cageEscapeLandingPosition = new Vector2(3f, 2f);
+		hero.ui.homeTownManager.ladyTIsCaged = true;
+		RhinoCatBossBody body = GameplayTests.RhinoCatBoss(hero);
+		((RhinoCatBoss)body.boss).ladyT = ladyT;
+		body.DealDamageAndStuff(40, body.transform.position, true, false);
+		Assert.Same(hero.levelCreator.currentLevelContainer.transform, ladyT.transform.parent);
+		Assert.NotNull(ladyT.GetComponent<Rigidbody2D>());
+		Assert.True(ladyT.GetComponent<BoxCollider2D>().enabled);
+		Assert.Equal(new Vector3(3f, 2f, 0f), ladyT.transform.position);
+		Assert.False(hero.ui.homeTownManager.ladyTIsCaged);
+		Assert.True(hero.ui.homeTownManager.ladyTHasEscapedFromCage);
+		CutsceneController mourning = Assert.IsType<LadyTMournsBiggunsCC>(hero.cutsceneController);
+		for (int i = 0; i < 5 && mourning.isRunning; i++)
+		{
+			EngineHost.RunFor(2f);
+			Press(KeyCode.E);
+		}
+		Assert.False(mourning.isRunning);
+		Assert.True(hero.ui.homeTownManager.ladyTHasReturnedHomeFromCage);
+		Assert.True(hero.ui.homeTownManager.showLadyT);
+
+		// Her finale trigger, handed its scene as RoomCreator does, starts the finale.
+		EngineHost.RunFor(2f);
+		FinaleCC finale = Make<FinaleCC>("FinaleCC");
+		finale.enabled = false;
+		finale.ladyT = Make<QuestGiver>("LadyT");
+		finale.oldMan = Make<OldMan1>("OldMan1", null, false);
+		finale.oldMan.gameObject.AddComponent<ObjectIsFlipping>().enabled = false;
+		finale.ladyT.finaleTrigger.AddComponent<BoxCollider2D>();
+		finale.ladyT.finaleTrigger.AddComponent<CutsceneTrigger>().cutsceneController = finale;
+		finale.ladyT.finaleTrigger.SendMessage("OnTriggerEnter2D", hero.GetComponent<Collider2D>());
+		Assert.Same(finale, hero.cutsceneController);
+		Assert.True(finale.isRunning);
 	}
 
 	[Fact]

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Text;
 using UnityEngine;
 
 /// <summary>
 /// The boss of the Jazza lair. It glides from waypoint to random waypoint over the lair's floor
 /// cells and shocks heroes it touches, shaking as it does; it guards the lair's treasure chests.
+/// Weapons hurt it through the JazzaBossBody on its child tagged "Jazza".
 /// </summary>
 [System.Serializable]
 public class Jazza : Boss
@@ -24,6 +26,9 @@ public class Jazza : Boss
 		gameObject.name = LanguageManager.GetString("Character_Jazza");
 		isAlive = health > 0;
 		attackSpeed = hero.ui.punisher.finalPunishments.EnemiesAttackTwiceAsFast() ? 0.5f : 1f;
+		foreach (Transform child in transform)
+			if (child.gameObject.CompareTag("Jazza"))
+				child.gameObject.AddComponent<JazzaBossBody>().boss = this;
 	}
 
 	public void CreateWaypointAtPosition(Vector2 position)
@@ -71,6 +76,42 @@ public class Jazza : Boss
 			hitHero.ui.vm.PlaySoundEffect(shockSound);
 			hitHero.GetComponent<Rigidbody2D>().AddForce(new Vector2((hitHero.transform.position.x >= transform.position.x) ? 250f : -250f, 150f));
 			GetComponentInChildren<JazzaShaker>().BeginShaking();
+		}
+	}
+
+	/// <summary>
+	/// As for Mr Bigguns: the kill is logged, the lair's chests open, and coins and souls drop.
+	/// </summary>
+	public override void Slay()
+	{
+		base.Slay();
+		isAlive = false;
+		hero.stats.enemiesSlain++;
+		hero.eventsCompleted++;
+
+		StringBuilder sb = new StringBuilder();
+		sb.Append(LanguageManager.GetString("Combat_MonsterNameHasBeenSlain"));
+		sb.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(gameObject.name, EntityType.Null));
+		hero.ui.combatLog.AddEntryWithTextures(sb.ToString(), hero.ui.combatLog.skullTexture, hero.ui.combatLog.jazzaTexture, hero.ui.combatLog.skullTexture);
+
+		if (healthBar != null)
+			Destroy(healthBar.gameObject);
+		OpenTreasureChests();
+
+		if (!hero.ui.punisher.finalPunishments.NoCoinsFromSlainEnemies())
+		{
+			int coins = Random.Range(12, 22 + 1) + Coin.GetExtraCoinsFromAllHeroPassives(hero);
+			for (; coins >= 10; coins -= 10)
+				Monster.MakeLootFly(hero.ui.poolManager.PutCoinAtPosition(transform.position, 10).gameObject);
+			for (int i = 0; i < coins; i++)
+				Monster.MakeLootFly(hero.ui.poolManager.PutCoinAtPosition(transform.position, 1).gameObject);
+		}
+		hero.ui.gameInfo.ExecuteHealthOnKillForAllHeroes();
+
+		foreach (Hero h in hero.ui.gameInfo.heroes)
+		{
+			for (int i = 0; i < 6 + hero.passives.extraSouls + hero.passives.gear_extraSouls; i++)
+				hero.ui.poolManager.PutSoulAtPosition(transform.position + ((i == 0) ? Vector3.zero : new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f))), h);
 		}
 	}
 }

@@ -35,10 +35,24 @@ public class QuestGiver : MonoBehaviour
 
 	/// <summary>
 	/// Mr Bigguns has just turned into the boss: she stays quiet in her cage until the fight is
-	/// over and LadyTMournsBiggunsCC takes her out.
+	/// over and she escapes it.
 	/// </summary>
 	public void PrepForBiggunsBeatdown()
 	{
 		conversation.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Mr Bigguns has fallen: she leaves the cage for the room, a body again, at the landing point
+	/// RoomCreator marked.
+	/// </summary>
+	public void EscapeFromCage()
+	{
+		hero.levelCreator.AddToCurrentLevel(gameObject);
+		gameObject.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
+		GetComponent<BoxCollider2D>().enabled = true;
+		transform.position = cageEscapeLandingPosition;
+		hero.ui.homeTownManager.ladyTIsCaged = false;
+		hero.ui.homeTownManager.ladyTHasEscapedFromCage = true;
 	}
 }

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Mr Bigguns after the laxative: the boss form of the RhinoCat on the same object. It leaps at the
 /// nearest living hero every few seconds and hurts heroes it touches; weapons hurt it through its
-/// RhinoCatBossBody. Slain, it opens the chests it guards, drops its loot and Lady T mourns it.
+/// RhinoCatBossBody. Slain, it opens the chests it guards, drops its loot, and Lady T escapes her
+/// cage and mourns it.
 /// </summary>
 [System.Serializable]
 public class RhinoCatBoss : Boss
@@ -139,6 +140,7 @@ public class RhinoCatBoss : Boss
 
 		if (ladyT != null)
 		{
+			ladyT.EscapeFromCage();
 			LadyTMournsBiggunsCC mourning = new GameObject("LadyTMournsBiggunsCC").AddComponent<LadyTMournsBiggunsCC>();
 			mourning.ladyT = ladyT;
 			hero.levelCreator.AddToCurrentLevel(mourning.gameObject);

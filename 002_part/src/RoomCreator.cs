@@ -533,6 +533,7 @@ public class RoomCreator : MonoBehaviour {
 								oldMan1.Init(hero);
 
 								finaleCC.ladyT = ladyT;
+								ladyT.finaleTrigger.GetComponent<CutsceneTrigger>().cutsceneController = finaleCC;
 
 								break;
 							}
