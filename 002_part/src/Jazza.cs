@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 
 /// <summary>
@@ -86,32 +85,6 @@ public class Jazza : Boss
 	{
 		base.Slay();
 		isAlive = false;
-		hero.stats.enemiesSlain++;
-		hero.eventsCompleted++;
-
-		StringBuilder sb = new StringBuilder();
-		sb.Append(LanguageManager.GetString("Combat_MonsterNameHasBeenSlain"));
-		sb.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(gameObject.name, EntityType.Null));
-		hero.ui.combatLog.AddEntryWithTextures(sb.ToString(), hero.ui.combatLog.skullTexture, hero.ui.combatLog.jazzaTexture, hero.ui.combatLog.skullTexture);
-
-		if (healthBar != null)
-			Destroy(healthBar.gameObject);
-		OpenTreasureChests();
-
-		if (!hero.ui.punisher.finalPunishments.NoCoinsFromSlainEnemies())
-		{
-			int coins = Random.Range(12, 22 + 1) + Coin.GetExtraCoinsFromAllHeroPassives(hero);
-			for (; coins >= 10; coins -= 10)
-				Monster.MakeLootFly(hero.ui.poolManager.PutCoinAtPosition(transform.position, 10).gameObject);
-			for (int i = 0; i < coins; i++)
-				Monster.MakeLootFly(hero.ui.poolManager.PutCoinAtPosition(transform.position, 1).gameObject);
-		}
-		hero.ui.gameInfo.ExecuteHealthOnKillForAllHeroes();
-
-		foreach (Hero h in hero.ui.gameInfo.heroes)
-		{
-			for (int i = 0; i < 6 + hero.passives.extraSouls + hero.passives.gear_extraSouls; i++)
-				hero.ui.poolManager.PutSoulAtPosition(transform.position + ((i == 0) ? Vector3.zero : new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f))), h);
-		}
+		LogKillAndDropLoot(CombatLog.FormatStringWithColorTag(gameObject.name, EntityType.Null), hero.ui.combatLog.jazzaTexture, transform.position);
 	}
 }

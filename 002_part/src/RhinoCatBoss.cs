@@ -1,4 +1,3 @@
-using System.Text;
 using UnityEngine;
 
 /// <summary>
@@ -103,40 +102,10 @@ public class RhinoCatBoss : Boss
 		base.Slay();
 		CancelInvoke();
 		isAlive = false;
-		hero.stats.enemiesSlain++;
-		hero.eventsCompleted++;
-
-		StringBuilder sb = new StringBuilder();
-		sb.Append(LanguageManager.GetString("Combat_MonsterNameHasBeenSlain"));
-		sb.Replace("%MONSTER_NAME%", "<color=" + fontColor + ">" + gameObject.name + "</color>");
-		hero.ui.combatLog.AddEntryWithTextures(sb.ToString(), hero.ui.combatLog.skullTexture, hero.ui.combatLog.mrBiggunsTexture, hero.ui.combatLog.skullTexture);
-
-		if (healthBar != null)
-			Destroy(healthBar.gameObject);
 		// The head stops bobbing and the tail stops swinging on the dead cat.
 		GetComponentInChildren<RhinoCatHead>().enabled = false;
 		GetComponentInChildren<RhinoCatTail>().enabled = false;
-
-		OpenTreasureChests();
-
-		if (!hero.ui.punisher.finalPunishments.NoCoinsFromSlainEnemies())
-		{
-			// 12 to 22 coins, as a hydra drops, with every full ten paid as one 10-coin.
-			int coins = Random.Range(12, 22 + 1) + Coin.GetExtraCoinsFromAllHeroPassives(hero);
-			for (; coins >= 10; coins -= 10)
-				Monster.MakeLootFly(hero.ui.poolManager.PutCoinAtPosition(head.transform.position, 10).gameObject);
-			for (int i = 0; i < coins; i++)
-				Monster.MakeLootFly(hero.ui.poolManager.PutCoinAtPosition(head.transform.position, 1).gameObject);
-		}
-		hero.ui.gameInfo.ExecuteHealthOnKillForAllHeroes();
-
-		// Every hero gets six souls plus the slayer's extra souls, the first on the boss and the
-		// rest scattered within a unit.
-		foreach (Hero h in hero.ui.gameInfo.heroes)
-		{
-			for (int i = 0; i < 6 + hero.passives.extraSouls + hero.passives.gear_extraSouls; i++)
-				hero.ui.poolManager.PutSoulAtPosition(transform.position + ((i == 0) ? Vector3.zero : new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f))), h);
-		}
+		LogKillAndDropLoot("<color=" + fontColor + ">" + gameObject.name + "</color>", hero.ui.combatLog.mrBiggunsTexture, head.transform.position);
 
 		if (ladyT != null)
 		{
