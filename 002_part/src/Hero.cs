@@ -203,7 +203,8 @@ public class Hero : MonoBehaviour
 
 	public void Update()
 	{
-		if (CanDoStuff())
+		// The move keys steer the pause menu while it is open, not the hero.
+		if (CanDoStuff() && !ui.massiveGui.IsVisible)
 		{
 			Move();
 		}
