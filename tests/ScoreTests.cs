@@ -87,6 +87,19 @@ public class ScoreTests : GameTest
 	}
 
 	[Fact]
+	public void J14_DamagedTableIsReplacedByTheNextDeaths()
+	{
+		Hero hero = Rig.BuildDungeon();
+		WireDeathScreen(hero);
+		SaveScore(hero, 2, 1, 10);
+		File.WriteAllText(TableFile(2), "half-written table");
+		SaveScore(hero, 2, 3, 30);
+		SaveScore(hero, 2, 4, 40);
+		HighScoreList table = FileLoader.GetHighScoreList(2, DataLocation.Disk);
+		Assert.Equal(new[] { 4, 3 }, table.highScores.ConvertAll(s => s.roomsCleared));
+	}
+
+	[Fact]
 	public void J14_VisibleCheatLineSavesNoScore()
 	{
 		Hero hero = Rig.BuildDungeon();

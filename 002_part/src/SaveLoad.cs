@@ -90,6 +90,7 @@ public class SaveLoad
 		// The fileType argument is not used by the loading below; only the filename decides what
 		// is read.
 		Debug.Log("SaveLoad is attempting to load file " + filename);
+		Stream stream = null;
 		try {
 			// Declare the object to be returned.
 			object returnObject = null;
@@ -98,7 +99,7 @@ public class SaveLoad
 			// load returns, so callers cannot tell the two apart.
 			if (File.Exists(filename)) {
 				// Create a stream to the path where the file will be loaded.
-				Stream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
+				stream = File.Open(filename, FileMode.Open, FileAccess.Read);
 
 				// Create a binary formatter to deserialize the object, limited to the
 				// game's own types, primitives and generic collections of them.
@@ -119,6 +120,8 @@ public class SaveLoad
 		}
 		catch (Exception e) {
 			Debug.LogError("SaveLoad.LoadFile(): Failed to deserialize a file " + filename + " (Reason: " + e + ")");
+			// Closed here too, so a damaged file can be written over by the next SaveFile.
+			if (stream != null) stream.Close();
 			return null;
 		}
 	}
