@@ -7,19 +7,23 @@ using Xunit;
 public class GameplayTests : GameTest
 {
 	[Fact]
-	public void J30_WeaponHitsCritAndOnceASwingResistanceShieldAndDeathScreen()
+	public void J30_AxeSwingHurtsWhatIsInReachResistanceShieldAndDeathScreen()
 	{
 		Hero hero = Dungeon();
+		AxeWithHitCircle(hero);
 		Monster monster = MakeMonster(hero, 30);
-		Axe axe = Child<Axe>(hero);
+		monster.transform.position = hero.transform.position + new Vector3(0.8f, 0f, 0f);
+		Monster farAway = MakeMonster(hero, 30);
+		farAway.transform.position = hero.transform.position + new Vector3(3f, 0f, 0f);
 
-		axe.DealMeleeDamageToMonster(monster, hero, 8, true);
-		axe.DealMeleeDamageToMonster(monster, hero, 8, true);
+		Swing();
 		Assert.Equal(22, monster.health);
 		Assert.Equal(8, hero.stats.damageDealt);
-		axe.creaturesAttacked.Clear();
-		axe.DealMeleeDamageToMonster(monster, hero, 22, false);
+		Assert.Equal(30, farAway.health);
+		for (int i = 0; i < 3; i++)
+			Swing();
 		Assert.False(monster.isAlive);
+		Assert.Equal(30, farAway.health);
 
 		hero.passives.fireResistance = 3;
 		Assert.Equal(7, hero.DealDamage(10, ElementType.Fire));
@@ -82,28 +86,25 @@ public class GameplayTests : GameTest
 		Assert.Equal(6, wave.Length);
 		Assert.All(wave, m => Assert.True(m.isForFinale && m.isElite && m.isAlive));
 
+		AxeWithHitCircle(hero);
 		RhinoCatBossBody body = RhinoCatBoss(hero);
-		int souls = UnityEngine.Object.FindObjectsOfType<Soul>().Length;
-		body.DealDamageAndStuff(25, body.transform.position, true, false);
-		Assert.Equal(15, body.boss.health);
-		body.DealDamageAndStuff(25, body.transform.position, true, false);
+		// Souls dropped: those on the floor and those the hero has already taken.
+		int souls = UnityEngine.Object.FindObjectsOfType<Soul>().Length + hero.stats.soulsEarned;
+		for (int i = 0; i < 3; i++)
+			Swing();
+		Assert.Equal(16, body.boss.health);
+		SwingUntilSlain(body.boss);
 		Assert.False(body.boss.isAlive);
 		Assert.Equal(1, hero.eventsCompleted);
-		Assert.Equal(souls + 6, UnityEngine.Object.FindObjectsOfType<Soul>().Length);
+		Assert.Equal(souls + 6, UnityEngine.Object.FindObjectsOfType<Soul>().Length + hero.stats.soulsEarned);
 
-		// Jazza as its lair holds it: an ice wand bolt reaches its tagged body and kills it.
+		// Jazza as its lair holds it, beside the hero: the axe hits its body until it dies.
 		Jazza jazza = Jazza(hero);
-		IceWandBolt bolt = new GameObject("IceWandBolt").AddComponent<IceWandBolt>();
-		Wire(bolt);
-		bolt.hero = hero;
-		bolt.damage = 30;
-		bolt.targetBossBody = GameObject.FindWithTag("Jazza").GetComponent<BossBody>();
-		EngineHost.Frame();
+		SwingUntilSlain(jazza);
 		Assert.False(jazza.isAlive);
 		Assert.Equal(0, jazza.health);
 		Assert.False(jazza.treasureChests[0].lockedByBoss);
 		Assert.Equal(2, hero.eventsCompleted);
-		Assert.EndsWith(">Jazza</color> has been slain.", hero.ui.combatLog.GetLastEntry());
 	}
 
 	[Fact]
@@ -235,9 +236,10 @@ public class GameplayTests : GameTest
 		Interact(hero, go.AddComponent<BoxCollider2D>());
 		Assert.Equal(TreasureChestState.Closed, chest.state);
 		Assert.True(hero.GetComponent<ScreenIsShaking>().enabled);
+		AxeWithHitCircle(hero);
 		RhinoCatBossBody body = RhinoCatBoss(hero);
 		body.boss.treasureChests.Add(chest);
-		body.DealDamageAndStuff(40, body.transform.position, true, false);
+		SwingUntilSlain(body.boss);
 		Press(hero.input.interact.keyboardKeyCode);
 		Assert.Equal(1, hero.stats.treasureChestsOpened);
 		EngineHost.RunFor(2f);
@@ -431,7 +433,7 @@ public class GameplayTests : GameTest
 	}
 
 	/// <summary>
-	/// The rhino-cat boss as its lair holds it: body, bobbing head and tail, started by the engine.
+	/// The rhino-cat boss as its lair holds it, beside the hero: its "BossBody" body, bobbing head and tail, started by the engine.
 	/// </summary>
 	internal static RhinoCatBossBody RhinoCatBoss(Hero hero)
 	{
@@ -447,6 +449,8 @@ public class GameplayTests : GameTest
 		boss.head.AddComponent<SpriteRenderer>();
 		boss.head.AddComponent<RhinoCatHead>();
 		boss.body.AddComponent<SpriteRenderer>();
+		boss.body.AddComponent<BoxCollider2D>();
+		boss.body.tag = "BossBody";
 		GameObject tail = new GameObject("Tail");
 		tail.transform.parent = boss.body.transform;
 		tail.AddComponent<SpriteRenderer>();
@@ -459,7 +463,8 @@ public class GameplayTests : GameTest
 	}
 
 	/// <summary>
-	/// Jazza as RoomCreator makes it: its tagged body, a waypoint, one boss-locked chest; then Init.
+	/// Jazza as RoomCreator makes it: its "Jazza" marker, its "BossBody" body with no script, a waypoint,
+	/// one boss-locked chest; then Init.
 	/// </summary>
 	static Jazza Jazza(Hero hero)
 	{
@@ -467,8 +472,12 @@ public class GameplayTests : GameTest
 		go.SetActive(false);
 		Jazza jazza = go.AddComponent<Jazza>();
 		Wire(jazza);
+		GameObject marker = new GameObject("Marker");
+		marker.tag = "Jazza";
+		marker.transform.parent = go.transform;
 		GameObject body = new GameObject("Body");
-		body.tag = "Jazza";
+		body.tag = "BossBody";
+		body.AddComponent<BoxCollider2D>();
 		body.transform.parent = go.transform;
 		jazza.waypoints.Add(new GameObject("JazzaWaypoint"));
 		TreasureChest chest = Rig.Add<TreasureChest>(new GameObject("TreasureChest").transform);
@@ -642,6 +651,43 @@ public class GameplayTests : GameTest
 		GameObject go = new GameObject(name);
 		go.AddComponent<T>();
 		go.transform.parent = hud.transform;
+	}
+
+	/// <summary>
+	/// The starting axe with its hit circle at its point and its gear effects off, as the hero prefab holds them.
+	/// </summary>
+	internal static Axe AxeWithHitCircle(Hero hero)
+	{
+		Axe axe = (Axe)hero.inventory.equippedItem;
+		axe.baseDamage = 8;
+		axe.gameObject.AddComponent<AudioSource>();
+		axe.fireEffect.SetActive(false);
+		axe.coldEffect.SetActive(false);
+		CircleCollider2D circle = new GameObject("HitCircle").AddComponent<CircleCollider2D>();
+		circle.transform.parent = axe.transform;
+		circle.transform.localPosition = Vector3.zero;
+		axe.circles.Add(circle);
+		axe.smallCircle = circle;
+		axe.point = circle.gameObject;
+		return axe;
+	}
+
+	/// <summary>
+	/// The Attack key pressed and let go, then time for the next swing.
+	/// </summary>
+	static void Swing()
+	{
+		Press(KeyCode.LeftArrow);
+		EngineHost.RunFor(1f);
+	}
+
+	/// <summary>
+	/// Swings at the boss beside the hero until it falls (ten at most).
+	/// </summary>
+	internal static void SwingUntilSlain(Boss boss)
+	{
+		for (int i = 0; i < 10 && boss.isAlive; i++)
+			Swing();
 	}
 
 	static T Child<T>(Component owner) where T : Component

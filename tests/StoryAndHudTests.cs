@@ -99,9 +99,10 @@ public class StoryAndHudTests : GameTest
 		ladyT.transform.parent = scene.humanCage.transform;
 		ladyT.cageEscapeLandingPosition = new Vector2(3f, 2f);
 		hero.ui.homeTownManager.ladyTIsCaged = true;
+		GameplayTests.AxeWithHitCircle(hero);
 		RhinoCatBossBody body = GameplayTests.RhinoCatBoss(hero);
 		((RhinoCatBoss)body.boss).ladyT = ladyT;
-		body.DealDamageAndStuff(40, body.transform.position, true, false);
+		GameplayTests.SwingUntilSlain(body.boss);
 		Assert.Same(hero.levelCreator.currentLevelContainer.transform, ladyT.transform.parent);
 		Assert.NotNull(ladyT.GetComponent<Rigidbody2D>());
 		Assert.True(ladyT.GetComponent<BoxCollider2D>().enabled);

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The boss of the Jazza lair. It glides from waypoint to random waypoint over the lair's floor
 /// cells and shocks heroes it touches, shaking as it does; it guards the lair's treasure chests.
-/// Weapons hurt it through the JazzaBossBody on its child tagged "Jazza".
+/// Weapons hurt it through the JazzaBossBody on its child tagged "BossBody"; its child tagged
+/// "Jazza" is the marker Katana teleports beside.
 /// </summary>
 [System.Serializable]
 public class Jazza : Boss
@@ -26,7 +27,7 @@ public class Jazza : Boss
 		isAlive = health > 0;
 		attackSpeed = hero.ui.punisher.finalPunishments.EnemiesAttackTwiceAsFast() ? 0.5f : 1f;
 		foreach (Transform child in transform)
-			if (child.gameObject.CompareTag("Jazza"))
+			if (child.gameObject.CompareTag("BossBody"))
 				child.gameObject.AddComponent<JazzaBossBody>().boss = this;
 	}
 

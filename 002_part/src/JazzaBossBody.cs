@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Jazza's tagged body, joined by Jazza.Init: weapons hurt Jazza through it.
+/// Jazza's body, its child tagged "BossBody", joined by Jazza.Init: weapons hurt Jazza through it.
 /// </summary>
 public class JazzaBossBody : BossBody
 {

@@ -6,11 +6,28 @@ namespace UnityEngine
 	}
 
 	// Shapes and world bounds are plain maths on the transform (axis-aligned, rotation ignored);
-	// nothing collides, since no physics step runs.
+	// the Physics2D overlap queries ask them, but nothing collides, since no physics step runs.
 	public class Collider2D : Behaviour
 	{
 		public Vector2 offset { get; set; }
 		public PhysicsMaterial2D sharedMaterial { get; set; }
+
+		// Whether the shape meets a circle (a point is one of radius 0); a shape without maths meets nothing.
+		internal virtual bool Meets(Vector2 center, float radius)
+		{
+			return false;
+		}
+
+		// Whether the shape meets the axis-aligned area from min to max.
+		internal virtual bool Meets(Vector2 min, Vector2 max)
+		{
+			return false;
+		}
+
+		internal static Vector2 Closest(Vector2 point, Vector2 min, Vector2 max)
+		{
+			return new Vector2(Mathf.Clamp(point.x, min.x, max.x), Mathf.Clamp(point.y, min.y, max.y));
+		}
 	}
 
 	public class BoxCollider2D : Collider2D
@@ -30,6 +47,18 @@ namespace UnityEngine
 		{
 			Bounds b = bounds;
 			return enabled && point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
+		}
+
+		internal override bool Meets(Vector2 center, float radius)
+		{
+			Bounds b = bounds;
+			return Vector2.Distance(center, Closest(center, b.min, b.max)) <= radius;
+		}
+
+		internal override bool Meets(Vector2 min, Vector2 max)
+		{
+			Bounds b = bounds;
+			return b.min.x <= max.x && b.max.x >= min.x && b.min.y <= max.y && b.max.y >= min.y;
 		}
 	}
 
@@ -54,6 +83,17 @@ namespace UnityEngine
 		public bool OverlapPoint(Vector2 point)
 		{
 			return enabled && Vector2.Distance(point, transform.TransformPoint(offset)) <= worldRadius;
+		}
+
+		internal override bool Meets(Vector2 center, float radius)
+		{
+			return Vector2.Distance(center, transform.TransformPoint(offset)) <= worldRadius + radius;
+		}
+
+		internal override bool Meets(Vector2 min, Vector2 max)
+		{
+			Vector2 center = transform.TransformPoint(offset);
+			return Vector2.Distance(center, Closest(center, min, max)) <= worldRadius;
 		}
 	}
 
