@@ -45,8 +45,7 @@ namespace UnityEngine
 
 		public bool OverlapPoint(Vector2 point)
 		{
-			Bounds b = bounds;
-			return enabled && point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
+			return enabled && Meets(point, 0f);
 		}
 
 		internal override bool Meets(Vector2 center, float radius)
@@ -82,7 +81,7 @@ namespace UnityEngine
 
 		public bool OverlapPoint(Vector2 point)
 		{
-			return enabled && Vector2.Distance(point, transform.TransformPoint(offset)) <= worldRadius;
+			return enabled && Meets(point, 0f);
 		}
 
 		internal override bool Meets(Vector2 center, float radius)
