@@ -167,6 +167,7 @@ public class BaseballGrenade : WeaponWithAutoaim
 					// The thrown copy's script is disabled so it does not aim or throw; the fuse
 					// from PullPin uses Invoke, which still fires on a disabled behaviour.
 					newGrenade.GetComponent<BaseballGrenade>().enabled = false;
+					newGrenade.GetComponent<BaseballGrenade>().hero = hero;
 					newGrenade.GetComponent<BaseballGrenade>().PullPin();
 					newGrenade.GetComponent<Rigidbody2D>().isKinematic = false;
 					
