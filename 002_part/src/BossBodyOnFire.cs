@@ -46,7 +46,10 @@ public class BossBodyOnFire : MonoBehaviour
 			if (this.flamesOn)
 			{
 				// Once the ramp-up ends, the fire keeps burning for 1.5 s and then fades.
-				this.InvokeFlameOff();
+				if (!base.IsInvoking("FlameOff"))
+				{
+					this.InvokeFlameOff();
+				}
 			}
 			else
 			{
