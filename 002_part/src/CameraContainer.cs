@@ -60,6 +60,7 @@ public class CameraContainer : MonoBehaviour
 				if (flag2)
 				{
 					flag = false;
+					this.coopTargetSize = this.cameras[0].orthographicSize;
 					this.SetSize(orthographicSize);
 					break;
 				}
