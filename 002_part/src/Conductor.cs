@@ -273,6 +273,10 @@ public class Conductor : MonoBehaviour
 					this.PrepareToShoot(2.0f, 3.0f);
 				}
 			}
+			else
+			{
+				this.PrepareToShoot(2.0f, 3.0f);
+			}
 		}
 		else
 		{
