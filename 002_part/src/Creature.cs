@@ -103,6 +103,7 @@ public class Creature : MonoBehaviour
             {
                 // One shared particle system is moved to each icicle in turn, emitting 5 particles
                 // at each.
+                if( sr == null ) continue;
                 ui.icicleShattering.transform.position = sr.transform.position;
                 ui.icicleShattering.Emit( 5 );
             }
