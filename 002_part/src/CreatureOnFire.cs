@@ -94,7 +94,9 @@ public class CreatureOnFire : MonoBehaviour {
 		// is removed 0.7 s later.
 		if( Time.time >= ssh.endTime ) {
 			if( flamesOn ) {
-				InvokeFlameOff();
+				if( !IsInvoking( "FlameOff" ) ) {
+					InvokeFlameOff();
+				}
 			} else {
 				Invoke( "DestroyGameObject", 0.7f );
 				enabled = false;
