@@ -716,7 +716,7 @@ public class EditControls : MonoBehaviour
 																gamepadButtonString = hero.input.jump.gamepadButtonString; break;
 			case KeyBind.Player1_Controller_Interact:			displayName = hero.input.interact.GetDisplayName( hero ); 
 																gamepadButtonString = hero.input.interact.gamepadButtonString; 
-																hero.interactionText.controllerButton.material = material; break;
+																break;
 			case KeyBind.Player1_Controller_Attack:				displayName = hero.input.attack.GetDisplayName( hero ); 
 																gamepadButtonString = hero.input.attack.gamepadButtonString; break;
 			case KeyBind.Player1_Controller_Block:				displayName = hero.input.block.GetDisplayName( hero ); 
@@ -769,6 +769,8 @@ public class EditControls : MonoBehaviour
 					
 					material = HeroInput.GetButtonMaterialFromButtonName( devicePlayerNumber + gamepadButtonString, hero );
 					keybind.buttonIcon.material = material;
+					if( keybind.player1ControllerKeyBind == KeyBind.Player1_Controller_Interact )
+						hero.interactionText.controllerButton.material = material;
 				}
 
 				ps3ButtonsHaveBeenShown = true;
