@@ -318,8 +318,8 @@ public class EmeraldDagger : Weapon2
 
 										string bossString = CombatLog.FormatStringWithColorTag(name, EntityType.Null);
 										
-										// damageDone is overwritten here. Later hits in this same
-										// slash, and the log text, use the adjusted value.
+										// damageDone is overwritten here and restored after this
+										// hit. The log text uses the adjusted value.
 										int dealtDamage = damageDone;
 
 										damageDone = hero.GetAdjustedDamage(damageDone);
@@ -340,6 +340,8 @@ public class EmeraldDagger : Weapon2
 										hero.stats.damageDealt += (int)(damageDone);
 
 										boss.DealDamageAndStuff(damageDone, attackPos, true, backstab);
+
+										damageDone = dealtDamage;
 										
 										hero.passives.GiveHealthOnHit();
 									}
