@@ -144,7 +144,7 @@ public class Feeler : MonoBehaviour {
 					// Layer mask 1 is layer 0 only. Each candidate in checks is rejected if a
 					// circle of movementCheckRadius would hit anything but this Feeler within
 					// movementDistanceCheckDistance.
-					int numHits = Physics2D.CircleCastNonAlloc(transform.position, movementCheckRadius, (c - (Vector2)transform.position).normalized, movementHits, movementDistanceCheckDistance, 1);
+					int numHits = Physics2D.CircleCastNonAlloc(transform.position, movementCheckRadius, c.normalized, movementHits, movementDistanceCheckDistance, 1);
 					for (int j = 0; j < numHits; j++) {
 						RaycastHit2D hit = movementHits[j];
 						if (hit && hit.collider.gameObject != gameObject) {
@@ -154,7 +154,7 @@ public class Feeler : MonoBehaviour {
 					}
 
 					if (!hitSomething) { // do a linecast as well to make sure they don't stray too close to things
-						int numLinecastHits = Physics2D.RaycastNonAlloc(transform.position, (c - (Vector2)transform.position).normalized, movementHitsFromLinecast, movementDistanceCheckDistance, 1);
+						int numLinecastHits = Physics2D.RaycastNonAlloc(transform.position, c.normalized, movementHitsFromLinecast, movementDistanceCheckDistance, 1);
 						for (int j = 0; j < numLinecastHits; j++) {
 							RaycastHit2D hit = movementHitsFromLinecast[j];
 							if (hit && hit.collider.gameObject != gameObject) {
@@ -445,6 +445,13 @@ public class Feeler : MonoBehaviour {
 				}
 				else {
 					state = FeelerState.RetractingTongue;
+					if (tongueIsLatchedToShield) {
+						tongueTargetPoint.transform.parent = null;
+						tongueTargetPosition = tongueTargetPoint.transform.position;
+					}
+					else {
+						tongueTargetPosition = hero.bellyButtonPoint.transform.position;
+					}
 					sshTongue = SmoothStepHelper.CreateWithDuration(!monster.iciclesAreActive ? tongueDuration : tongueDuration * 2);
 					hero.ui.vm.PlaySoundEffect(tongueRetractSound);
 				}
@@ -464,6 +471,9 @@ public class Feeler : MonoBehaviour {
 						sb.Replace("%NUMBER%", tongueDamage.ToString());
 						hero.ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor(sb.ToString()), hero.ui.combatLog.feelerTexture, null, null); 
 					}
+				}
+				if (state == FeelerState.RetractingTongue) {
+					tongueIsLatchedToShield = false;
 				}
 			}
 		}
