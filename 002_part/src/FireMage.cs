@@ -103,7 +103,7 @@ public class FireMage : MonoBehaviour
 				canSeeHero = false;
 				GetComponent <MonsterAlwaysFacesHero> ().enabled = false;
 			}
-			else if (!monsterIsPatrolling.enabled &&  !canNowSeeHero && !canSeeHero && timeLastSawHero > 0 && (Time.time >= (timeLastSawHero + 2) * attackSpeed))
+			else if (!monsterIsPatrolling.enabled &&  !canNowSeeHero && !canSeeHero && timeLastSawHero > 0 && (Time.time >= timeLastSawHero + 2 * attackSpeed))
 			{
 				if (! monsterIsPatrolling.isTurning)
 				{
