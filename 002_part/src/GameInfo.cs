@@ -118,9 +118,13 @@ public class GameInfo : MonoBehaviour
 
                         hero.stats.healthRecovered += healthOnKill;
 
-                        // Health is added without clamping, so it can exceed maxHealth; 95 of 100
-                        // plus 10 gives 105.
+                        // Health is added and then clamped, so it never exceeds maxHealth; 95 of 100
+                        // plus 10 gives 100.
                         hero.health += healthOnKill;
+                        if (hero.health > hero.maxHealth)
+                        {
+                            hero.health = hero.maxHealth;
+                        }
 
                         hero.heartSparkles.Emit(20);
 
