@@ -139,7 +139,7 @@ public class GameSaver : MonoBehaviour {
 
 					if (w.gameObject.GetComponent<FlagBanner>() != null)
 					{
-						break;
+						continue;
 					}
 					else if (w.gameObject.GetComponent<Axe>() != null)
 					{
