@@ -88,9 +88,11 @@ public class GiveLaxativeToBiggunsCC : CutsceneController
 			laxative.GetComponent<Rigidbody2D>().velocity = BaseballGrenade.GetDesiredVelocity(hero.transform.position, mrBigguns.head.transform.position, 1f);
 			cutscene.rigidbodyJumper.SetRigidbody(hero.GetComponent<Rigidbody2D>());
 			hero.ui.vm.PlaySoundEffect(rhinoCatDrinkSound);
+			// Blocks button advancing until DestroyLaxative clears this flag.
+			cutscene.isPlayingEvent = true;
 			Invoke("DestroyLaxative", 1f);
-			// An empty subtitle ends typing at once, so a button press could also advance during
-			// this 1 s wait.
+			// An empty subtitle ends typing at once; the flag above keeps a button press from
+			// advancing during this 1 s wait.
 			subtitle = string.Empty;
 			cutscene.SetTalkingPoint(null);
 			UpdateCutscene();
@@ -150,6 +152,7 @@ public class GiveLaxativeToBiggunsCC : CutsceneController
 	{
 		// Calls BeginNextSequence, so it must run only once per throw.
 		UnityEngine.Object.Destroy(laxative.gameObject);
+		cutscene.isPlayingEvent = false;
 		BeginNextSequence();
 	}
 
