@@ -103,7 +103,7 @@ public class HeroEquipmentText : MonoBehaviour
 							
 							thereIsAlreadyAnItemOfThisTypeInTheInventory = true;
 							
-							betterOrWorseIndicatorValue = HeroEquipmentText.GetBetterOrWorseIndicatorValue(betterOrWorseIndicatorValue, ii.GetComponent<EquipmentAttributes>(), hea, ref highestPossessedInt);
+							betterOrWorseIndicatorValue = HeroEquipmentText.GetBetterOrWorseIndicatorValue(0, ii.GetComponent<EquipmentAttributes>(), hea, ref highestPossessedInt);
 						}
 					}
 
