@@ -57,6 +57,7 @@ public class HeroEquipmentTextFadeOut : MonoBehaviour
 	public void StopFading()
 	{
 		this.GetComponent<HeroEquipmentTextFadeOut>().enabled = false;
+		this.ssh = null;
 		
 		for(int i = 0; i < this.guiTexts.Count; ++i)
 		{
