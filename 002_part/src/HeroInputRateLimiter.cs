@@ -19,9 +19,9 @@ public class HeroInputRateLimiter : MonoBehaviour
 			
 			foreach (var entry in entries)
 			{
-				// This matches entries added within the last 0.1 seconds, not older ones, so fresh
-				// entries are removed and older ones stay in the list.
-				if (entry.timeAdded + 0.1f >= Time.time)
+				// This matches entries older than 0.1 seconds, so expired entries are removed and
+				// fresh ones stay in the list.
+				if (entry.timeAdded + 0.1f < Time.time)
 				{
 					entryToRemove = entry;
 					foundAnything = true;
