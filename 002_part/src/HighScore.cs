@@ -210,9 +210,9 @@ public class HighScore
 											int.TryParse(array2[1], out highScore.tallowmereVersion);
 											break;
 										case 9:
-											// Unlike the int fields, DateTime.Parse throws on bad
-											// text, and it uses the current culture.
-											highScore.dateTime = DateTime.Parse(array2[1]);
+											// Like the int fields, a failed parse leaves the default
+											// value; parsing uses the current culture.
+											DateTime.TryParse(array2[1], out highScore.dateTime);
 											break;
 										}
 									}
