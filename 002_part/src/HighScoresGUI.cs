@@ -80,6 +80,12 @@ public class HighScoresGUI : MonoBehaviour
 
     void OnEnable()
     {
+        // The screen can be enabled before ShowHighScores has assigned a hero.
+        if (hero == null)
+        {
+            hero = Hero.GetHero();
+        }
+
         // Hide all the friendly names
         if (hero.ui.gameInfo.heroes.Count > 1)
         {
