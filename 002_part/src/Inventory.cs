@@ -540,6 +540,11 @@ public class Inventory : MonoBehaviour
 								// The value -10 marks "not using the wheel", so newIndex from the
 								// list above is kept.
 								if (indexOfItemInWeaponWheel >= 0) {
+									// Wheel slots whose item is not in items are passed over in the same direction.
+									int wheelStep = upKeyPressed ? (-1) : 1;
+									while (items.IndexOf (listOfAllItemsInWeaponWheel [indexOfItemInWeaponWheel]) < 0) {
+										indexOfItemInWeaponWheel = (indexOfItemInWeaponWheel + wheelStep + listOfAllItemsInWeaponWheel.Count) % listOfAllItemsInWeaponWheel.Count;
+									}
 									InventoryItem itemFromWheel = listOfAllItemsInWeaponWheel [indexOfItemInWeaponWheel];
 									newIndex = items.IndexOf (itemFromWheel); // Need to set newIndex in here, because maybe not all items in wheel are in the inventory items list yet; but if some inventory items are uninitialized at this point - probably due to item effect granting an extra item (i.e., ShrineItemEffectList16ShootGrenadesOnDashMaceStunItemEffect) - then an exception will be thrown... so, we only want to do the assignment when we're sure that the newIndex will be a legit generation of newIndex above == from weapon wheel items.
 								}
