@@ -22,9 +22,9 @@ public class InvisibleCoinWall : MonoBehaviour
 		
 		Rigidbody2D rb = null;
 
-		// For a coin trigger or a SmallKey child, the Rigidbody2D is on the parent. This assumes a
-		// parent exists.
-		if (coll.gameObject.GetComponent<CoinTriggerHandler>() != null || coll.transform.parent.gameObject.CompareTag ("SmallKey")) {
+		// For a coin trigger or a SmallKey child, the Rigidbody2D is on the parent. Without a
+		// parent, the collider's own Rigidbody2D is used.
+		if (coll.transform.parent != null && (coll.gameObject.GetComponent<CoinTriggerHandler>() != null || coll.transform.parent.gameObject.CompareTag ("SmallKey"))) {
 			rb = coll.transform.parent.GetComponent<Rigidbody2D> ();
 		} else {
 			rb = coll.transform.GetComponent<Rigidbody2D> ();
