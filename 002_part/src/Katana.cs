@@ -100,7 +100,7 @@ public class Katana : Weapon2
 							Monster component = gameObject.GetComponent<Monster>();
 							RhinoCatBoss rhinoCatBoss = null;
 							// The RhinoCatBoss lookup runs only when no Monster component is
-							// found. If a hit has neither, the else branch uses a null Monster.
+							// found. If a hit has neither, no teleport happens.
 							if (component == null)
 							{
 								rhinoCatBoss = gameObject.GetComponent<RhinoCatBoss>();
@@ -139,7 +139,7 @@ public class Katana : Weapon2
 								this.hero.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 								this.CreateSmoke();
 							}
-							else
+							else if (component != null)
 							{
 								boxCollider2D = (BoxCollider2D)component.GetComponent(typeof(BoxCollider2D));
 								// The offset is two monster box widths on the current side. The
