@@ -404,12 +404,13 @@ public class LocalCoopSetup : MonoBehaviour {
 					removedLast = true;
 				}
 
-				// This is reached when no button has been mapped yet. The input type and keycode
-				// group for this player are dropped together, and the chooser is shown again for
-				// the same player.
+				// This is reached when no button has been mapped yet. The input type, assigned
+				// device and keycode group for this player are dropped together, and the chooser
+				// is shown again for the same player.
 				if (removedLast)
 				{
 					this.playerInputTypes.RemoveAt(this.playerInputTypes.Count - 1);
+					this.assignedInputDevices.RemoveAt(this.assignedInputDevices.Count - 1);
 					this.playerJoystickKeycodes.RemoveAt(this.playerJoystickKeycodes.Count - 1);
 					this.InitStep_PlayerChooseInputType();
 				}
