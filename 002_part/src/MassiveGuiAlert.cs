@@ -54,8 +54,8 @@ public class MassiveGuiAlert : MonoBehaviour
 		c.a = 0;
 		textShadow.color = c;
 		
-		// Orange only sets the colours here. Update has no Orange case, so those four textures
-		// keep alpha 0 for the whole animation and only the text and the extra textures fade.
+		// Each colour sets the palette here, and Update fades those four textures in and out
+		// along with the text and the extra textures.
 		switch (color)
 		{
 		case AlertColor.Green:
@@ -167,6 +167,23 @@ public class MassiveGuiAlert : MonoBehaviour
 				c3.a = Mathf.SmoothStep (0, fadeColorGreen.a, ssh.GetPercentage());
 				fadeBottom.color = c3;
 				break;
+			case AlertColor.Orange:
+				c3 = background.color;
+				c3.a = Mathf.SmoothStep (0, backgroundColorOrange.a, ssh.GetPercentage());
+				background.color = c3;
+				
+				c3 = glow.color;
+				c3.a = Mathf.SmoothStep (0, glowColorOrange.a, ssh.GetPercentage());
+				glow.color = c3;
+				
+				c3 = fadeTop.color;
+				c3.a = Mathf.SmoothStep (0, fadeColorOrange.a, ssh.GetPercentage());
+				fadeTop.color = c3;
+				
+				c3 = fadeBottom.color;
+				c3.a = Mathf.SmoothStep (0, fadeColorOrange.a, ssh.GetPercentage());
+				fadeBottom.color = c3;
+				break;
 			case AlertColor.Red:
 				c3 = background.color;
 				c3.a = Mathf.SmoothStep (0, backgroundColorRed.a, ssh.GetPercentage());
@@ -245,6 +262,23 @@ public class MassiveGuiAlert : MonoBehaviour
 				
 				c3 = fadeBottom.color;
 				c3.a = Mathf.SmoothStep (fadeColorGreen.a, 0, ssh.GetPercentage());
+				fadeBottom.color = c3;
+				break;
+			case AlertColor.Orange:
+				c3 = background.color;
+				c3.a = Mathf.SmoothStep (backgroundColorOrange.a, 0, ssh.GetPercentage());
+				background.color = c3;
+				
+				c3 = glow.color;
+				c3.a = Mathf.SmoothStep (glowColorOrange.a, 0, ssh.GetPercentage());
+				glow.color = c3;
+				
+				c3 = fadeTop.color;
+				c3.a = Mathf.SmoothStep (fadeColorOrange.a, 0, ssh.GetPercentage());
+				fadeTop.color = c3;
+				
+				c3 = fadeBottom.color;
+				c3.a = Mathf.SmoothStep (fadeColorOrange.a, 0, ssh.GetPercentage());
 				fadeBottom.color = c3;
 				break;
 			case AlertColor.Red:
