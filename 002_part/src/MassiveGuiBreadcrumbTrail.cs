@@ -10,6 +10,7 @@ public class MassiveGuiBreadcrumbTrail : MonoBehaviour
 	{
 		text.text = massiveGui.currentCategory.breadcrumbName;
 		PrependParentName (massiveGui.currentCategory);
+		textShadow.text = text.text;
 	}
 	
 	/// <summary>
