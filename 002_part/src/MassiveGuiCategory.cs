@@ -18,9 +18,14 @@ public class MassiveGuiCategory : MonoBehaviour
 	
 	public MassiveGuiCategory GetRootCategory ()
 	{
-		// This returns only the direct parent, or this category when there is none, so it reaches
-		// the root only for trees at most two levels deep.
-		return (parentCategory != null) ? parentCategory : GetComponent<MassiveGuiCategory>();
+		// This walks up the parent chain and returns the topmost category, or this category when
+		// there is no parent.
+		MassiveGuiCategory category = GetComponent<MassiveGuiCategory>();
+		while (category.parentCategory != null)
+		{
+			category = category.parentCategory;
+		}
+		return category;
 	}
 	
 	public void DestroyPanelItems ()
