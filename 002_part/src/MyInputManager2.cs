@@ -57,9 +57,9 @@ public class MyInputManager2 : MonoBehaviour
 				}
 				break;
 			
-			// Actions without their own case look up an input named only by the player prefix.
+			// Actions without their own case look up an input named by the player prefix and the action name.
 			default:
-				result = Input.GetKey(myKey + "");
+				result = Input.GetKey(myKey + action.ToString());
 				break;
 
 		}
