@@ -737,6 +737,8 @@ public class PrefabMaster: MonoBehaviour{
                   }else{
                     if(bloatExplosion){
                       damageElementType = ElementType.Acid;
+                    }else if(explosionProducer.CompareTag("LightningBoltGroup")){
+                      damageElementType = ElementType.Lightning;
                     }
                   }
                   if(explosionProducer.CompareTag("BaseballGrenade")){
@@ -772,8 +774,7 @@ public class PrefabMaster: MonoBehaviour{
                       heroCbtLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor(sb.ToString()), heroCbtLog.fireMageTexture, heroCbtLog.fireMageFlameBallTexture, heroCbtLog.heroTextureLeft);
                       break;
                     case "LightningBoltGroup":
-                      // Set after DealDamage has already run, so lightning damage to the hero
-                      // still arrives as Fire type.
+                      // The element type was already set to Lightning before DealDamage ran.
                       damageElementType = ElementType.Lightning;
                       sb = new System.Text.StringBuilder();
                       sb.Append(LanguageManager.GetString("Combat_ConductorLightningZappedYouForXDamage"));
