@@ -275,16 +275,18 @@ public class RoomCreator : MonoBehaviour {
 				if (lc.roomToCreate.requiredObjects.Count > 0) {
 					foreach(GameObject requiredObject in lc.roomToCreate.requiredObjects) {
 						
-						// An empty spawnable list only logs a warning here; the random pick on the
-						// next line still runs.
+						// An empty spawnable list only logs a warning here; the random pick below
+						// is then skipped and the previous tile is kept.
 						if(lc.spawnableVectors.Count == 0) {
 							Debug.LogWarning("Can't spawn " + requiredObject.name);
 						}
 
-						// Every required object draws a random spawnable tile first. Several set
-						// pieces below overwrite it with the rightmost spawnable tile or ignore
-						// it.
-						spawnableVector = lc.spawnableVectors[Random.Range(0, lc.spawnableVectors.Count)];
+						// Every required object draws a random spawnable tile first, when any
+						// remain. Several set pieces below overwrite it with the rightmost
+						// spawnable tile or ignore it.
+						if (lc.spawnableVectors.Count > 0) {
+							spawnableVector = lc.spawnableVectors[Random.Range(0, lc.spawnableVectors.Count)];
+						}
 						switch (requiredObject.tag) {
 						case "Shrine":
 							Shrine s = Instantiate (requiredObject, spawnableVector * lc.scale - new Vector2 (0f, 1.5f), Quaternion.identity).GetComponent<Shrine> ();
