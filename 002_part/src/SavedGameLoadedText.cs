@@ -41,6 +41,9 @@ public class SavedGameLoadedText : MonoBehaviour
     public void OnEnable()
     {
         isFading = false;
+        Color c = text.color;
+        c.a = 1f;
+        text.color = c;
         // Re-enabling the object restarts the delay, because OnEnable runs on every activation
         // while Start runs only once.
         Invoke("BeginFadingOut", delayBeforeFadingOut );
