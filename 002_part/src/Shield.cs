@@ -63,9 +63,9 @@ public class Shield : MonoBehaviour
 			{	//	HACK for not being a unique shield
 				description = "It's a shield.";
 			}
-			// Reads a.GetFinalName() even when a is null, so only shields carrying
-			// EquipmentAttributes reach here without throwing.
-			MassiveGuiPanelItem item = hero.ui.massiveGui.leftPanel.CreateItem(a.GetFinalName(), "#ffffff", description, gameObject , hero.ui.massiveGui.shieldsCat, hero);
+			// Shields without EquipmentAttributes fall back to the GameObject name.
+			string itemName = ( a != null ) ? a.GetFinalName() : gameObject.name;
+			MassiveGuiPanelItem item = hero.ui.massiveGui.leftPanel.CreateItem(itemName, "#ffffff", description, gameObject , hero.ui.massiveGui.shieldsCat, hero);
 			
 			// resize description because equipped item
 			item.ResizeForEquipment();
