@@ -137,9 +137,10 @@ public class TreasureChest : MonoBehaviour {
                 }
 
                 hero.inventory.Equip(loot);
-                // This assumes the hero already holds an item, because the weapon path does not
-                // check previouslyEquippedItem for null the way the consumable path does.
-                hero.inventory.Equip(previouslyEquippedItem.gameObject);
+                // If the hero had an item, we switch back to it, as the consumable path does.
+                if (previouslyEquippedItem != null) {
+                    hero.inventory.Equip(previouslyEquippedItem.gameObject);
+                }
             }
         } else if (loot.GetComponent<Consumable>() != null) {
             if (equip) {
