@@ -493,7 +493,7 @@ public class Tutorial : MonoBehaviour
 					}
 					else
 					{
-						if(hero.ui.weaponWheel.hiding)
+						if(hero.ui.gameInfo.heroes.Count == 1 && hero.ui.weaponWheel.hiding)
 						{
 							Advance();
 							Invoke("BeginFadingOut",2.5f);
@@ -509,7 +509,7 @@ public class Tutorial : MonoBehaviour
 				float newAlpha = Mathf.SmoothStep(1, 0, ssh.GetPercentage());
                 canvasGroup.alpha = newAlpha;
 				
-				if(Time.time >= ssh.endTime)
+				if(ssh.GetPercentage() >= 1)
 				{
 					PlayerPrefs.SetInt("FinishedTutorial",1);
 					PlayerPrefsManager.SavePlayerPrefs();
