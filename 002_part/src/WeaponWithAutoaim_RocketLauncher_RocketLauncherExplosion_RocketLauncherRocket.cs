@@ -397,16 +397,16 @@ public class RocketLauncherRocket : MonoBehaviour
 				Hero hero2 = hero.ui.gameInfo.heroes[i];
 				hero2.vibrator.AddVibration(0.2f, 0.1f);
 			}
-			int num = hero.GetAdjustedDamage(hero.baseDamage + this.rocketLauncher.baseDamage + hero.passives.gear_rocketLauncherDamage + hero.passives.gear_baseDamage + hero.passives.gear_explosionDamage);
-			// Damage is adjusted twice: the summed base goes through GetAdjustedDamage, then the
-			// result goes through it again before any doubling.
+			int num = hero.baseDamage + this.rocketLauncher.baseDamage + hero.passives.gear_rocketLauncherDamage + hero.passives.gear_baseDamage + hero.passives.gear_explosionDamage;
+			// Damage is adjusted once: the summed base goes through GetAdjustedDamage before any
+			// doubling.
 			int num2 = hero.GetAdjustedDamage(num);
 			if (this.doubleDamageEffect.activeSelf)
 			{
 				num2 *= 2;
 			}
-			// The flag is true only when the double-damage shrine doubled this hit; multiplication
-			// by 2 cannot otherwise produce exactly twice the first value.
+			// The flag is true when this hit came out at exactly twice the summed base, by a crit
+			// or by the double-damage shrine, as the grenade's isCrit.
 			bool flag = num2 == num * 2;
 			// Everything in the layer mask within a radius of 2 units is pushed and damaged,
 			// including things not hit directly.
