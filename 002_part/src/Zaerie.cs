@@ -146,7 +146,7 @@ public class Zaerie : MonoBehaviour
                     else
                     {
                         rightArm.transform.localEulerAngles = new Vector3(0, 0,
-                            rightArm.transform.localEulerAngles.y - rightArm.transform.localEulerAngles.x);
+                            rightArm.transform.localEulerAngles.x - rightArm.transform.localEulerAngles.y);
                     }
                 }
             }
