@@ -45,8 +45,12 @@ public class HeroHealthRegen : MonoBehaviour
 					{
 						this.hero.stats.healthRecovered += n;
 						
-						// Health can go above maxHealth by up to n-1; nothing clamps it here.
+						// Health is clamped to maxHealth after the tick.
 						this.hero.health += n;
+						if(this.hero.health > this.hero.maxHealth)
+						{
+							this.hero.health = this.hero.maxHealth;
+						}
 						
 						this.hero.heartSparkles.Emit(20);
 						this.hero.heartGradient.gameObject.SetActive(false);

@@ -282,6 +282,9 @@ public class Passives {
     if(healthToIncreaseBy > 0){
       this.hero.stats.healthRecovered += healthToIncreaseBy;
       this.hero.health += healthToIncreaseBy;
+      if(this.hero.health > this.hero.maxHealth){
+        this.hero.health = this.hero.maxHealth;
+      }
       this.hero.heartSparkles.Emit(20);
       this.hero.heartGradient.gameObject.SetActive(false);
       // Turning the object off and then on again restarts the heart gradient's effect on every
