@@ -23,8 +23,6 @@ public class HeroEquipmentTextFadeOut : MonoBehaviour
 	// Update is called once per frame
     public void Update()
     {
-		// The helper runs on real time, yet the end check below uses Time.time, so a changed
-		// timeScale shifts when the fade stops.
 		float per = this.ssh.GetPercentage();
 
 		float alpha = Mathf.SmoothStep(1.0f, 0.0f, per);
@@ -47,7 +45,7 @@ public class HeroEquipmentTextFadeOut : MonoBehaviour
 		c3.a = Mathf.SmoothStep(0.5f, 0.0f, per);
 		this.icon.color = c3;
 		
-		if(Time.time >= this.ssh.endTime)
+		if(this.ssh.IsDone())
 		{
 			this.GetComponent<HeroEquipmentTextFadeOut>().enabled = false;
 			this.gameObject.SetActive(false);
