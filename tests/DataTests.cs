@@ -261,6 +261,8 @@ public class DataTests : GameTest
 		hero.levelCreator.hydraStats.SetStats(800, 30);
 		GameInfo.global.roomSequencesCompleted.Add("VialsRoomSequence");
 		string pattern = "SavedGame_1Player." + SaveLoad.FileExtension + ".*";
+		// The flag event's banner is carried first; it is not saved, the items after it are.
+		hero.inventory.items.Insert(0, Rig.Script<FlagBanner>("FlagBanner"));
 
 		hero.ui.devConsole.cheatLines.gameObject.SetActive(true);
 		GameSaver.global.SaveGame();

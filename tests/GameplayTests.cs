@@ -16,6 +16,8 @@ public class GameplayTests : GameTest
 		Monster farAway = MakeMonster(hero, 30);
 		farAway.transform.position = hero.transform.position + new Vector3(3f, 0f, 0f);
 
+		hero.health = 95;
+		hero.passives.healthOnKill = 10;
 		Swing();
 		Assert.Equal(22, monster.health);
 		Assert.Equal(8, hero.stats.damageDealt);
@@ -23,6 +25,8 @@ public class GameplayTests : GameTest
 		for (int i = 0; i < 3; i++)
 			Swing();
 		Assert.False(monster.isAlive);
+		// Health on kill heals up to the maximum, not past it.
+		Assert.Equal(100, hero.health);
 		Assert.Equal(30, farAway.health);
 
 		hero.passives.fireResistance = 3;
@@ -43,6 +47,50 @@ public class GameplayTests : GameTest
 		Assert.False(hero.isAlive);
 		Assert.True(hero.ui.youHaveDied.gameObject.activeSelf);
 		Assert.Equal(LanguageManager.GetString("YouHaveDied_YouHaveDied"), hero.ui.youHaveDied.youHaveDiedTextComponent.text);
+	}
+
+	[Fact]
+	public void J30_AFlamingAxeSetsTheMonsterAlightUntilTheFireBurnsOut()
+	{
+		Hero hero = Dungeon();
+		AxeWithHitCircle(hero).fireEffect.SetActive(true);
+		Prefab<CreatureOnFire>("Prefabs/CreatureOnFire");
+		Monster monster = MakeMonster(hero, 500);
+		monster.transform.position = hero.transform.position + new Vector3(0.8f, 0f, 0f);
+
+		Swing();
+		Assert.NotNull(monster.onFire);
+		// The flames burn 3 to 5 s, fade for 0.5 s and are gone 0.7 s later.
+		EngineHost.RunFor(7f);
+		Assert.Null(monster.onFire);
+		int health = monster.health;
+		EngineHost.RunFor(2f);
+		Assert.Equal(health, monster.health);
+	}
+
+	[Fact]
+	public void J30_AThrownGrenadeGoesOffAndHurtsTheMonsterInItsBlast()
+	{
+		Hero hero = Dungeon();
+		hero.ui.redArrows.Add(new GameObject("RedArrow").AddComponent<SpriteRenderer>());
+		PlayerPrefs.SetInt("AllowScorchMarks", 0);
+		BaseballGrenade grenade = Grenade(Child<BaseballGrenade>(hero).gameObject);
+		BaseballGrenade thrown = Grenade(Prefab<BaseballGrenade>().gameObject);
+		grenade.baseballGrenadePrefab = thrown.gameObject;
+		thrown.explosionPrefab = grenade.explosionPrefab = Prefab<BaseballGrenadeExplosion>().gameObject;
+		grenade.explosionPrefab.AddComponent<AudioSource>();
+		grenade.baseDamage = 10;
+		hero.inventory.equippedItem.gameObject.SetActive(false);
+		hero.inventory.equippedItem = grenade;
+		grenade.Init(hero);
+		Monster monster = MakeMonster(hero, 100);
+		monster.gameObject.layer = 8;
+		monster.transform.position = hero.transform.position + new Vector3(1f, 0f, 0f);
+
+		// Attack throws a copy; its fuse sets it off 1.5 to 1.75 s later.
+		Press(KeyCode.LeftArrow);
+		EngineHost.RunFor(2f);
+		Assert.True(monster.health < 100);
 	}
 
 	[Fact]
@@ -688,6 +736,26 @@ public class GameplayTests : GameTest
 	{
 		for (int i = 0; i < 10 && boss.isAlive; i++)
 			Swing();
+	}
+
+	/// <summary>
+	/// A grenade's body as its prefab holds it: sprite, rigidbody, both colliders and the spinner,
+	/// gear effects off.
+	/// </summary>
+	static BaseballGrenade Grenade(GameObject go)
+	{
+		go.tag = "BaseballGrenade";
+		go.AddComponent<SpriteRenderer>();
+		go.AddComponent<Rigidbody2D>();
+		go.AddComponent<CircleCollider2D>().enabled = false;
+		go.AddComponent<PolygonCollider2D>().enabled = false;
+		BaseballGrenade grenade = go.GetComponent<BaseballGrenade>();
+		grenade.rotator = go.AddComponent<BaseballGrenadeRotator>();
+		grenade.spriteRenderer = go.GetComponent<SpriteRenderer>();
+		grenade.fireEffect.SetActive(false);
+		grenade.coldEffect.SetActive(false);
+		grenade.doubleDamageEffect.SetActive(false);
+		return grenade;
 	}
 
 	static T Child<T>(Component owner) where T : Component
