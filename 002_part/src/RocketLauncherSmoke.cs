@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public class RocketColdEffect : MonoBehaviour {
-
-	public GameObject circleGradient;
-	public ParticleSystem particles;
-}
-
 public class RocketLauncherSmoke : MonoBehaviour {
 
 	public void Init(Hero newHero) {
