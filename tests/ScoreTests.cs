@@ -138,7 +138,7 @@ public class ScoreTests : GameTest
 		Assert.Contains("20 ", breadcrumb);
 	}
 
-	// RoomCreator's last step for a room the earlier steps (J6) would have built.
+	// RoomCreator's last step for a room the earlier steps would have built.
 	static void FinishRoom(Hero hero)
 	{
 		LevelCreator lc = hero.levelCreator;
