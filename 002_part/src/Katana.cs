@@ -68,11 +68,11 @@ public class Katana : Weapon2
 			base.transform.localPosition = this.localPosition;
 			if (this.hero.isAlive)
 			{
-				bool action = HeroInput.GetAction(MimAction.Attack, this.hero);
-				bool action2 = HeroInput.GetAction(MimAction.ShieldBlock, this.hero);
+				bool attackHeld = HeroInput.GetAction(MimAction.Attack, this.hero);
+				bool shieldBlockHeld = HeroInput.GetAction(MimAction.ShieldBlock, this.hero);
 				// Holding Attack keeps the slash pose every frame. Teleport, damage and sound run
 				// only on the press frame, inside the GetActionDown check below.
-				if (action && !action2 && this.hero.CanDoStuff() && !this.hero.ui.weaponWheel.IsActive())
+				if (attackHeld && !shieldBlockHeld && this.hero.CanDoStuff() && !this.hero.ui.weaponWheel.IsActive())
 				{
 					this.katanaIsSlashing = true;
 					this.hero.stats.attacksPerformed += 1;
@@ -93,27 +93,27 @@ public class Katana : Weapon2
 					{
 						// Layer mask 256 is layer 8 only. One collider within 8 units is picked at
 						// random, so a foe with several colliders is more likely to be chosen.
-						Collider2D[] array = Physics2D.OverlapCircleAll(this.hero.transform.position, 8f, 256);
-						if (array.Length > 0)
+						Collider2D[] nearbyColliders = Physics2D.OverlapCircleAll(this.hero.transform.position, 8f, 256);
+						if (nearbyColliders.Length > 0)
 						{
-							GameObject gameObject = array[UnityEngine.Random.Range(0, array.Length)].gameObject;
-							Monster component = gameObject.GetComponent<Monster>();
+							GameObject targetObject = nearbyColliders[UnityEngine.Random.Range(0, nearbyColliders.Length)].gameObject;
+							Monster targetMonster = targetObject.GetComponent<Monster>();
 							RhinoCatBoss rhinoCatBoss = null;
 							// The RhinoCatBoss lookup runs only when no Monster component is
 							// found. If a hit has neither, no teleport happens.
-							if (component == null)
+							if (targetMonster == null)
 							{
-								rhinoCatBoss = gameObject.GetComponent<RhinoCatBoss>();
+								rhinoCatBoss = targetObject.GetComponent<RhinoCatBoss>();
 							}
 							if (rhinoCatBoss != null)
 							{
 								this.CreateSmoke();
-								StringBuilder stringBuilder = new StringBuilder();
-								stringBuilder.Append(LanguageManager.GetString("Combat_YourWeaponTeleportedYouBesideMonster"));
-								stringBuilder.Replace("%WEAPON_NAME%", this.katanaString);
-								stringBuilder.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(LanguageManager.GetString("Character_MrBigguns"), EntityType.MrBigguns));
-								stringBuilder.ReplaceGermanYourForWeapon(this);
-								this.hero.ui.combatLog.AddEntryWithTextures(stringBuilder.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
+								StringBuilder bossTeleportText = new StringBuilder();
+								bossTeleportText.Append(LanguageManager.GetString("Combat_YourWeaponTeleportedYouBesideMonster"));
+								bossTeleportText.Replace("%WEAPON_NAME%", this.katanaString);
+								bossTeleportText.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(LanguageManager.GetString("Character_MrBigguns"), EntityType.MrBigguns));
+								bossTeleportText.ReplaceGermanYourForWeapon(this);
+								this.hero.ui.combatLog.AddEntryWithTextures(bossTeleportText.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
 								Vector3 localScale2 = rhinoCatBoss.transform.localScale;
 								// A boss with non-negative x scale gets the hero placed on its +x
 								// side, facing -x. Otherwise the hero goes on the -x side, facing
@@ -139,107 +139,107 @@ public class Katana : Weapon2
 								this.hero.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 								this.CreateSmoke();
 							}
-							else if (component != null)
+							else if (targetMonster != null)
 							{
-								boxCollider2D = (BoxCollider2D)component.GetComponent(typeof(BoxCollider2D));
+								boxCollider2D = (BoxCollider2D)targetMonster.GetComponent(typeof(BoxCollider2D));
 								// The offset is two monster box widths on the current side. The
 								// side flips after each use, so repeated teleports to one foe
 								// alternate sides. For example, a width of 0.5 with xSide -1 gives
 								// -1.0.
-								float num = boxCollider2D.size.x * 2f * (float)this.xSide;
+								float teleportOffsetX = boxCollider2D.size.x * 2f * (float)this.xSide;
 								this.xSide = ((this.xSide != 1) ? 1 : -1);
-								StringBuilder stringBuilder2 = new StringBuilder();
-								stringBuilder2.Append(LanguageManager.GetString("Combat_YourWeaponTeleportedYouBesideMonster"));
-								stringBuilder2.Replace("%WEAPON_NAME%", this.katanaString);
-								stringBuilder2.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(component.gameObject.name, component.GetEntityType()));
-								stringBuilder2.ReplaceGermanYourForWeapon(this);
-								this.hero.ui.combatLog.AddEntryWithTextures(stringBuilder2.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
-								if (component.monsterType == MonsterType.Zaerie)
+								StringBuilder monsterTeleportText = new StringBuilder();
+								monsterTeleportText.Append(LanguageManager.GetString("Combat_YourWeaponTeleportedYouBesideMonster"));
+								monsterTeleportText.Replace("%WEAPON_NAME%", this.katanaString);
+								monsterTeleportText.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(targetMonster.gameObject.name, targetMonster.GetEntityType()));
+								monsterTeleportText.ReplaceGermanYourForWeapon(this);
+								this.hero.ui.combatLog.AddEntryWithTextures(monsterTeleportText.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
+								if (targetMonster.monsterType == MonsterType.Zaerie)
 								{
 									// A Zaerie gets 2.8 times the offset. With width 0.5 that is
 									// 2.8 units instead of 1.0.
-									num *= 2.8f;
+									teleportOffsetX *= 2.8f;
 								}
-								this.hero.transform.position = component.transform.position + new Vector3(num, 0f, 0f);
+								this.hero.transform.position = targetMonster.transform.position + new Vector3(teleportOffsetX, 0f, 0f);
 								this.hero.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 								Vector3 localScale5 = this.hero.transform.localScale;
-								float x = this.hero.transform.position.x;
-								Vector3 position = component.transform.position;
+								float heroX = this.hero.transform.position.x;
+								Vector3 monsterPosition = targetMonster.transform.position;
 								// The hero faces the monster: scale -1 when on its right or level
 								// with it, otherwise 1.
-								localScale5.x = ((x >= position.x) ? -1f : 1f);
+								localScale5.x = ((heroX >= monsterPosition.x) ? -1f : 1f);
 								this.hero.transform.localScale = localScale5;
 								this.CreateSmoke();
 							}
 						}
 						else if (Physics2D.OverlapCircle(this.hero.transform.position, 11f, 1073741824) != null)
 						{
-							GameObject gameObject2 = GameObject.FindGameObjectWithTag("HydraManager");
-							if (gameObject2 != null)
+							GameObject hydraManagerObject = GameObject.FindGameObjectWithTag("HydraManager");
+							if (hydraManagerObject != null)
 							{
-								HydraManager component2 = gameObject2.GetComponent<HydraManager>();
-								Hydra hydra = null;
+								HydraManager hydraManager = hydraManagerObject.GetComponent<HydraManager>();
+								Hydra leftmostHydra = null;
 								// Picks the living hydra whose nose point has the smallest x. On a
 								// tie the earlier one stays.
-								for (int i = 0; i < component2.hydras.Length; i++)
+								for (int i = 0; i < hydraManager.hydras.Length; i++)
 								{
-									Hydra hydra2 = component2.hydras[i];
-									if (hydra2.isAlive)
+									Hydra candidateHydra = hydraManager.hydras[i];
+									if (candidateHydra.isAlive)
 									{
-										if (!(hydra == null))
+										if (!(leftmostHydra == null))
 										{
-											Vector3 position2 = hydra2.head.nosePoint.transform.position;
-											float x2 = position2.x;
-											Vector3 position3 = hydra.head.nosePoint.transform.position;
-											if (x2 >= position3.x)
+											Vector3 candidateNosePosition = candidateHydra.head.nosePoint.transform.position;
+											float candidateNoseX = candidateNosePosition.x;
+											Vector3 leftmostNosePosition = leftmostHydra.head.nosePoint.transform.position;
+											if (candidateNoseX >= leftmostNosePosition.x)
 											{
 												continue;
 											}
 										}
-										hydra = hydra2;
+										leftmostHydra = candidateHydra;
 									}
 								}
-								if (hydra != null)
+								if (leftmostHydra != null)
 								{
 									this.CreateSmoke();
-									StringBuilder stringBuilder3 = new StringBuilder();
-									stringBuilder3.Append(LanguageManager.GetString("Combat_YourWeaponTeleportedYouBesideMonster"));
-									stringBuilder3.Replace("%WEAPON_NAME%", this.katanaString);
-									stringBuilder3.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(LanguageManager.GetString("Character_Hydra"), EntityType.Null));
-									stringBuilder3.ReplaceGermanYourForWeapon(this);
-									this.hero.ui.combatLog.AddEntryWithTextures(stringBuilder3.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
+									StringBuilder hydraTeleportText = new StringBuilder();
+									hydraTeleportText.Append(LanguageManager.GetString("Combat_YourWeaponTeleportedYouBesideMonster"));
+									hydraTeleportText.Replace("%WEAPON_NAME%", this.katanaString);
+									hydraTeleportText.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(LanguageManager.GetString("Character_Hydra"), EntityType.Null));
+									hydraTeleportText.ReplaceGermanYourForWeapon(this);
+									this.hero.ui.combatLog.AddEntryWithTextures(hydraTeleportText.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
 									Vector3 localScale6 = this.hero.transform.localScale;
 									localScale6.x = 1f;
 									this.hero.transform.localScale = localScale6;
 									boxCollider2D = (BoxCollider2D)this.hero.GetComponent(typeof(BoxCollider2D));
 									// The hero lands 2.5 of its own box widths left of the nose
 									// and 0.5 lower, always facing +x.
-									this.hero.transform.position = hydra.head.nosePoint.transform.position - new Vector3(boxCollider2D.size.x * 2.5f, 0.5f, 0f);
+									this.hero.transform.position = leftmostHydra.head.nosePoint.transform.position - new Vector3(boxCollider2D.size.x * 2.5f, 0.5f, 0f);
 									this.hero.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 									this.CreateSmoke();
 								}
 							}
 							else
 							{
-								GameObject gameObject3 = GameObject.FindGameObjectWithTag("Jazza");
-								if (gameObject3 != null)
+								GameObject jazzaTagObject = GameObject.FindGameObjectWithTag("Jazza");
+								if (jazzaTagObject != null)
 								{
 									// The tagged object is a child. The Jazza component is on its
 									// parent.
-									Jazza component3 = gameObject3.transform.parent.gameObject.GetComponent<Jazza>();
-									if (component3.isAlive)
+									Jazza jazza = jazzaTagObject.transform.parent.gameObject.GetComponent<Jazza>();
+									if (jazza.isAlive)
 									{
 										this.CreateSmoke();
-										StringBuilder stringBuilder4 = new StringBuilder();
-										stringBuilder4.Append(LanguageManager.GetString("Combat_YourWeaponTeleportedYouBesideMonster"));
-										stringBuilder4.Replace("%WEAPON_NAME%", this.katanaString);
-										stringBuilder4.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(LanguageManager.GetString("Character_Jazza"), EntityType.Null));
-										stringBuilder4.ReplaceGermanYourForWeapon(this);
-										this.hero.ui.combatLog.AddEntryWithTextures(stringBuilder4.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
-										this.hero.transform.position = component3.heroKatanaPosition.transform.position;
-										float x3 = component3.transform.position.x;
-										Vector3 position4 = this.hero.transform.position;
-										if (x3 > position4.x)
+										StringBuilder jazzaTeleportText = new StringBuilder();
+										jazzaTeleportText.Append(LanguageManager.GetString("Combat_YourWeaponTeleportedYouBesideMonster"));
+										jazzaTeleportText.Replace("%WEAPON_NAME%", this.katanaString);
+										jazzaTeleportText.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(LanguageManager.GetString("Character_Jazza"), EntityType.Null));
+										jazzaTeleportText.ReplaceGermanYourForWeapon(this);
+										this.hero.ui.combatLog.AddEntryWithTextures(jazzaTeleportText.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
+										this.hero.transform.position = jazza.heroKatanaPosition.transform.position;
+										float jazzaX = jazza.transform.position.x;
+										Vector3 heroPosition = this.hero.transform.position;
+										if (jazzaX > heroPosition.x)
 										{
 											Vector3 localScale7 = this.hero.transform.localScale;
 											localScale7.x = 1f;
@@ -257,16 +257,16 @@ public class Katana : Weapon2
 								}
 							}
 						}
-						Vector2 vector = new Vector2(this.pointA.transform.position.x, this.pointA.transform.position.y);
-						Vector2 vector2 = new Vector2(this.pointB.transform.position.x, this.pointB.transform.position.y);
+						Vector2 bladeStart = new Vector2(this.pointA.transform.position.x, this.pointA.transform.position.y);
+						Vector2 bladeEnd = new Vector2(this.pointB.transform.position.x, this.pointB.transform.position.y);
 						// Mask 1073742081 is layers 0, 8 and 30: default, monsters and the boss
 						// layer.
-						RaycastHit2D[] array2 = Physics2D.LinecastAll(vector, vector2, 1073742081);
+						RaycastHit2D[] bladeHits = Physics2D.LinecastAll(bladeStart, bladeEnd, 1073742081);
 						Boss boss = null;
 						// Damage before adjustment is the sum of hero, weapon and gear bonuses.
 						// GetAdjustedDamage may change it.
-						int num2 = this.hero.baseDamage + this.baseDamage + this.hero.passives.gear_katanaDamage + this.hero.passives.gear_baseDamage + this.hero.passives.gear_meleeDamage;
-						int adjustedDamage = this.hero.GetAdjustedDamage(num2);
+						int unadjustedDamage = this.hero.baseDamage + this.baseDamage + this.hero.passives.gear_katanaDamage + this.hero.passives.gear_baseDamage + this.hero.passives.gear_meleeDamage;
+						int adjustedDamage = this.hero.GetAdjustedDamage(unadjustedDamage);
 						if (ShrineEffectsManager.Global.doubleDamageEffectIsActive)
 						{
 							adjustedDamage *= 2;
@@ -274,13 +274,13 @@ public class Katana : Weapon2
 						// A hit counts as crit only when the final value is exactly double the
 						// base. If the shrine doubling adds to a raised value, the check fails.
 						// With base 10 and shrine doubling of an unchanged 10, crit is true.
-						bool crit = adjustedDamage == num2 * 2;
-						bool flag = false;
-						RaycastHit2D raycastHit2D = default(RaycastHit2D);
-						for (int j = 0; j < array2.Length; j++)
+						bool crit = adjustedDamage == unadjustedDamage * 2;
+						bool bladeHitSolid = false;
+						RaycastHit2D solidHit = default(RaycastHit2D);
+						for (int j = 0; j < bladeHits.Length; j++)
 						{
-							RaycastHit2D raycastHit2D2 = array2[j];
-							string tag = raycastHit2D2.collider.gameObject.tag;
+							RaycastHit2D bladeHit = bladeHits[j];
+							string tag = bladeHit.collider.gameObject.tag;
 							if (tag != null)
 							{
 								if (!(tag == "Monster"))
@@ -291,85 +291,85 @@ public class Katana : Weapon2
 										{
 											// A solid hit is only noted here. Its feedback runs
 											// after the loop, and only if no monster was struck.
-											flag = true;
-											raycastHit2D = raycastHit2D2;
+											bladeHitSolid = true;
+											solidHit = bladeHit;
 										}
 										else if (tag == "BossBody")
 										{
-											BossBody component5 = raycastHit2D2.collider.gameObject.GetComponent<BossBody>();
-											if (component5 != null)
+											BossBody bossBody = bladeHit.collider.gameObject.GetComponent<BossBody>();
+											if (bossBody != null)
 											{
 												// Several BossBody colliders of one boss can lie on
 												// the line. Comparing with the previous boss stops
 												// repeat damage only when those hits come one after
 												// another.
-												if (component5.boss != boss)
+												if (bossBody.boss != boss)
 												{
-													boss = component5.boss;
+													boss = bossBody.boss;
 													this.hero.passives.GiveHealthOnHit();
 													this.hero.stats.damageDealt += adjustedDamage;
-													component5.DealDamageAndStuff(adjustedDamage, raycastHit2D2.point, true, crit);
+													bossBody.DealDamageAndStuff(adjustedDamage, bladeHit.point, true, crit);
 												}
 											}
 											else
 											{
-												Debug.LogWarning("BossBody does not appear to exist on " + raycastHit2D2.collider.gameObject.name);
+												Debug.LogWarning("BossBody does not appear to exist on " + bladeHit.collider.gameObject.name);
 											}
 										}
 									}
 									else
 									{
 										this.MeleeWeaponHitSomethingSolid(this.hero);
-										string text = CombatLog.FormatStringWithColorTag(LanguageManager.GetString("Trap_SpikeTrap"), EntityType.SpikeTrap);
-										StringBuilder stringBuilder9 = new StringBuilder();
-										stringBuilder9.Append(LanguageManager.GetString("Combat_YourWeaponDeflectedOffASpikeTrap"));
-										stringBuilder9.Replace("%WEAPON_NAME%", this.katanaString);
-										stringBuilder9.Replace("%SPIKE_TRAP%", text);
-										stringBuilder9.ReplaceGermanYourForWeapon(this);
-										this.hero.ui.combatLog.AddEntryWithTextures(stringBuilder9.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
+										string spikeTrapName = CombatLog.FormatStringWithColorTag(LanguageManager.GetString("Trap_SpikeTrap"), EntityType.SpikeTrap);
+										StringBuilder spikeDeflectText = new StringBuilder();
+										spikeDeflectText.Append(LanguageManager.GetString("Combat_YourWeaponDeflectedOffASpikeTrap"));
+										spikeDeflectText.Replace("%WEAPON_NAME%", this.katanaString);
+										spikeDeflectText.Replace("%SPIKE_TRAP%", spikeTrapName);
+										spikeDeflectText.ReplaceGermanYourForWeapon(this);
+										this.hero.ui.combatLog.AddEntryWithTextures(spikeDeflectText.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
 									}
 								}
 								else
 								{
-									Monster component4 = raycastHit2D2.transform.gameObject.GetComponent<Monster>();
+									Monster monster = bladeHit.transform.gameObject.GetComponent<Monster>();
 									// creaturesAttacked prevents striking the same monster twice
 									// during one held attack. It is cleared when the button is
 									// released.
-									if (component4 != null && !this.creaturesAttacked.Contains(component4))
+									if (monster != null && !this.creaturesAttacked.Contains(monster))
 									{
 										// Floating text shows only for monsters still alive.
 										// Damage is still dealt to any listed monster.
-										if (component4.health > 0)
+										if (monster.health > 0)
 										{
-											Vector3 position5 = Vector3.zero;
-											if (component4.floatingTextSpawnPoint != null)
+											Vector3 floatingTextPosition = Vector3.zero;
+											if (monster.floatingTextSpawnPoint != null)
 											{
-												position5 = component4.floatingTextSpawnPoint.transform.position;
+												floatingTextPosition = monster.floatingTextSpawnPoint.transform.position;
 											}
 											else
 											{
-												position5 = raycastHit2D2.point;
+												floatingTextPosition = bladeHit.point;
 											}
-											FloatingText.CreateFloatingText(position5, FloatingText.FormatDamageForText(adjustedDamage), Color.white, (!crit) ? FloatingText.DamageDealtFontSize : ((int)((float)FloatingText.DamageDealtFontSize * 1.25f)), this.hero);
+											FloatingText.CreateFloatingText(floatingTextPosition, FloatingText.FormatDamageForText(adjustedDamage), Color.white, (!crit) ? FloatingText.DamageDealtFontSize : ((int)((float)FloatingText.DamageDealtFontSize * 1.25f)), this.hero);
 										}
-										this.DealMeleeDamageToMonster(component4, this.hero, adjustedDamage, crit);
+										this.DealMeleeDamageToMonster(monster, this.hero, adjustedDamage, crit);
 										if (this.coldEffect.activeSelf)
 										{
-											component4.ActivateIcicles();
+											monster.ActivateIcicles();
 										}
 										if (this.fireEffect.activeSelf)
 										{
-											component4.ApplyFireDot(adjustedDamage, this.hero);
+											monster.ApplyFireDot(adjustedDamage, this.hero);
 										}
 										this.hero.passives.GiveHealthOnHit();
-										StringBuilder stringBuilder5 = new StringBuilder();
-										stringBuilder5.Append(LanguageManager.GetString("Combat_YourWeaponSlicedMonsterForXDamage"));
-										stringBuilder5.Replace("%WEAPON_NAME%", this.katanaString);
-										stringBuilder5.ReplaceGermanYourForWeapon(this);
-										stringBuilder5.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(component4.LocalisedNameForCombatLog, component4.GetEntityType()));
-										stringBuilder5.Replace("%NUMBER%", adjustedDamage.ToString());
-										this.hero.ui.combatLog.AddEntryWithTextures(stringBuilder5.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
-										this.creaturesAttacked.Add(component4);
+										StringBuilder sliceText = new StringBuilder();
+										sliceText.Append(LanguageManager.GetString("Combat_YourWeaponSlicedMonsterForXDamage"));
+										sliceText.Replace("%WEAPON_NAME%", this.katanaString);
+										sliceText.ReplaceGermanYourForWeapon(this);
+										sliceText.Replace("%MONSTER_NAME%", CombatLog.FormatStringWithColorTag(monster.LocalisedNameForCombatLog, monster.GetEntityType()));
+										sliceText.Replace("%NUMBER%", adjustedDamage.ToString());
+										this.hero.ui.combatLog.AddEntryWithTextures(sliceText.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
+										this.creaturesAttacked.Add(monster);
 									}
 								}
 							}
@@ -377,33 +377,33 @@ public class Katana : Weapon2
 						// Walls and cages count only when the swing hit no monster. The list is
 						// empty at the start of each press, so this means nothing was sliced on
 						// this press.
-						if (flag && this.creaturesAttacked.Count == 0)
+						if (bladeHitSolid && this.creaturesAttacked.Count == 0)
 						{
 							this.MeleeWeaponHitSomethingSolid(this.hero);
-							if (raycastHit2D.collider.gameObject.name == "TheCage")
+							if (solidHit.collider.gameObject.name == "TheCage")
 							{
 								// The cage is knocked away from the hero. X force is 300–360
 								// units, its sign set by the hero's facing, plus an upward force
 								// of 200–220.
-								float num3 = UnityEngine.Random.Range(100f, 120f);
+								float cageForceX = UnityEngine.Random.Range(100f, 120f);
 								if (this.hero.transform.localScale.x < 0f)
 								{
-									num3 *= -1f;
+									cageForceX *= -1f;
 								}
-								raycastHit2D.collider.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(num3 * 3f, UnityEngine.Random.Range(200f, 220f)), raycastHit2D.point);
-								StringBuilder stringBuilder6 = new StringBuilder();
-								stringBuilder6.Append(LanguageManager.GetString("Combat_YourWeaponDeflectedOffTheCage"));
-								stringBuilder6.Replace("%WEAPON_NAME%", this.katanaString);
-								stringBuilder6.ReplaceGermanYourForWeapon(this);
-								this.hero.ui.combatLog.AddEntryWithTextures(stringBuilder6.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
+								solidHit.collider.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(cageForceX * 3f, UnityEngine.Random.Range(200f, 220f)), solidHit.point);
+								StringBuilder cageDeflectText = new StringBuilder();
+								cageDeflectText.Append(LanguageManager.GetString("Combat_YourWeaponDeflectedOffTheCage"));
+								cageDeflectText.Replace("%WEAPON_NAME%", this.katanaString);
+								cageDeflectText.ReplaceGermanYourForWeapon(this);
+								this.hero.ui.combatLog.AddEntryWithTextures(cageDeflectText.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
 							}
-							else if (raycastHit2D.collider.gameObject.name == "WallBlock(Clone)")
+							else if (solidHit.collider.gameObject.name == "WallBlock(Clone)")
 							{
-								StringBuilder stringBuilder7 = new StringBuilder();
-								stringBuilder7.Append(LanguageManager.GetString("Combat_YourWeaponDeflectedOffAWall"));
-								stringBuilder7.Replace("%WEAPON_NAME%", this.katanaString);
-								stringBuilder7.ReplaceGermanYourForWeapon(this);
-								this.hero.ui.combatLog.AddEntryWithTextures(stringBuilder7.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
+								StringBuilder wallDeflectText = new StringBuilder();
+								wallDeflectText.Append(LanguageManager.GetString("Combat_YourWeaponDeflectedOffAWall"));
+								wallDeflectText.Replace("%WEAPON_NAME%", this.katanaString);
+								wallDeflectText.ReplaceGermanYourForWeapon(this);
+								this.hero.ui.combatLog.AddEntryWithTextures(wallDeflectText.ToString(), this.hero.ui.combatLog.katanaTexture, null, null);
 							}
 						}
 						AudioSource audioSource = (AudioSource)base.GetComponent(typeof(AudioSource));
