@@ -20,46 +20,46 @@ public class CameraContainer : MonoBehaviour
 	{
 		if (this.hero.ui.gameInfo.heroes.Count >= 2)
 		{
-			Vector2 zero = Vector2.zero;
+			Vector2 averageHeroPosition = Vector2.zero;
 			for (int i = 0; i < this.hero.ui.gameInfo.heroes.Count; i++)
 			{
-				Hero hero = this.hero.ui.gameInfo.heroes[i];
-				zero += (Vector2)hero.transform.position;
+				Hero coopHero = this.hero.ui.gameInfo.heroes[i];
+				averageHeroPosition += (Vector2)coopHero.transform.position;
 			}
 			// In co-op the camera aims at the average hero position. It is lowered by half the HUD
 			// height plus 10 px, in world units, so the HUD does not cover the players.
-			zero /= (float)this.hero.ui.gameInfo.heroes.Count;
+			averageHeroPosition /= (float)this.hero.ui.gameInfo.heroes.Count;
 			Rect pixelInset = this.hero.ui.playerHudManager.huds[0].background.pixelInset;
-			float num = pixelInset.height + 10f;
-			Vector3 vector = this.cameras[0].ScreenToWorldPoint(new Vector2(0f, 0f));
-			Vector3 vector2 = this.cameras[0].ScreenToWorldPoint(new Vector2(0f, num));
-			float num2 = vector2.y - vector.y;
-			zero.y -= num2 * 0.5f;
-			base.transform.position = Vector3.Lerp(base.transform.position, zero, Time.deltaTime * 2.5f);
-			bool flag = true;
+			float hudOffsetInPixels = pixelInset.height + 10f;
+			Vector3 screenOriginInWorld = this.cameras[0].ScreenToWorldPoint(new Vector2(0f, 0f));
+			Vector3 hudOffsetPointInWorld = this.cameras[0].ScreenToWorldPoint(new Vector2(0f, hudOffsetInPixels));
+			float hudOffsetInWorld = hudOffsetPointInWorld.y - screenOriginInWorld.y;
+			averageHeroPosition.y -= hudOffsetInWorld * 0.5f;
+			base.transform.position = Vector3.Lerp(base.transform.position, averageHeroPosition, Time.deltaTime * 2.5f);
+			bool searchingForSize = true;
 			float orthographicSize = this.cameras[0].orthographicSize;
 			// Saved because SetSize overwrites targetSize during the search below; it is restored
 			// at the end.
-			float size = this.targetSize;
+			float savedTargetSize = this.targetSize;
 			this.SetSize(this.targetSize);
 			// Grows the view by 1 unit until every hero is inside the middle 70% of the screen. On
 			// 1920 px, x must lie between 288 and 1632.
-			while (flag)
+			while (searchingForSize)
 			{
-				bool flag2 = true;
+				bool allHeroesFit = true;
 				for (int j = 0; j < this.hero.ui.gameInfo.heroes.Count; j++)
 				{
-					Hero hero2 = this.hero.ui.gameInfo.heroes[j];
-					Vector3 vector3 = this.cameras[0].WorldToScreenPoint(hero2.transform.position);
-					if (vector3.x < (float)Screen.width * 0.15f || vector3.x > (float)Screen.width * 0.85f || vector3.y > (float)Screen.height * 0.85f || vector3.y < (float)Screen.height * 0.15f)
+					Hero heroToFit = this.hero.ui.gameInfo.heroes[j];
+					Vector3 heroScreenPosition = this.cameras[0].WorldToScreenPoint(heroToFit.transform.position);
+					if (heroScreenPosition.x < (float)Screen.width * 0.15f || heroScreenPosition.x > (float)Screen.width * 0.85f || heroScreenPosition.y > (float)Screen.height * 0.85f || heroScreenPosition.y < (float)Screen.height * 0.15f)
 					{
-						flag2 = false;
+						allHeroesFit = false;
 						break;
 					}
 				}
-				if (flag2)
+				if (allHeroesFit)
 				{
-					flag = false;
+					searchingForSize = false;
 					this.coopTargetSize = this.cameras[0].orthographicSize;
 					this.SetSize(orthographicSize);
 					break;
@@ -69,7 +69,7 @@ public class CameraContainer : MonoBehaviour
 			}
 			// The real size then eases toward the size found, instead of jumping to it.
 			this.SetSize(Mathf.Lerp(orthographicSize, this.coopTargetSize, Time.deltaTime * 0.75f));
-			this.targetSize = size;
+			this.targetSize = savedTargetSize;
 		}
 		else
 		{
