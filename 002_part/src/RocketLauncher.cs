@@ -87,18 +87,18 @@ public class RocketLauncher : WeaponWithAutoaim
 		{
 			Monster closestMonster = this.GetClosestMonster(this.hero.rightArm.transform.position, true);
 			BossBody closestBossBody = this.GetClosestBossBody(this.hero.rightArm.transform.position, true);
-			float num = 0f;
+			float aimPitch = 0f;
 			if (closestMonster != null)
 			{
 				this.hero.rightArm.transform.LookAt(closestMonster.transform.position);
 				// After LookAt the arm's X Euler angle holds the aim pitch; it is moved into Z
 				// because the arm rotates in the 2D plane. For example, a pitch of 30 gives Z =
 				// 60.
-				num = this.hero.rightArm.transform.localEulerAngles.x;
+				aimPitch = this.hero.rightArm.transform.localEulerAngles.x;
 				Vector3 localEulerAngles = this.hero.rightArm.transform.localEulerAngles;
 				localEulerAngles.x = 0f;
 				localEulerAngles.y = 0f;
-				localEulerAngles.z = 90f - num;
+				localEulerAngles.z = 90f - aimPitch;
 				this.hero.rightArm.transform.localEulerAngles = localEulerAngles;
 				// The marker floats 0.2 units above the target's arrow anchor.
 				this.redArrow.transform.position = closestMonster.redArrowPosition.transform.position + new Vector3(0f, 0.2f, 0f);
@@ -107,11 +107,11 @@ public class RocketLauncher : WeaponWithAutoaim
 			else if (closestBossBody != null)
 			{
 				this.hero.rightArm.transform.LookAt(closestBossBody.transform.position);
-				num = this.hero.rightArm.transform.localEulerAngles.x;
+				aimPitch = this.hero.rightArm.transform.localEulerAngles.x;
 				Vector3 localEulerAngles2 = this.hero.rightArm.transform.localEulerAngles;
 				localEulerAngles2.x = 0f;
 				localEulerAngles2.y = 0f;
-				localEulerAngles2.z = 90f - num;
+				localEulerAngles2.z = 90f - aimPitch;
 				this.hero.rightArm.transform.localEulerAngles = localEulerAngles2;
 				this.redArrow.transform.position = closestBossBody.boss.healthBar.transform.position + new Vector3(0f, 0.2f, 0f);
 				this.redArrow.gameObject.SetActive(true);
@@ -130,11 +130,11 @@ public class RocketLauncher : WeaponWithAutoaim
 			// target.
 			localEulerAngles3.z = this.hero.rightArm.transform.localEulerAngles.z;
 			this.hero.leftArm.transform.localEulerAngles = localEulerAngles3;
-			bool actionDown = HeroInput.GetActionDown(MimAction.Attack, this.hero);
-			bool action = HeroInput.GetAction(MimAction.ShieldBlock, this.hero);
+			bool attackPressed = HeroInput.GetActionDown(MimAction.Attack, this.hero);
+			bool shieldBlockHeld = HeroInput.GetAction(MimAction.ShieldBlock, this.hero);
 			// Firing needs a fresh press, no shield block held, a hero able to act and the weapon
 			// wheel closed.
-			if (actionDown && !action && this.hero.CanDoStuff() && !this.hero.ui.weaponWheel.IsActive())
+			if (attackPressed && !shieldBlockHeld && this.hero.CanDoStuff() && !this.hero.ui.weaponWheel.IsActive())
 			{
 				this.LaunchRocket();
 			}
@@ -170,19 +170,19 @@ public class RocketLauncher : WeaponWithAutoaim
 			// Loaded scale is relative to the launcher; on launch it becomes 0.175 by 0.24 in
 			// level space.
 			this.loadedRocket.transform.localScale = new Vector3(0.5f, 0.6f, 1f);
-			RocketLauncherRocket component = this.loadedRocket.GetComponent<RocketLauncherRocket>();
-			component.rocketLauncher = this;
+			RocketLauncherRocket rocket = this.loadedRocket.GetComponent<RocketLauncherRocket>();
+			rocket.rocketLauncher = this;
 			if (ShrineEffectsManager.Global.doubleDamageEffectIsActive)
 			{
-				component.doubleDamageEffect.SetActive(true);
+				rocket.doubleDamageEffect.SetActive(true);
 			}
 			if (ShrineEffectsManager.Global.coldEffectIsActive)
 			{
-				component.coldEffect.SetActive(true);
+				rocket.coldEffect.SetActive(true);
 			}
 			if (ShrineEffectsManager.Global.fireEffectIsActive)
 			{
-				component.fireEffect.SetActive(true);
+				rocket.fireEffect.SetActive(true);
 			}
 		}
 	}
@@ -204,15 +204,15 @@ public class RocketLauncher : WeaponWithAutoaim
 				localScale.x = localScale.x * -1f;
 				this.loadedRocket.transform.localScale = localScale;
 			}
-			RocketLauncherRocket component = this.loadedRocket.GetComponent<RocketLauncherRocket>();
-			if (component != null && component.flame != null)
+			RocketLauncherRocket rocket = this.loadedRocket.GetComponent<RocketLauncherRocket>();
+			if (rocket != null && rocket.flame != null)
 			{
-				component.flame.gameObject.SetActive(true);
+				rocket.flame.gameObject.SetActive(true);
 			}
 			// The prefab is assumed to be kinematic with its collider off until launch, so it
 			// cannot collide while loaded.
-			component.GetComponent<Rigidbody2D>().isKinematic = false;
-			component.enabled = true;
+			rocket.GetComponent<Rigidbody2D>().isKinematic = false;
+			rocket.enabled = true;
 			this.loadedRocket.GetComponent<BoxCollider2D>().enabled = true;
 			// The reference is cleared so LateUpdate or the trigger release can load a new rocket.
 			this.loadedRocket = null;
@@ -220,10 +220,10 @@ public class RocketLauncher : WeaponWithAutoaim
 			this.hero.ui.vm.PlaySoundEffect(this.launchSound);
 			this.hero.ShakeScreen();
 			this.hero.vibrator.AddVibration(0.2f, 0.1f);
-			GameObject go = (GameObject)UnityEngine.Object.Instantiate(this.smokeFrontPrefab, this.smokeFront.transform.position, Quaternion.identity);
-			go.GetComponent<RocketLauncherSmoke>().Init(this.hero);
-			GameObject go2 = (GameObject)UnityEngine.Object.Instantiate(this.smokeBackPrefab, this.smokeBack.transform.position, Quaternion.identity);
-			go2.GetComponent<RocketLauncherSmoke>().Init(this.hero);
+			GameObject frontSmoke = (GameObject)UnityEngine.Object.Instantiate(this.smokeFrontPrefab, this.smokeFront.transform.position, Quaternion.identity);
+			frontSmoke.GetComponent<RocketLauncherSmoke>().Init(this.hero);
+			GameObject backSmoke = (GameObject)UnityEngine.Object.Instantiate(this.smokeBackPrefab, this.smokeBack.transform.position, Quaternion.identity);
+			backSmoke.GetComponent<RocketLauncherSmoke>().Init(this.hero);
 			// Recoil pushes the hero 150 units opposite the facing direction and 20 upward, plus
 			// the current fakeVelocity.
 			this.hero.GetComponent<Rigidbody2D>().AddForce(new Vector2((float)((this.hero.transform.localScale.x <= 0f) ? 150 : -150), 20f) + new Vector2(this.hero.fakeVelocity.x, this.hero.fakeVelocity.y));
