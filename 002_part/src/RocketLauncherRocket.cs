@@ -52,8 +52,8 @@ public class RocketLauncherRocket : MonoBehaviour
 		{
 			// With hidden archers in the room, off-screen rockets are kept alive rather than
 			// scheduled for removal.
-			bool flag = LevelCreator.Global.CurrentRoom.hiddenArchers.Count > 0;
-			if (!this.hasExploded && !flag)
+			bool roomHasHiddenArchers = LevelCreator.Global.CurrentRoom.hiddenArchers.Count > 0;
+			if (!this.hasExploded && !roomHasHiddenArchers)
 			{
 				// Half a second of grace lets a rocket that briefly leaves the view come back
 				// before DestroyIfStillNotVisible checks again.
@@ -106,52 +106,52 @@ public class RocketLauncherRocket : MonoBehaviour
 			hero.ui.prefabMaster.CreateScorchMark(base.transform.position);
 			for (int i = 0; i < hero.ui.gameInfo.heroes.Count; i++)
 			{
-				Hero hero2 = hero.ui.gameInfo.heroes[i];
-				hero2.vibrator.AddVibration(0.2f, 0.1f);
+				Hero heroToVibrate = hero.ui.gameInfo.heroes[i];
+				heroToVibrate.vibrator.AddVibration(0.2f, 0.1f);
 			}
-			int num = hero.baseDamage + this.rocketLauncher.baseDamage + hero.passives.gear_rocketLauncherDamage + hero.passives.gear_baseDamage + hero.passives.gear_explosionDamage;
+			int unadjustedDamage = hero.baseDamage + this.rocketLauncher.baseDamage + hero.passives.gear_rocketLauncherDamage + hero.passives.gear_baseDamage + hero.passives.gear_explosionDamage;
 			// Damage is adjusted once: the summed base goes through GetAdjustedDamage before any
 			// doubling.
-			int num2 = hero.GetAdjustedDamage(num);
+			int damage = hero.GetAdjustedDamage(unadjustedDamage);
 			if (this.doubleDamageEffect.activeSelf)
 			{
-				num2 *= 2;
+				damage *= 2;
 			}
-			// The flag is true when this hit came out at exactly twice the summed base, by a crit
+			// The isCrit is true when this hit came out at exactly twice the summed base, by a crit
 			// or by the double-damage shrine, as the grenade's isCrit.
-			bool flag = num2 == num * 2;
+			bool isCrit = damage == unadjustedDamage * 2;
 			// Everything in the layer mask within a radius of 2 units is pushed and damaged,
 			// including things not hit directly.
-			Collider2D[] array = Physics2D.OverlapCircleAll(base.transform.position, 2f, 4334336);
-			PrefabMaster.PushRigidbodiesFromExplosion(array, base.gameObject, num2, hero, flag, this.coldEffect.activeSelf, this.fireEffect.activeSelf, -1);
-			Vector3 zero = Vector3.zero;
+			Collider2D[] blastColliders = Physics2D.OverlapCircleAll(base.transform.position, 2f, 4334336);
+			PrefabMaster.PushRigidbodiesFromExplosion(blastColliders, base.gameObject, damage, hero, isCrit, this.coldEffect.activeSelf, this.fireEffect.activeSelf, -1);
+			Vector3 bossHitPoint = Vector3.zero;
 			if (coll != null && coll.gameObject.CompareTag("BossBody"))
 			{
 				// The hit point passed to the boss is the midpoint between the rocket and the body
 				// it collided with.
-				zero = (base.transform.position + coll.gameObject.transform.position) / 2f;
-				BossBody component = coll.gameObject.GetComponent<BossBody>();
-				hero.stats.damageDealt += num2;
-				component.DealDamageAndStuff(num2, zero, true, flag);
+				bossHitPoint = (base.transform.position + coll.gameObject.transform.position) / 2f;
+				BossBody bossBody = coll.gameObject.GetComponent<BossBody>();
+				hero.stats.damageDealt += damage;
+				bossBody.DealDamageAndStuff(damage, bossHitPoint, true, isCrit);
 				hero.passives.GiveHealthOnHit();
-				StringBuilder stringBuilder = new StringBuilder();
-				stringBuilder.Append(LanguageManager.GetString("RocketLauncher_PummeledBossForXDamage"));
-				stringBuilder.Replace("%BOSS_NAME%", component.boss.LocalisedNameForCombatLog);
-				stringBuilder.Replace("%NUMBER%", num2.ToString());
-				hero.ui.combatLog.AddEntry(stringBuilder.ToString());
+				StringBuilder bossDamageText = new StringBuilder();
+				bossDamageText.Append(LanguageManager.GetString("RocketLauncher_PummeledBossForXDamage"));
+				bossDamageText.Replace("%BOSS_NAME%", bossBody.boss.LocalisedNameForCombatLog);
+				bossDamageText.Replace("%NUMBER%", damage.ToString());
+				hero.ui.combatLog.AddEntry(bossDamageText.ToString());
 			}
 			else if (coll != null && coll.gameObject.CompareTag("Boss") && coll.gameObject.GetComponent<RhinoCatBoss>() != null)
 			{
-				zero = (base.transform.position + coll.gameObject.transform.position) / 2f;
-				RhinoCatBoss component2 = coll.gameObject.GetComponent<RhinoCatBoss>();
-				hero.stats.damageDealt += num2;
-				component2.body.GetComponent<RhinoCatBossBody>().DealDamageAndStuff(num2, zero, true, flag);
+				bossHitPoint = (base.transform.position + coll.gameObject.transform.position) / 2f;
+				RhinoCatBoss rhinoCatBoss = coll.gameObject.GetComponent<RhinoCatBoss>();
+				hero.stats.damageDealt += damage;
+				rhinoCatBoss.body.GetComponent<RhinoCatBossBody>().DealDamageAndStuff(damage, bossHitPoint, true, isCrit);
 				hero.passives.GiveHealthOnHit();
-				StringBuilder stringBuilder2 = new StringBuilder();
-				stringBuilder2.Append(LanguageManager.GetString("RocketLauncher_PummeledBossForXDamage"));
-				stringBuilder2.Replace("%BOSS_NAME%", LanguageManager.GetString("Character_MrBigguns"));
-				stringBuilder2.Replace("%NUMBER%", num2.ToString());
-				hero.ui.combatLog.AddEntry(stringBuilder2.ToString());
+				StringBuilder rhinoCatDamageText = new StringBuilder();
+				rhinoCatDamageText.Append(LanguageManager.GetString("RocketLauncher_PummeledBossForXDamage"));
+				rhinoCatDamageText.Replace("%BOSS_NAME%", LanguageManager.GetString("Character_MrBigguns"));
+				rhinoCatDamageText.Replace("%NUMBER%", damage.ToString());
+				hero.ui.combatLog.AddEntry(rhinoCatDamageText.ToString());
 			}
 			if (this.doubleDamageEffect.activeSelf)
 			{
@@ -161,9 +161,9 @@ public class RocketLauncherRocket : MonoBehaviour
 			{
 				hero.ui.icicleShattering.transform.position = base.transform.position;
 				hero.ui.icicleShattering.Emit(20);
-				RocketColdEffect component3 = this.coldEffect.GetComponent<RocketColdEffect>();
-				component3.particles.enableEmission = false;
-				component3.circleGradient.SetActive(false);
+				RocketColdEffect rocketColdEffect = this.coldEffect.GetComponent<RocketColdEffect>();
+				rocketColdEffect.particles.enableEmission = false;
+				rocketColdEffect.circleGradient.SetActive(false);
 			}
 			if (this.fireEffect.activeSelf)
 			{
