@@ -26,11 +26,11 @@ public class RocketLauncherExplosion : MonoBehaviour
 
 	public void Update()
 	{
-		float num = (Time.time - this.startTime) / this.duration;
+		float fadeProgress = (Time.time - this.startTime) / this.duration;
 		Color color = this.circleGradient.color;
 		// Alpha fades smoothly from 0.5608 to 0 over the duration; SmoothStep clamps it, so it
 		// stays 0 once the duration has passed.
-		color.a = Mathf.SmoothStep(0.5608f, 0f, num);
+		color.a = Mathf.SmoothStep(0.5608f, 0f, fadeProgress);
 		this.circleGradient.color = color;
 	}
 }
