@@ -33,14 +33,14 @@ public class Bomb : MonoBehaviour
 		base.CancelInvoke("Explode");
 		base.CancelInvoke("ExplodeInAMoment");
 		UnityEngine.Object.Instantiate<GameObject>(this.explosionPrefab, base.transform.position, Quaternion.identity);
-		Collider2D[] array = Physics2D.OverlapCircleAll(base.transform.position, 1.5f, 4336384);
-		if (array.Length > 0)
+		Collider2D[] collidersInBlast = Physics2D.OverlapCircleAll(base.transform.position, 1.5f, 4336384);
+		if (collidersInBlast.Length > 0)
 		{
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < collidersInBlast.Length; i++)
 			{
-				Collider2D collider2D = array[i];
-				float num = 0f;
-				int layer = collider2D.gameObject.layer;
+				Collider2D hitCollider = collidersInBlast[i];
+				float pushForce = 0f;
+				int layer = hitCollider.gameObject.layer;
 				// Everything is pushed away on x; a collider at exactly the bomb's x goes left.
 				if (layer != 8)
 				{
@@ -54,52 +54,52 @@ public class Bomb : MonoBehaviour
 							{
 								if (layer == 22)
 								{
-									num = UnityEngine.Random.Range(0f, 60f);
-									collider2D.GetComponent<Rigidbody2D>().AddForce(new Vector2((collider2D.transform.position.x <= base.transform.position.x) ? -num : num, UnityEngine.Random.Range(30f, 60f)));
-									collider2D.GetComponent<Rigidbody2D>().AddTorque(num * 5f);
+									pushForce = UnityEngine.Random.Range(0f, 60f);
+									hitCollider.GetComponent<Rigidbody2D>().AddForce(new Vector2((hitCollider.transform.position.x <= base.transform.position.x) ? -pushForce : pushForce, UnityEngine.Random.Range(30f, 60f)));
+									hitCollider.GetComponent<Rigidbody2D>().AddTorque(pushForce * 5f);
 								}
 							}
-							else if (collider2D.gameObject.GetComponent<Bomb>() != null && !collider2D.gameObject.GetComponent<Bomb>().isExploding)
+							else if (hitCollider.gameObject.GetComponent<Bomb>() != null && !hitCollider.gameObject.GetComponent<Bomb>().isExploding)
 							{
-								collider2D.gameObject.GetComponent<Bomb>().ExplodeInAMoment();
+								hitCollider.gameObject.GetComponent<Bomb>().ExplodeInAMoment();
 							}
 						}
 						else
 						{
 							// Layer 13 colliders are expected to carry a Hero; a blocked blast
 							// only shakes the screen, but the knockback below applies either way.
-							Hero component = collider2D.gameObject.GetComponent<Hero>();
-							if (component.CanBlockExplosion(base.transform.position))
+							Hero hitHero = hitCollider.gameObject.GetComponent<Hero>();
+							if (hitHero.CanBlockExplosion(base.transform.position))
 							{
-								component.ShakeScreen();
+								hitHero.ShakeScreen();
 							}
 							else
 							{
-								component.DealDamage(10, ElementType.Fire);
-								UnityEngine.Object.Instantiate<GameObject>(component.bloodSplashPrefab, component.transform.position, Quaternion.identity);
+								hitHero.DealDamage(10, ElementType.Fire);
+								UnityEngine.Object.Instantiate<GameObject>(hitHero.bloodSplashPrefab, hitHero.transform.position, Quaternion.identity);
 							}
-							collider2D.GetComponent<Rigidbody2D>().AddForce(new Vector2((float)((collider2D.transform.position.x <= base.transform.position.x) ? -350 : 350), 450f));
+							hitCollider.GetComponent<Rigidbody2D>().AddForce(new Vector2((float)((hitCollider.transform.position.x <= base.transform.position.x) ? -350 : 350), 450f));
 						}
 					}
 					else
 					{
-						num = UnityEngine.Random.Range(0f, 175f);
-						collider2D.GetComponent<Rigidbody2D>().AddForce(new Vector2((collider2D.transform.position.x <= base.transform.position.x) ? -num : num, UnityEngine.Random.Range(175f, 215f)));
+						pushForce = UnityEngine.Random.Range(0f, 175f);
+						hitCollider.GetComponent<Rigidbody2D>().AddForce(new Vector2((hitCollider.transform.position.x <= base.transform.position.x) ? -pushForce : pushForce, UnityEngine.Random.Range(175f, 215f)));
 					}
 				}
 				else
 				{
-					collider2D.gameObject.GetComponent<Monster>().DealDamage(10, DamageImpactType.Explosion, base.gameObject, false, null);
-					collider2D.GetComponent<Rigidbody2D>().AddForce(new Vector2((float)((collider2D.transform.position.x <= base.transform.position.x) ? -350 : 350), 450f));
+					hitCollider.gameObject.GetComponent<Monster>().DealDamage(10, DamageImpactType.Explosion, base.gameObject, false, null);
+					hitCollider.GetComponent<Rigidbody2D>().AddForce(new Vector2((float)((hitCollider.transform.position.x <= base.transform.position.x) ? -350 : 350), 450f));
 					// Gibs are pushed only when a layer 8 collider is hit, and the list is
 					// cleared, so each gib is pushed at most once per blast.
 					if (this.gibsToHit.Count > 0)
 					{
-						foreach (GameObject gameObject in this.gibsToHit)
+						foreach (GameObject gib in this.gibsToHit)
 						{
-							num = UnityEngine.Random.Range(0f, 60f);
-							gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2((gameObject.transform.position.x <= base.transform.position.x) ? -num : num, UnityEngine.Random.Range(50f, 80f)));
-							gameObject.GetComponent<Rigidbody2D>().AddTorque(num * 5f);
+							pushForce = UnityEngine.Random.Range(0f, 60f);
+							gib.GetComponent<Rigidbody2D>().AddForce(new Vector2((gib.transform.position.x <= base.transform.position.x) ? -pushForce : pushForce, UnityEngine.Random.Range(50f, 80f)));
+							gib.GetComponent<Rigidbody2D>().AddTorque(pushForce * 5f);
 						}
 						this.gibsToHit.Clear();
 					}
