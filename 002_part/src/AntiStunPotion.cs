@@ -66,24 +66,24 @@ public class AntiStunPotion : Consumable
 				spriteRenderer.sprite = emptySprite;
 				
 				hero.leftArm. transform.localScale 	= new Vector3(1f, 1f, 1f);
-				Vector3 vector = hero. leftArm. transform.localEulerAngles;
-									vector.z = 127f;
-				hero.leftArm.transform.localEulerAngles = vector;
+				Vector3 leftArmAngles = hero. leftArm. transform.localEulerAngles;
+									leftArmAngles.z = 127f;
+				hero.leftArm.transform.localEulerAngles = leftArmAngles;
 				
 				hero.rightArm.transform.localScale = new Vector3(1,1,1);
-				Vector3 strongVect = hero.rightArm.transform.localEulerAngles;
-									strongVect.z = 112f;
-				hero.rightArm.transform.localEulerAngles = strongVect;
+				Vector3 rightArmAngles = hero.rightArm.transform.localEulerAngles;
+									rightArmAngles.z = 112f;
+				hero.rightArm.transform.localEulerAngles = rightArmAngles;
 				
-				((CreatureNeck)hero.neck.GetComponent<CreatureNeck>()).enabled = false;
-				Vector3 vector3 = hero.neck.transform.localEulerAngles;
-									vector3.z = 13.52539f;
-				hero.neck.transform.localEulerAngles = vector3;
+				hero.neck.GetComponent<CreatureNeck>().enabled = false;
+				Vector3 neckAngles = hero.neck.transform.localEulerAngles;
+									neckAngles.z = 13.52539f;
+				hero.neck.transform.localEulerAngles = neckAngles;
 				
 				transform.localPosition = new Vector3(0.1024722f, -0.6901571f, 0f);
-				Vector3 vector4 = transform.localEulerAngles;
-				vector4.z = -14.5f;
-				transform.localEulerAngles = vector4;
+				Vector3 potionAngles = transform.localEulerAngles;
+				potionAngles.z = -14.5f;
+				transform.localEulerAngles = potionAngles;
 				transform.localScale = new Vector3(-0.33f, 0.33f, 1f);
 				
 				hero.antiStunRings.enableEmission = true;
@@ -103,7 +103,7 @@ public class AntiStunPotion : Consumable
 				// drinking pose undone.
 				beingDrunk = false;
 				
-				CreatureNeck neck = (CreatureNeck)hero.neck.GetComponent<CreatureNeck>();
+				CreatureNeck neck = hero.neck.GetComponent<CreatureNeck>();
 				neck.enabled = true;
 				
 				// The last potion is handed to the inventory instead of restoring the full sprite
@@ -147,28 +147,28 @@ public class AntiStunPotion : Consumable
 	/// </summary>
 	public override void ResetPositions()
 	{
-		Vector3	vector4	= hero.rightArm.transform.localEulerAngles;	
-							vector4.z = 69f;
-		hero.rightArm.transform.localEulerAngles = vector4;	
+		Vector3	rightArmAngles	= hero.rightArm.transform.localEulerAngles;	
+							rightArmAngles.z = 69f;
+		hero.rightArm.transform.localEulerAngles = rightArmAngles;	
 		
-		Vector3 vector2  = hero.rightArm.transform.localScale;
-								vector2.y = 1f;
-		hero.rightArm.transform.localScale = vector2;
+		Vector3 rightArmScale  = hero.rightArm.transform.localScale;
+								rightArmScale.y = 1f;
+		hero.rightArm.transform.localScale = rightArmScale;
 		
-		Vector3 vector3 	= hero.leftArm.transform.localEulerAngles;
-							vector3.z = 64.24059f;
-		hero.leftArm.transform.localEulerAngles = vector3;
+		Vector3 leftArmAngles 	= hero.leftArm.transform.localEulerAngles;
+							leftArmAngles.z = 64.24059f;
+		hero.leftArm.transform.localEulerAngles = leftArmAngles;
 		
-		Vector3 vector = hero.leftArm.transform.localScale;
-				vector.y = 0.75f;
+		Vector3 leftArmScale = hero.leftArm.transform.localScale;
+				leftArmScale.y = 0.75f;
 		
-		hero.leftArm.transform.localScale = vector;
+		hero.leftArm.transform.localScale = leftArmScale;
 		
 		transform.parent = hero.rightArm.transform;
 		transform.localScale = new Vector3(0.33f, 0.33f, 1f);
-		Vector3 vectorz = transform.localEulerAngles;
-		vectorz.z = -69f;
-		transform.localEulerAngles = vectorz;
+		Vector3 potionAngles = transform.localEulerAngles;
+		potionAngles.z = -69f;
+		transform.localEulerAngles = potionAngles;
 		transform.localPosition = new Vector3(0.1601632f, -0.5847154f, 0f);
 	}
 
