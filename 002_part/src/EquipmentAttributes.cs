@@ -46,31 +46,31 @@ public class EquipmentAttributes : MonoBehaviour
 	/// </summary>
 	public int GetValueOfChosenItemComparisonEquipmentAttributeType()
 	{
-		int num = 0;
-		EquipmentAttributeType equipmentAttributeType = (EquipmentAttributeType)PlayerPrefs.GetInt("ChosenItemComparisonAttributeType");
-		if (equipmentAttributeType == EquipmentAttributeType.INTERNAL_ItemRarity)
+		int comparisonValue = 0;
+		EquipmentAttributeType chosenType = (EquipmentAttributeType)PlayerPrefs.GetInt("ChosenItemComparisonAttributeType");
+		if (chosenType == EquipmentAttributeType.INTERNAL_ItemRarity)
 		{
-			num = this.rarity;
+			comparisonValue = this.rarity;
 		}
-		else if (equipmentAttributeType == EquipmentAttributeType.INTERNAL_TotalAttributePoints)
+		else if (chosenType == EquipmentAttributeType.INTERNAL_TotalAttributePoints)
 		{
-			foreach (EquipmentAttribute equipmentAttribute in this.attributes)
+			foreach (EquipmentAttribute attribute in this.attributes)
 			{
-				num += equipmentAttribute.amount;
+				comparisonValue += attribute.amount;
 			}
 		}
 		else
 		{
-			foreach (EquipmentAttribute equipmentAttribute2 in this.attributes)
+			foreach (EquipmentAttribute attribute in this.attributes)
 			{
-				if (equipmentAttribute2.attributeType == equipmentAttributeType)
+				if (attribute.attributeType == chosenType)
 				{
-					num = equipmentAttribute2.amount;
+					comparisonValue = attribute.amount;
 					break;
 				}
 			}
 		}
-		return num;
+		return comparisonValue;
 	}
 
 	/// <summary>
@@ -99,151 +99,151 @@ public class EquipmentAttributes : MonoBehaviour
 	/// </summary>
 	public void AssignRandomAttributes(int forceRarity, Hero hero)
 	{
-		int num = 0;
+		int attributesToRoll = 0;
 		if (forceRarity > 0)
 		{
-			num = forceRarity;
+			attributesToRoll = forceRarity;
 		}
 		else if (forceRarity == -1)
 		{
-			num = 0;
+			attributesToRoll = 0;
 		}
 		else
 		{
-			num = hero.passives.GetRandomRarityNumber();
+			attributesToRoll = hero.passives.GetRandomRarityNumber();
 			if (this.restrictRarityByRoomsCreated)
 			{
 				// The cap is rooms created this run plus rooms cleared in the previous game, with
 				// a floor of 1. For example, a roll of 5 with 2 rooms and 0 cleared becomes 2.
-				int num2 = hero.levelCreator.roomsCreated.Count + hero.levelCreator.roomsClearedInPreviousGame;
-				if (num > num2)
+				int rarityCap = hero.levelCreator.roomsCreated.Count + hero.levelCreator.roomsClearedInPreviousGame;
+				if (attributesToRoll > rarityCap)
 				{
-					num = num2;
-					if (num < 1)
+					attributesToRoll = rarityCap;
+					if (attributesToRoll < 1)
 					{
-						num = 1;
+						attributesToRoll = 1;
 					}
 				}
 			}
 		}
-		// From here on, num is the number of attributes still to roll.
-		this.rarity = ((forceRarity != -1) ? num : 1);
+		// From here on, attributesToRoll is the number of attributes still to roll.
+		this.rarity = ((forceRarity != -1) ? attributesToRoll : 1);
 		int i = 0;
-		Weapon2 component = base.GetComponent<Weapon2>();
-		List<EquipmentAttributeType> list = new List<EquipmentAttributeType>();
+		Weapon2 weapon = base.GetComponent<Weapon2>();
+		List<EquipmentAttributeType> eligibleTypes = new List<EquipmentAttributeType>();
 		// Builds the pool of eligible types. Weapons never roll per-weapon or melee, explosion or
 		// bow damage. MaxHealth is excluded while at most one room exists. Health types are
 		// excluded in the 100-health challenge.
-		foreach (EquipmentAttributeType equipmentAttributeType in hero.em.equipmentAttributeTypes)
+		foreach (EquipmentAttributeType candidateType in hero.em.equipmentAttributeTypes)
 		{
-			bool flag = true;
-			if (component != null)
+			bool isEligible = true;
+			if (weapon != null)
 			{
-				if (equipmentAttributeType == EquipmentAttributeType.AxeDamage || equipmentAttributeType == EquipmentAttributeType.EmeraldDaggerDamage || equipmentAttributeType == EquipmentAttributeType.FlamethrowerDamage || equipmentAttributeType == EquipmentAttributeType.GrenadeDamage || equipmentAttributeType == EquipmentAttributeType.IceWandDamage || equipmentAttributeType == EquipmentAttributeType.KatanaDamage || equipmentAttributeType == EquipmentAttributeType.RocketLauncherDamage || equipmentAttributeType == EquipmentAttributeType.SpikedClubDamage || equipmentAttributeType == EquipmentAttributeType.BowDamage || equipmentAttributeType == EquipmentAttributeType.ExplosionDamage || equipmentAttributeType == EquipmentAttributeType.MeleeDamage)
+				if (candidateType == EquipmentAttributeType.AxeDamage || candidateType == EquipmentAttributeType.EmeraldDaggerDamage || candidateType == EquipmentAttributeType.FlamethrowerDamage || candidateType == EquipmentAttributeType.GrenadeDamage || candidateType == EquipmentAttributeType.IceWandDamage || candidateType == EquipmentAttributeType.KatanaDamage || candidateType == EquipmentAttributeType.RocketLauncherDamage || candidateType == EquipmentAttributeType.SpikedClubDamage || candidateType == EquipmentAttributeType.BowDamage || candidateType == EquipmentAttributeType.ExplosionDamage || candidateType == EquipmentAttributeType.MeleeDamage)
 				{
-					flag = false;
+					isEligible = false;
 				}
 			}
-			if (flag && equipmentAttributeType == EquipmentAttributeType.MaxHealth && hero.levelCreator.roomsCreated.Count <= 1)
+			if (isEligible && candidateType == EquipmentAttributeType.MaxHealth && hero.levelCreator.roomsCreated.Count <= 1)
 			{
-				flag = false;
+				isEligible = false;
 			}
-			if (flag && ChallengeManager.Get().currentChallenge.type == ChallengeType.OneHundredHealthChallenge)
+			if (isEligible && ChallengeManager.Get().currentChallenge.type == ChallengeType.OneHundredHealthChallenge)
 			{
-				switch (equipmentAttributeType)
+				switch (candidateType)
 				{
 				case EquipmentAttributeType.MaxHealth:
 				case EquipmentAttributeType.HealthRegen:
 				case EquipmentAttributeType.HealthOnKill:
 				case EquipmentAttributeType.ExtraHealthDropChance:
-					flag = false;
+					isEligible = false;
 					break;
 				}
 			}
-			if (flag)
+			if (isEligible)
 			{
-				list.Add(equipmentAttributeType);
+				eligibleTypes.Add(candidateType);
 			}
 		}
-		bool flag2 = false;
+		bool levelBonusHandled = false;
 		// Level bonus for a weapon's base damage. For example, 3 enemy level-ups at rarity 2 gives
 		// 3 + 2 − 1 = 4.
-		int num3 = hero.levelCreator.numberOfTimesEnemiesHaveLevelledUp + this.rarity - 1;
+		int levelBonus = hero.levelCreator.numberOfTimesEnemiesHaveLevelledUp + this.rarity - 1;
 		EquipmentAttribute equipmentAttribute = null;
 		// Rolls one attribute per rarity point, each type at most once, since picks are removed
 		// from the pool. Stops early if the pool runs out.
-		while (num > 0 && list.Count > 0)
+		while (attributesToRoll > 0 && eligibleTypes.Count > 0)
 		{
-			EquipmentAttributeType equipmentAttributeType2 = (EquipmentAttributeType)0;
-			// A rarity-1 weapon always takes BaseDamage. flag2 is set here, so that weapon never
+			EquipmentAttributeType pickedType = (EquipmentAttributeType)0;
+			// A rarity-1 weapon always takes BaseDamage. levelBonusHandled is set here, so that weapon never
 			// receives the level bonus.
-			if (component != null && this.rarity == 1)
+			if (weapon != null && this.rarity == 1)
 			{
-				equipmentAttributeType2 = EquipmentAttributeType.BaseDamage;
-				flag2 = true;
+				pickedType = EquipmentAttributeType.BaseDamage;
+				levelBonusHandled = true;
 			}
 			else
 			{
-				equipmentAttributeType2 = list[UnityEngine.Random.Range(0, list.Count)];
+				pickedType = eligibleTypes[UnityEngine.Random.Range(0, eligibleTypes.Count)];
 			}
-			list.Remove(equipmentAttributeType2);
+			eligibleTypes.Remove(pickedType);
 			equipmentAttribute = new EquipmentAttribute();
-			equipmentAttribute.attributeType = equipmentAttributeType2;
+			equipmentAttribute.attributeType = pickedType;
 			// The amount starts at rarity, then gains +1 per successful coin flip, up to rarity
 			// extra. For example, rarity 3 yields 3 to 6, and 4 or more with probability 0.5.
 			equipmentAttribute.amount = this.rarity;
-			bool flag3 = true;
-			int num4 = 0;
+			bool keepFlipping = true;
+			int extraPoints = 0;
 			if (this.rarity > 1)
 			{
-				while (flag3 && num4 < this.rarity)
+				while (keepFlipping && extraPoints < this.rarity)
 				{
 					if (UnityEngine.Random.Range(0f, 1f) <= 0.5f)
 					{
 						equipmentAttribute.amount++;
-						num4++;
+						extraPoints++;
 					}
 					else
 					{
-						flag3 = false;
+						keepFlipping = false;
 					}
 				}
 			}
 			// Only the first rolled BaseDamage gets the level bonus.
-			if (component != null && equipmentAttribute.attributeType == EquipmentAttributeType.BaseDamage && !flag2 && num3 > 0)
+			if (weapon != null && equipmentAttribute.attributeType == EquipmentAttributeType.BaseDamage && !levelBonusHandled && levelBonus > 0)
 			{
-				equipmentAttribute.amount += num3;
-				flag2 = true;
+				equipmentAttribute.amount += levelBonus;
+				levelBonusHandled = true;
 			}
 			this.attributes.Add(equipmentAttribute);
-			num--;
+			attributesToRoll--;
 			i++;
 		}
 		// A weapon that rolled no BaseDamage still gets one, worth just the level bonus.
-		if (component != null && !flag2 && num3 > 0)
+		if (weapon != null && !levelBonusHandled && levelBonus > 0)
 		{
 			equipmentAttribute = new EquipmentAttribute();
 			equipmentAttribute.attributeType = EquipmentAttributeType.BaseDamage;
-			equipmentAttribute.amount = num3;
+			equipmentAttribute.amount = levelBonus;
 			this.attributes.Add(equipmentAttribute);
 		}
-		RarityNames component2 = base.GetComponent<RarityNames>();
+		RarityNames rarityNames = base.GetComponent<RarityNames>();
 		// Shields without RarityNames keep their current name ID silently. Other items without it
 		// log an error instead.
 		if (base.GetComponent<Axe>() != null)
 		{
-			this.stringIDForName = component2.GetRandomStringIDForName();
+			this.stringIDForName = rarityNames.GetRandomStringIDForName();
 		}
 		else if (base.GetComponent<Shield>() != null)
 		{
-			if (component2 != null)
+			if (rarityNames != null)
 			{
-				this.stringIDForName = component2.GetRandomStringIDForName();
+				this.stringIDForName = rarityNames.GetRandomStringIDForName();
 			}
 		}
-		else if (component2 != null)
+		else if (rarityNames != null)
 		{
-			this.stringIDForName = component2.GetRandomStringIDForName();
+			this.stringIDForName = rarityNames.GetRandomStringIDForName();
 		}
 		else
 		{
@@ -258,20 +258,20 @@ public class EquipmentAttributes : MonoBehaviour
 	/// </summary>
 	public string GetFinalName()
 	{
-		string text;
+		string finalName;
 		if (this.stringIDForName != null && this.stringIDForName.Length > 0)
 		{
-			text = LanguageManager.GetString(this.stringIDForName);
+			finalName = LanguageManager.GetString(this.stringIDForName);
 		}
 		else
 		{
-			text = this.equipmentName_Pre340;
-			if (text == null || text.Length == 0)
+			finalName = this.equipmentName_Pre340;
+			if (finalName == null || finalName.Length == 0)
 			{
-				text = "???";
+				finalName = "???";
 			}
 		}
-		return text;
+		return finalName;
 	}
 
 	/// <summary>
@@ -287,144 +287,144 @@ public class EquipmentAttributes : MonoBehaviour
 			this.detailedDescription += "★";
 		}
 		this.detailedDescription += "</color></size>";
-		string text = null;
-		MassiveGuiPanelItemVars component = base.GetComponent<MassiveGuiPanelItemVars>();
-		if (component != null)
+		string itemTypeText = null;
+		MassiveGuiPanelItemVars itemVars = base.GetComponent<MassiveGuiPanelItemVars>();
+		if (itemVars != null)
 		{
-			text = component.LocalisedEquipmentTypeString;
+			itemTypeText = itemVars.LocalisedEquipmentTypeString;
 		}
 		StringBuilder sb = new StringBuilder();
 		sb.Append(LanguageManager.GetString("Rarity_RarityItemType"));
 		sb.Replace("%RARITY%", EquipmentAttributes.GetRarityNameFromInt(this.rarity, base.gameObject));
-		// With no MassiveGuiPanelItemVars, text is null. StringBuilder.Replace treats null as
+		// With no MassiveGuiPanelItemVars, itemTypeText is null. StringBuilder.Replace treats null as
 		// empty, so the placeholder is removed.
-		sb.Replace("%ITEM_TYPE%", text);
+		sb.Replace("%ITEM_TYPE%", itemTypeText);
 		this.detailedDescription = this.detailedDescription + "\n<size=14>" + sb.ToString() + "</size>";
 		this.detailedDescription += "\n";
 		this.condensedDescription = string.Empty;
-		List<string> list = new List<string>();
+		List<string> lines = new List<string>();
 		foreach (EquipmentAttribute equipmentAttribute in this.attributes)
 		{
-			string text2 = string.Empty;
+			string label = string.Empty;
 			switch (equipmentAttribute.attributeType)
 			{
 			case EquipmentAttributeType.BaseDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_BaseDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_BaseDamage_Caps");
 				break;
 			case EquipmentAttributeType.CritChance:
-				text2 = "% " + LanguageManager.GetString("MassiveGui_CritChance_Caps");
+				label = "% " + LanguageManager.GetString("MassiveGui_CritChance_Caps");
 				break;
 			case EquipmentAttributeType.MaxHealth:
-				text2 = " " + LanguageManager.GetString("MassiveGui_MaxHealth_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_MaxHealth_Caps");
 				break;
 			case EquipmentAttributeType.MovementSpeed:
-				text2 = "% " + LanguageManager.GetString("MassiveGui_MovementSpeed_Caps");
+				label = "% " + LanguageManager.GetString("MassiveGui_MovementSpeed_Caps");
 				break;
 			case EquipmentAttributeType.AllResistances:
-				text2 = " " + LanguageManager.GetString("MassiveGui_AllResistances_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_AllResistances_Caps");
 				break;
 			case EquipmentAttributeType.AcidResistance:
-				text2 = " " + LanguageManager.GetString("MassiveGui_AcidResistance_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_AcidResistance_Caps");
 				break;
 			case EquipmentAttributeType.FireResistance:
-				text2 = " " + LanguageManager.GetString("MassiveGui_FireResistance_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_FireResistance_Caps");
 				break;
 			case EquipmentAttributeType.LightningResistance:
-				text2 = " " + LanguageManager.GetString("MassiveGui_LightningResistance_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_LightningResistance_Caps");
 				break;
 			case EquipmentAttributeType.PhysicalResistance:
-				text2 = " " + LanguageManager.GetString("MassiveGui_PhysicalResistance_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_PhysicalResistance_Caps");
 				break;
 			case EquipmentAttributeType.ExplosionDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_ExplosionDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_ExplosionDamage_Caps");
 				break;
 			case EquipmentAttributeType.MeleeDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_MeleeDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_MeleeDamage_Caps");
 				break;
 			case EquipmentAttributeType.HealthRegen:
-				text2 = " " + LanguageManager.GetString("MassiveGui_HealthRegen_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_HealthRegen_Caps");
 				break;
 			case EquipmentAttributeType.ExtraCoins:
-				text2 = " " + LanguageManager.GetString("MassiveGui_CoinFind_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_CoinFind_Caps");
 				break;
 			case EquipmentAttributeType.ExtraHealthDropChance:
-				text2 = "% " + LanguageManager.GetString("MassiveGui_HealthFind_Caps");
+				label = "% " + LanguageManager.GetString("MassiveGui_HealthFind_Caps");
 				break;
 			case EquipmentAttributeType.ExtraSouls:
-				text2 = " Soul Find";
+				label = " Soul Find";
 				break;
 			case EquipmentAttributeType.ReducedStunDuration:
-				text2 = "% " + LanguageManager.GetString("MassiveGui_ReducedStunDuration_Caps");
+				label = "% " + LanguageManager.GetString("MassiveGui_ReducedStunDuration_Caps");
 				break;
 			case EquipmentAttributeType.HealthOnHit:
-				text2 = " Health Steal";
+				label = " Health Steal";
 				break;
 			case EquipmentAttributeType.HealthOnKill:
-				text2 = " " + LanguageManager.GetString("MassiveGui_HealthOnKill_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_HealthOnKill_Caps");
 				break;
 			case EquipmentAttributeType.AxeDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_AxeDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_AxeDamage_Caps");
 				break;
 			case EquipmentAttributeType.EmeraldDaggerDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_EmeraldDaggerDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_EmeraldDaggerDamage_Caps");
 				break;
 			case EquipmentAttributeType.FlamethrowerDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_FlamethrowerDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_FlamethrowerDamage_Caps");
 				break;
 			case EquipmentAttributeType.GrenadeDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_GrenadeDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_GrenadeDamage_Caps");
 				break;
 			case EquipmentAttributeType.IceWandDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_IceWandDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_IceWandDamage_Caps");
 				break;
 			case EquipmentAttributeType.KatanaDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_KatanaDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_KatanaDamage_Caps");
 				break;
 			case EquipmentAttributeType.RocketLauncherDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_RocketLauncherDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_RocketLauncherDamage_Caps");
 				break;
 			case EquipmentAttributeType.SpikedClubDamage:
-				text2 = " " + LanguageManager.GetString("MassiveGui_SpikedClubDamage_Caps");
+				label = " " + LanguageManager.GetString("MassiveGui_SpikedClubDamage_Caps");
 				break;
 			case EquipmentAttributeType.BowDamage:
-				text2 = " Bow & Arrow Damage";
+				label = " Bow & Arrow Damage";
 				break;
 			}
 			// A four-digit zero-padded amount is prefixed as a sort key, e.g. 12 gives "0012+12
 			// …". Sorting then reversing lists the largest amounts first. Ties order by label
 			// text. The key is exactly four characters only for amounts below 10000.
-			string text3 = equipmentAttribute.amount.ToString();
-			while (text3.Length < 4)
+			string sortKey = equipmentAttribute.amount.ToString();
+			while (sortKey.Length < 4)
 			{
-				text3 = "0" + text3;
+				sortKey = "0" + sortKey;
 			}
-			list.Add(string.Concat(new object[]
+			lines.Add(string.Concat(new object[]
 			{
-				text3,
+				sortKey,
 				"+",
 				equipmentAttribute.amount,
-				text2
+				label
 			}));
 		}
-		list.Sort();
-		list.Reverse();
-		for (int j = 0; j < list.Count; j++)
+		lines.Sort();
+		lines.Reverse();
+		for (int j = 0; j < lines.Count; j++)
 		{
-			string text4 = list[j];
+			string keyedLine = lines[j];
 			// Strips the four-character sort key, leaving "+N label". Types without a label case
 			// show just "+N".
-			list[j] = text4.Substring(4);
+			lines[j] = keyedLine.Substring(4);
 		}
-		foreach (string text5 in list)
+		foreach (string line in lines)
 		{
-			this.detailedDescription = this.detailedDescription + "\n" + text5;
+			this.detailedDescription = this.detailedDescription + "\n" + line;
 			// The condensed text joins the lines with newlines and has no leading newline, unlike
 			// the detailed text.
 			if (this.condensedDescription.Length > 0)
 			{
 				this.condensedDescription += "\n";
 			}
-			this.condensedDescription += text5;
+			this.condensedDescription += line;
 		}
 	}
 
@@ -516,17 +516,17 @@ public class EquipmentAttributes : MonoBehaviour
 	/// </summary>
 	public static string GetRarityNameFromInt(int rarity, GameObject go)
 	{
-		string text = string.Empty;
+		string suffix = string.Empty;
 		Language currentLanguage = LanguageManager.Global.currentLanguage;
 		if (currentLanguage == Language.Russian)
 		{
 			if (go.GetComponent<Shield>() || go.GetComponent<Hat>())
 			{
-				text = "_RussianMasculine";
+				suffix = "_RussianMasculine";
 			}
 			else
 			{
-				text = "_RussianNeutral";
+				suffix = "_RussianNeutral";
 			}
 		}
 		StringBuilder stringBuilder = new StringBuilder();
@@ -556,22 +556,22 @@ public class EquipmentAttributes : MonoBehaviour
 		}
 		if (currentLanguage == Language.PortugueseBrazil)
 		{
-			IPTBRItem component = go.GetComponent<IPTBRItem>();
-			if (component != null)
+			IPTBRItem ptbrItem = go.GetComponent<IPTBRItem>();
+			if (ptbrItem != null)
 			{
-				if (component.PTBRSingularity == PTBRItemSingularity.Plural)
+				if (ptbrItem.PTBRSingularity == PTBRItemSingularity.Plural)
 				{
-					text = "_Plural";
+					suffix = "_Plural";
 				}
-				else if (component.PTBRGender == PTBRItemGender.Female)
+				else if (ptbrItem.PTBRGender == PTBRItemGender.Female)
 				{
-					text = "_Female";
+					suffix = "_Female";
 				}
 			}
 		}
-		if (text.Length > 0)
+		if (suffix.Length > 0)
 		{
-			stringBuilder.Append(text);
+			stringBuilder.Append(suffix);
 		}
 		return LanguageManager.GetString(stringBuilder.ToString());
 	}
