@@ -11,42 +11,42 @@ public class EquipmentManager : MonoBehaviour
 	/// </summary>
 	public void AcquireEquipment(GameObject go)
 	{
-		Outfit component = go.GetComponent<Outfit>();
-		Hat component2 = go.GetComponent<Hat>();
-		Shield component3 = go.GetComponent<Shield>();
-		EquipmentAttributes equipmentAttributes = null;
-		EquipmentAttributes component4 = go.GetComponent<EquipmentAttributes>();
+		Outfit outfit = go.GetComponent<Outfit>();
+		Hat hat = go.GetComponent<Hat>();
+		Shield newShield = go.GetComponent<Shield>();
+		EquipmentAttributes shieldAttributes = null;
+		EquipmentAttributes newAttributes = go.GetComponent<EquipmentAttributes>();
 		// A negative value means no lower-rarity shield was found, so the new one is appended.
-		int num = -10;
-		if (component != null)
+		int insertIndex = -10;
+		if (outfit != null)
 		{
 			return;
 		}
-		if (component2 != null)
+		if (hat != null)
 		{
 			return;
 		}
-		if (component3 != null)
+		if (newShield != null)
 		{
 			if (this.shields.Count > 0)
 			{
 				foreach (Shield shield in this.shields)
 				{
-					equipmentAttributes = shield.GetComponent<EquipmentAttributes>();
-					if (component4.rarity > equipmentAttributes.rarity)
+					shieldAttributes = shield.GetComponent<EquipmentAttributes>();
+					if (newAttributes.rarity > shieldAttributes.rarity)
 					{
-						num = this.shields.IndexOf(shield);
+						insertIndex = this.shields.IndexOf(shield);
 						break;
 					}
 				}
 			}
-			if (num >= 0)
+			if (insertIndex >= 0)
 			{
-				this.shields.Insert(num, component3);
+				this.shields.Insert(insertIndex, newShield);
 			}
 			else
 			{
-				this.shields.Add(component3);
+				this.shields.Add(newShield);
 			}
 		}
 		else
