@@ -35,7 +35,7 @@ public class HighScore
 	/// </summary>
 	public void WriteToPrefs(int rank)
 	{
-		string value = string.Concat(new object[]
+		string recordText = string.Concat(new object[]
 		{
 			"EnemiesSlain=",
 			this.enemiesSlain,
@@ -66,7 +66,7 @@ public class HighScore
 			rank,
 			"_KittensSacrificed",
 			this.kittensSacrificed
-		}), value);
+		}), recordText);
 	}
 
 	/// <summary>
@@ -76,40 +76,40 @@ public class HighScore
 	public int SaveToPrefs()
 	{
 		int result = 0;
-		HighScore prefs = null;
-		List<HighScore> list = new List<HighScore>();
+		HighScore loadedScore = null;
+		List<HighScore> storedScores = new List<HighScore>();
 		// Only ranks 1-10 are read, but all of them are rewritten shifted down one, so an eleventh
 		// entry can be written and is never read back.
 		for (int i = 1; i < 11; i++)
 		{
-			prefs = HighScore.GetFromPrefs(i, this.kittensSacrificed);
-			if (prefs != null)
+			loadedScore = HighScore.GetFromPrefs(i, this.kittensSacrificed);
+			if (loadedScore != null)
 			{
-				list.Add(prefs);
+				storedScores.Add(loadedScore);
 			}
 		}
-		bool flag = false;
-		int num = 1;
-		if (list.Count > 0)
+		bool thisScoreWritten = false;
+		int nextRank = 1;
+		if (storedScores.Count > 0)
 		{
-			foreach (HighScore highScore in list)
+			foreach (HighScore highScore in storedScores)
 			{
-				if (!flag && (this.roomsCleared > highScore.roomsCleared || (this.roomsCleared == highScore.roomsCleared && this.secondsPlayed < highScore.secondsPlayed)))
+				if (!thisScoreWritten && (this.roomsCleared > highScore.roomsCleared || (this.roomsCleared == highScore.roomsCleared && this.secondsPlayed < highScore.secondsPlayed)))
 				{
-					this.WriteToPrefs(num);
-					result = num;
-					flag = true;
-					num++;
+					this.WriteToPrefs(nextRank);
+					result = nextRank;
+					thisScoreWritten = true;
+					nextRank++;
 				}
 				// After the insertion point, each older score moves one rank down.
-				highScore.WriteToPrefs(num);
-				num++;
+				highScore.WriteToPrefs(nextRank);
+				nextRank++;
 			}
 		}
-		if (!flag)
+		if (!thisScoreWritten)
 		{
-			this.WriteToPrefs(num);
-			result = num;
+			this.WriteToPrefs(nextRank);
+			result = nextRank;
 		}
 		PlayerPrefsManager.SavePlayerPrefs();
 		return result;
@@ -118,7 +118,7 @@ public class HighScore
 	public static HighScore GetFromPrefs(int rank, int kittensSacrificed)
 	{
 		HighScore highScore = new HighScore();
-		bool flag = false;
+		bool recordAccepted = false;
 		string key = string.Concat(new object[]
 		{
 			"HighScore_Rank",
@@ -128,29 +128,29 @@ public class HighScore
 		});
 		if (PlayerPrefs.HasKey(key))
 		{
-			string @string = PlayerPrefs.GetString(key);
-			if (@string.Length != 0)
+			string recordText = PlayerPrefs.GetString(key);
+			if (recordText.Length != 0)
 			{
-				string[] array = @string.Split(new char[]
+				string[] fields = recordText.Split(new char[]
 				{
 					','
 				});
 				// A record is accepted only when it splits into exactly ten fields, so a DateTime
 				// text containing a comma rejects the whole record.
-				if (array.Length == 10)
+				if (fields.Length == 10)
 				{
-					foreach (string text in array)
+					foreach (string field in fields)
 					{
-						if (text.Length != 0)
+						if (field.Length != 0)
 						{
-							string[] array2 = text.Split(new char[]
+							string[] nameAndValue = field.Split(new char[]
 							{
 								'='
 							});
-							if (array2.Length == 2)
+							if (nameAndValue.Length == 2)
 							{
-								string text2 = array2[0];
-								if (text2 != null)
+								string fieldName = nameAndValue[0];
+								if (fieldName != null)
 								{
 									if (HighScore.keyIndices == null)
 									{
@@ -167,52 +167,52 @@ public class HighScore
 										dictionary.Add("DateTime", 9);
 										HighScore.keyIndices = dictionary;
 									}
-									int num;
-									if (HighScore.keyIndices.TryGetValue(text2, out num))
+									int fieldIndex;
+									if (HighScore.keyIndices.TryGetValue(fieldName, out fieldIndex))
 									{
-										switch (num)
+										switch (fieldIndex)
 										{
 										case 0:
 											highScore.enemiesSlain = 0;
 											// A failed parse leaves the field at 0.
-											int.TryParse(array2[1], out highScore.enemiesSlain);
+											int.TryParse(nameAndValue[1], out highScore.enemiesSlain);
 											break;
 										case 1:
 											highScore.soulsAcquired = 0;
-											int.TryParse(array2[1], out highScore.soulsAcquired);
+											int.TryParse(nameAndValue[1], out highScore.soulsAcquired);
 											break;
 										case 2:
 											highScore.roomsCleared = 0;
-											int.TryParse(array2[1], out highScore.roomsCleared);
+											int.TryParse(nameAndValue[1], out highScore.roomsCleared);
 											break;
 										case 3:
 											highScore.secondsPlayed = 0;
-											int.TryParse(array2[1], out highScore.secondsPlayed);
+											int.TryParse(nameAndValue[1], out highScore.secondsPlayed);
 											break;
 										case 4:
 											highScore.kittensSacrificed = 0;
-											int.TryParse(array2[1], out highScore.kittensSacrificed);
+											int.TryParse(nameAndValue[1], out highScore.kittensSacrificed);
 											break;
 										case 5:
 											highScore.eventsCompleted = 0;
-											int.TryParse(array2[1], out highScore.eventsCompleted);
+											int.TryParse(nameAndValue[1], out highScore.eventsCompleted);
 											break;
 										case 6:
 											highScore.punishmentsActivated = 0;
-											int.TryParse(array2[1], out highScore.punishmentsActivated);
+											int.TryParse(nameAndValue[1], out highScore.punishmentsActivated);
 											break;
 										case 7:
 											highScore.coinsLeftover = 0;
-											int.TryParse(array2[1], out highScore.coinsLeftover);
+											int.TryParse(nameAndValue[1], out highScore.coinsLeftover);
 											break;
 										case 8:
 											highScore.tallowmereVersion = 0;
-											int.TryParse(array2[1], out highScore.tallowmereVersion);
+											int.TryParse(nameAndValue[1], out highScore.tallowmereVersion);
 											break;
 										case 9:
 											// Like the int fields, a failed parse leaves the default
 											// value; parsing uses the current culture.
-											DateTime.TryParse(array2[1], out highScore.dateTime);
+											DateTime.TryParse(nameAndValue[1], out highScore.dateTime);
 											break;
 										}
 									}
@@ -220,11 +220,11 @@ public class HighScore
 							}
 						}
 					}
-					flag = true;
+					recordAccepted = true;
 				}
 			}
 		}
-		if (!flag)
+		if (!recordAccepted)
 		{
 			return null;
 		}
