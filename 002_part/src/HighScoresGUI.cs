@@ -258,14 +258,14 @@ public class HighScoresGUI : MonoBehaviour
                 for (int i = 0; i < mobileButtonGUITexts.Count; i++)
                 {
                     GUIText guiText = mobileButtonGUITexts[i];
-                    Vector2 pos2 = guiText.pixelOffset; pos2.y = pos2.y - 30;   //translate up
-                    guiText.pixelOffset = pos2;
+                    Vector2 buttonTextOffset = guiText.pixelOffset; buttonTextOffset.y = buttonTextOffset.y - 30;   //translate up
+                    guiText.pixelOffset = buttonTextOffset;
                 }
                 for (int i = 0; i < mobileButtonGUITextures.Count; i++)
                 {
                     GUITexture guiTexture = mobileButtonGUITextures[i];
-                    Rect pos3 = guiTexture.pixelInset; pos3.y -= 30; //translate up
-                    guiTexture.pixelInset = pos3;
+                    Rect buttonTextureInset = guiTexture.pixelInset; buttonTextureInset.y -= 30; //translate up
+                    guiTexture.pixelInset = buttonTextureInset;
                 }
 
                 // column headers
@@ -463,29 +463,29 @@ public class HighScoresGUI : MonoBehaviour
 
 
             // color stuff
-            Color color8 = Color.clear;
+            Color rowColor = Color.clear;
 
             // Highlighting applies only when the viewed table matches the hero's own kitten count.
             // Otherwise the same row index would be lit on every table. A rowToHighlight of -1 or
             // below disables it.
             if (this.rowToHighlight > -1 && this.rowToHighlight == scoreRow && hero.kittensSacrificed == kittensSacrificed)
             {
-                color8 = highlightColor;
+                rowColor = highlightColor;
             }
             else
             {
-                color8 = Color.white;
+                rowColor = Color.white;
             }
 
-            hsr.GetComponent<GUIText>().color = color8;
-            hsr.roomsCleared.color = color8;
-            hsr.timePlayed.color = color8;
-            hsr.soulsAcquired.color = color8;
-            hsr.enemiesSlain.color = color8;
-            hsr.eventsCompleted.color = color8;
-            hsr.punishmentsActivated.color = color8;
-            hsr.coinsLeftover.color = color8;
-            hsr.dateAchieved.color = color8;
+            hsr.GetComponent<GUIText>().color = rowColor;
+            hsr.roomsCleared.color = rowColor;
+            hsr.timePlayed.color = rowColor;
+            hsr.soulsAcquired.color = rowColor;
+            hsr.enemiesSlain.color = rowColor;
+            hsr.eventsCompleted.color = rowColor;
+            hsr.punishmentsActivated.color = rowColor;
+            hsr.coinsLeftover.color = rowColor;
+            hsr.dateAchieved.color = rowColor;
 
 
             scoreRow += 1;
@@ -594,13 +594,13 @@ public class HighScoresGUI : MonoBehaviour
         }
 
         // --- Exit
-        bool flag1 = false;
-        flag1 = Input.GetKeyDown(KeyCode.Escape) || Input.GetMouseButtonDown(0);
+        bool exitPressed = false;
+        exitPressed = Input.GetKeyDown(KeyCode.Escape) || Input.GetMouseButtonDown(0);
         // Closing is blocked while a "YouHaveDied" object exists or a mobile arrow is held, so the
         // same press does not both leave and page.
         if (GameObject.FindWithTag("YouHaveDied") == null && !usingMobileTouch && !usingMobileFire)
         {
-            if (flag1 || HeroInput.GetActionDown(MimAction.Pause, hero) || HeroInput.GetActionDown(MimAction.GoBack, hero) || HeroInput.GetActionDown(MimAction.Confirm, hero))
+            if (exitPressed || HeroInput.GetActionDown(MimAction.Pause, hero) || HeroInput.GetActionDown(MimAction.GoBack, hero) || HeroInput.GetActionDown(MimAction.Confirm, hero))
             {              
 
                 // Input is cleared before resuming, so the closing press does not also act in the
@@ -617,9 +617,9 @@ public class HighScoresGUI : MonoBehaviour
         }
         
         // --- Next kitten number
-        bool flag2 = false;
-        flag2 = Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow);
-        if (flag2 || HeroInput.GetActionDown(MimAction.MoveRight, hero) || usingMobileFire || hero.inputAxisHelper.dpadRight_getKeyDown)
+        bool nextPressed = false;
+        nextPressed = Input.GetKeyDown(KeyCode.D) || Input.GetKeyDown(KeyCode.RightArrow);
+        if (nextPressed || HeroInput.GetActionDown(MimAction.MoveRight, hero) || usingMobileFire || hero.inputAxisHelper.dpadRight_getKeyDown)
         {
             this.currentKittenNumber += 1;
             // Paging wraps within 0 to 9, matching the ten tables shown in the header.
@@ -632,9 +632,9 @@ public class HighScoresGUI : MonoBehaviour
         }
         
         // --- Previous kitten number
-        bool flag3 = false;
-        flag3 = Input.GetKeyDown(KeyCode.A) || Input.GetKeyDown(KeyCode.LeftArrow);
-        if (flag3 || HeroInput.GetActionDown(MimAction.MoveLeft, hero) || usingMobileTouch || hero.inputAxisHelper.dpadLeft_getKeyDown)
+        bool previousPressed = false;
+        previousPressed = Input.GetKeyDown(KeyCode.A) || Input.GetKeyDown(KeyCode.LeftArrow);
+        if (previousPressed || HeroInput.GetActionDown(MimAction.MoveLeft, hero) || usingMobileTouch || hero.inputAxisHelper.dpadLeft_getKeyDown)
         {
             this.currentKittenNumber -= 1;
             if (this.currentKittenNumber == -1)
