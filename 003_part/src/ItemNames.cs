@@ -13,20 +13,20 @@ public class ItemNames : MonoBehaviour
 	/// </summary>
 	public void Awake()
 	{
-		string text = inputFile.text;
-		string[] array = text.Split(new char[]
+		string fileText = inputFile.text;
+		string[] lines = fileText.Split(new char[]
 		{
 			'\n'
 		});
 		
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < lines.Length; i++)
 		{
-			string text2 = array[i];
+			string word = lines[i];
 			// A trailing carriage return from Windows line endings stays on the word.
-			text2 = text2.ToLower();
-			if(!this.words.Contains(text2))
+			word = word.ToLower();
+			if(!this.words.Contains(word))
 			{
-				this.words.Add(text2);
+				this.words.Add(word);
 			}
 		}
 	}
@@ -36,15 +36,15 @@ public class ItemNames : MonoBehaviour
 	/// </summary>
 	public string CreateWordForItem()
 	{
-		string text = this.words[UnityEngine.Random.Range(0, this.words.Count)];
-		string text2 = string.Empty;
+		string firstWord = this.words[UnityEngine.Random.Range(0, this.words.Count)];
+		string secondWord = string.Empty;
 		// Loops forever if the list has fewer than two distinct non-empty words.
-		while (text2.Length < 1 || text2 == text)
+		while (secondWord.Length < 1 || secondWord == firstWord)
 		{
-			text2 = this.words[UnityEngine.Random.Range(0, this.words.Count)];
+			secondWord = this.words[UnityEngine.Random.Range(0, this.words.Count)];
 		}
-		string text3 = text + text2;
-		text3 = text3.Substring(0, 1).ToUpper() + text3.Substring(1);
-		return text3;
+		string itemName = firstWord + secondWord;
+		itemName = itemName.Substring(0, 1).ToUpper() + itemName.Substring(1);
+		return itemName;
 	}
 }
