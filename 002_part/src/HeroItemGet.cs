@@ -31,23 +31,23 @@ public class HeroItemGet : MonoBehaviour
 
 		this.hero.inventory.equippedItem.gameObject.SetActive(false);
 
-		Vector3 localEulerAngles = this.neck.transform.localEulerAngles;
-		localEulerAngles.z = 9.24f;
-		this.neck.transform.localEulerAngles = localEulerAngles;
-		Vector3 localEulerAngles2 = this.rightArm.transform.localEulerAngles;
-		localEulerAngles2.z = 190.7f;
-		this.rightArm.transform.localEulerAngles = localEulerAngles2;
-		Vector3 localEulerAngles3 = this.leftArm.transform.localEulerAngles;
-		localEulerAngles3.z = 165.1f;
-		this.leftArm.transform.localEulerAngles = localEulerAngles3;
-		Vector3 localScale = this.rightArm.transform.localScale;
+		Vector3 neckAngles = this.neck.transform.localEulerAngles;
+		neckAngles.z = 9.24f;
+		this.neck.transform.localEulerAngles = neckAngles;
+		Vector3 rightArmAngles = this.rightArm.transform.localEulerAngles;
+		rightArmAngles.z = 190.7f;
+		this.rightArm.transform.localEulerAngles = rightArmAngles;
+		Vector3 leftArmAngles = this.leftArm.transform.localEulerAngles;
+		leftArmAngles.z = 165.1f;
+		this.leftArm.transform.localEulerAngles = leftArmAngles;
+		Vector3 rightArmScale = this.rightArm.transform.localScale;
 		// The y scale is forced to 1, presumably clearing any flipped arm scale, so both arms
 		// point the same way.
-		localScale.y = 1f;
-		this.rightArm.transform.localScale = localScale;
-		Vector3 localScale2 = this.leftArm.transform.localScale;
-		localScale2.y = 1f;
-		this.leftArm.transform.localScale = localScale2;
+		rightArmScale.y = 1f;
+		this.rightArm.transform.localScale = rightArmScale;
+		Vector3 leftArmScale = this.leftArm.transform.localScale;
+		leftArmScale.y = 1f;
+		this.leftArm.transform.localScale = leftArmScale;
 		this.hero.ui.vm.PlaySoundEffect(this.getSound);
 		this.rays.enableEmission = true;
 		this.circleGradient.gameObject.SetActive(true);
