@@ -55,10 +55,10 @@ public class FlagBanner : Weapon2
 		this.flagSpriteRenderer.transform.localRotation = Quaternion.Lerp(this.qA, this.qB, Mathf.SmoothStep(0f, 1f, this.ssh.GetPercentage()));
 		if (Time.time >= this.ssh.endTime)
 		{
-			Quaternion quaternion = this.qB;
-			Quaternion quaternion2 = this.qA;
-			this.qA = quaternion;
-			this.qB = quaternion2;
+			Quaternion nextStartRotation = this.qB;
+			Quaternion nextEndRotation = this.qA;
+			this.qA = nextStartRotation;
+			this.qB = nextEndRotation;
 			this.SetSSH();
 		}
 	}
@@ -96,35 +96,35 @@ public class FlagBanner : Weapon2
 	public static void RespawnMobs(Hero hero)
 	{
 		LevelCreator levelCreator = hero.levelCreator;
-		Component[] array;
+		Component[] gibContainers;
 		if (SettingsManager.Global.savedSettings.allowBlood)
 		{
-			array = levelCreator.currentLevelContainer.transform.GetComponentsInChildren(typeof(GibContainer));
+			gibContainers = levelCreator.currentLevelContainer.transform.GetComponentsInChildren(typeof(GibContainer));
 		}
 		else
 		{
-			array = levelCreator.currentLevelContainer.transform.GetComponentsInChildren(typeof(FakeGibContainer));
+			gibContainers = levelCreator.currentLevelContainer.transform.GetComponentsInChildren(typeof(FakeGibContainer));
 		}
 		MyUI ui = hero.ui;
-		int num = 0;
+		int slotsUsed = 0;
 		// The spawn cap defaults to rooms created plus rooms cleared in the previous game, minus
 		// one. For example, 4 rooms and 2 cleared gives 5. A positive dev console value overrides
 		// it.
-		int num2 = (hero.ui.devConsole.monstersToSpawn <= 0) ? (hero.levelCreator.roomsCreated.Count + hero.levelCreator.roomsClearedInPreviousGame - 1) : hero.ui.devConsole.monstersToSpawn;
-		foreach (Component component in array)
+		int spawnCap = (hero.ui.devConsole.monstersToSpawn <= 0) ? (hero.levelCreator.roomsCreated.Count + hero.levelCreator.roomsClearedInPreviousGame - 1) : hero.ui.devConsole.monstersToSpawn;
+		foreach (Component gibContainer in gibContainers)
 		{
 			GameObject randomMonsterPrefabFromLevelCreator = FlagBanner.GetRandomMonsterPrefabFromLevelCreator(levelCreator);
 			// Pinwheel prefabs are skipped, but the slot still counts toward the cap.
 			if (randomMonsterPrefabFromLevelCreator.GetComponent<Pinwheel>() == null)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(randomMonsterPrefabFromLevelCreator, component.transform.position, Quaternion.identity);
-				Monster.InitMonster(gameObject.GetComponent<Monster>(), hero, false);
-				levelCreator.AddToCurrentLevel(gameObject);
-				ui.monsterRespawnSmoke.transform.position = component.transform.position;
+				GameObject spawnedMonster = UnityEngine.Object.Instantiate<GameObject>(randomMonsterPrefabFromLevelCreator, gibContainer.transform.position, Quaternion.identity);
+				Monster.InitMonster(spawnedMonster.GetComponent<Monster>(), hero, false);
+				levelCreator.AddToCurrentLevel(spawnedMonster);
+				ui.monsterRespawnSmoke.transform.position = gibContainer.transform.position;
 				ui.monsterRespawnSmoke.Emit(UnityEngine.Random.Range(35, 46));
 			}
-			num++;
-			if (num >= num2)
+			slotsUsed++;
+			if (slotsUsed >= spawnCap)
 			{
 				break;
 			}
@@ -137,17 +137,17 @@ public class FlagBanner : Weapon2
 	/// </summary>
 	public void EquipInit()
 	{
-		Component[] componentsInChildren = base.transform.GetComponentsInChildren(typeof(SpriteRenderer));
-		foreach (Component component in componentsInChildren)
+		Component[] spriteRenderers = base.transform.GetComponentsInChildren(typeof(SpriteRenderer));
+		foreach (Component spriteRenderer in spriteRenderers)
 		{
-			if (component.gameObject.name != "Shadow")
+			if (spriteRenderer.gameObject.name != "Shadow")
 			{
-				component.gameObject.GetComponent<SpriteRenderer>().sortingLayerName = "PathDwellers1";
+				spriteRenderer.gameObject.GetComponent<SpriteRenderer>().sortingLayerName = "PathDwellers1";
 			}
 		}
 		base.GetComponent<Rigidbody2D>().isKinematic = true;
-		PolygonCollider2D component2 = base.GetComponent<PolygonCollider2D>();
-		component2.enabled = false;
+		PolygonCollider2D polygonCollider = base.GetComponent<PolygonCollider2D>();
+		polygonCollider.enabled = false;
 		base.gameObject.layer = 19;
 		this.interactionTrigger.enabled = false;
 		// The return speech plays only on the first pickup, delayed 0.7 seconds.
@@ -179,19 +179,19 @@ public class FlagBanner : Weapon2
 		Inventory inventory = (Inventory)this.hero.GetComponent(typeof(Inventory));
 		inventory.items.Remove(base.GetComponent(typeof(FlagBanner)) as InventoryItem);
 		this.hero.levelCreator.AddToCurrentLevel(base.gameObject);
-		Component[] componentsInChildren = base.transform.GetComponentsInChildren(typeof(SpriteRenderer));
-		foreach (Component component in componentsInChildren)
+		Component[] spriteRenderers = base.transform.GetComponentsInChildren(typeof(SpriteRenderer));
+		foreach (Component spriteRenderer in spriteRenderers)
 		{
-			if (component.gameObject.name != "Shadow")
+			if (spriteRenderer.gameObject.name != "Shadow")
 			{
-				component.gameObject.GetComponent<SpriteRenderer>().sortingLayerName = "GroundObjects1";
+				spriteRenderer.gameObject.GetComponent<SpriteRenderer>().sortingLayerName = "GroundObjects1";
 			}
 		}
 		base.transform.rotation = Quaternion.identity;
 		base.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
 		base.GetComponent<Rigidbody2D>().isKinematic = false;
-		PolygonCollider2D component2 = base.GetComponent<PolygonCollider2D>();
-		component2.enabled = true;
+		PolygonCollider2D polygonCollider = base.GetComponent<PolygonCollider2D>();
+		polygonCollider.enabled = true;
 		base.gameObject.layer = 12;
 		// A banner that has been turned in stays non-interactable after it is dropped.
 		if (!this.hasBeenTurnedIn)
@@ -201,10 +201,10 @@ public class FlagBanner : Weapon2
 		// Tosses the flag the way the hero faces, with a 100 to 200 horizontal push and a 50 to
 		// 150 upward push.
 		base.GetComponent<Rigidbody2D>().AddForce(new Vector2((!(this.hero.transform.localScale.x >= 0f)) ? UnityEngine.Random.Range(-100f, -200f) : UnityEngine.Random.Range(100f, 200f), UnityEngine.Random.Range(50f, 150f)));
-		Vector3 localPosition = base.transform.localPosition;
+		Vector3 droppedPosition = base.transform.localPosition;
 		// z of -1 draws the dropped flag in front of ground objects.
-		localPosition.z = -1f;
-		base.transform.localPosition = localPosition;
+		droppedPosition.z = -1f;
+		base.transform.localPosition = droppedPosition;
 	}
 
 	/// <summary>
@@ -216,18 +216,18 @@ public class FlagBanner : Weapon2
 		{
 			this.hero = Hero.GetHero();
 		}
-		Vector3 localEulerAngles = this.hero.rightArm.transform.localEulerAngles;
-		localEulerAngles.z = 90f;
-		this.hero.rightArm.transform.localEulerAngles = localEulerAngles;
-		Vector3 localEulerAngles2 = this.hero.leftArm.transform.localEulerAngles;
-		localEulerAngles2.z = 150.6191f;
-		this.hero.leftArm.transform.localEulerAngles = localEulerAngles2;
-		Vector3 localEulerAngles3 = base.transform.localEulerAngles;
-		localEulerAngles3.z = -90f;
-		base.transform.localEulerAngles = localEulerAngles3;
-		Vector3 localScale = this.hero.leftArm.transform.localScale;
-		localScale.y = 1f;
-		this.hero.leftArm.transform.localScale = localScale;
+		Vector3 rightArmAngles = this.hero.rightArm.transform.localEulerAngles;
+		rightArmAngles.z = 90f;
+		this.hero.rightArm.transform.localEulerAngles = rightArmAngles;
+		Vector3 leftArmAngles = this.hero.leftArm.transform.localEulerAngles;
+		leftArmAngles.z = 150.6191f;
+		this.hero.leftArm.transform.localEulerAngles = leftArmAngles;
+		Vector3 flagAngles = base.transform.localEulerAngles;
+		flagAngles.z = -90f;
+		base.transform.localEulerAngles = flagAngles;
+		Vector3 leftArmScale = this.hero.leftArm.transform.localScale;
+		leftArmScale.y = 1f;
+		this.hero.leftArm.transform.localScale = leftArmScale;
 		base.transform.localPosition = this.localPosition;
 	}
 
