@@ -27,19 +27,19 @@ public class Quill : MonoBehaviour
     {
         // The flag makes a second overlap in the same frame deal no extra damage.
         if (!hasHitSomething) {
-            GameObject gameObject = coll.gameObject;
-            if (gameObject.layer == 8) {
+            GameObject hitObject = coll.gameObject;
+            if (hitObject.layer == 8) {
                 hasHitSomething = true;
-                Monster component = gameObject.GetComponent<Monster>();
-                component.DealDamage(2, DamageImpactType.Ranged, base.gameObject, false, null);
-                float num = Random.Range(45f, 55f);
+                Monster monster = hitObject.GetComponent<Monster>();
+                monster.DealDamage(2, DamageImpactType.Ranged, base.gameObject, false, null);
+                float sidewaysForce = Random.Range(45f, 55f);
                 // Knockback pushes away from the quill: 45-55 sideways, negated when the monster
                 // is to the left, plus 70-80 upward.
-                if (component.transform.localPosition.x < base.transform.position.x) {
-                    num *= -1f;
+                if (monster.transform.localPosition.x < base.transform.position.x) {
+                    sidewaysForce *= -1f;
                 }
-                float num2 = Random.Range(70f, 80f);
-                component.GetComponent<Rigidbody2D>().AddForce(new Vector2(num, num2));
+                float upwardForce = Random.Range(70f, 80f);
+                monster.GetComponent<Rigidbody2D>().AddForce(new Vector2(sidewaysForce, upwardForce));
                 DestroyQuill();
             }
         }
