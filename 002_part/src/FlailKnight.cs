@@ -10,11 +10,11 @@ public class FlailKnight : MonoBehaviour
 		Vector3 localPosition = this.spinner.ball.transform.localPosition;
 		localPosition.x = 0f;
 		this.spinner.ball.transform.localPosition = localPosition;
-		foreach (GameObject gameObject in this.spinner.links)
+		foreach (GameObject link in this.spinner.links)
 		{
-			Vector3 localPosition2 = gameObject.transform.localPosition;
+			Vector3 localPosition2 = link.transform.localPosition;
 			localPosition2.x = 0f;
-			gameObject.transform.localPosition = localPosition2;
+			link.transform.localPosition = localPosition2;
 		}
 	}
 
@@ -58,33 +58,33 @@ public class FlailKnight : MonoBehaviour
 		}
 		if (this.spriteRenderer.isVisible)
 		{
-			// In multiplayer, retargets to the nearest living hero in view. num == 0 marks that no
+			// In multiplayer, retargets to the nearest living hero in view. nearestDistance == 0 marks that no
 			// candidate has been found yet.
 			if (this.hero.ui.gameInfo.heroes.Count > 1)
 			{
-				Hero hero = null;
-				float num = 0f;
+				Hero nearestHero = null;
+				float nearestDistance = 0f;
 				for (int i = 0; i < this.hero.ui.gameInfo.heroes.Count; i++)
 				{
-					Hero hero2 = this.hero.ui.gameInfo.heroes[i];
-					if (hero2.isAlive && hero2.IsInViewFromPosition(base.transform.position))
+					Hero candidate = this.hero.ui.gameInfo.heroes[i];
+					if (candidate.isAlive && candidate.IsInViewFromPosition(base.transform.position))
 					{
-						float num2 = Vector2.Distance(hero2.transform.position, base.transform.position);
-						if (num == 0f || num2 < num)
+						float distance = Vector2.Distance(candidate.transform.position, base.transform.position);
+						if (nearestDistance == 0f || distance < nearestDistance)
 						{
-							hero = hero2;
-							num = num2;
+							nearestHero = candidate;
+							nearestDistance = distance;
 						}
 					}
 				}
-				if (hero != null && this.hero != hero)
+				if (nearestHero != null && this.hero != nearestHero)
 				{
-					this.hero = hero;
+					this.hero = nearestHero;
 					this.monster.hero = this.hero;
 				}
 			}
-			bool flag = this.hero.IsInViewFromPosition(base.transform.position);
-			if (flag)
+			bool heroIsInView = this.hero.IsInViewFromPosition(base.transform.position);
+			if (heroIsInView)
 			{
 				this.timeLastSawHero = Time.time;
 				if (base.GetComponent<MonsterIsPatrolling>().enabled)
@@ -100,7 +100,7 @@ public class FlailKnight : MonoBehaviour
 			}
 			// The branches act on sight changes. Patrol resumes only 2 seconds after the hero was
 			// last seen, and only once the flail is back to IdleIn.
-			if (flag && !this.canSeeHero)
+			if (heroIsInView && !this.canSeeHero)
 			{
 				this.canSeeHero = true;
 				this.monster.Exclaim();
@@ -109,12 +109,12 @@ public class FlailKnight : MonoBehaviour
 				base.GetComponent<MonsterIsPatrolling>().CancelInvoke();
 				base.GetComponent<MonsterAlwaysFacesHero>().enabled = true;
 			}
-			else if (!flag && this.canSeeHero)
+			else if (!heroIsInView && this.canSeeHero)
 			{
 				this.canSeeHero = false;
 				base.GetComponent<MonsterAlwaysFacesHero>().enabled = false;
 			}
-			else if (!base.GetComponent<MonsterIsPatrolling>().enabled && !flag && !this.canSeeHero && this.timeLastSawHero > 0f && Time.time >= this.timeLastSawHero + 2f && !base.GetComponent<MonsterIsPatrolling>().isTurning && this.spinner.state == FlailKnightBallSpinnerState.IdleIn)
+			else if (!base.GetComponent<MonsterIsPatrolling>().enabled && !heroIsInView && !this.canSeeHero && this.timeLastSawHero > 0f && Time.time >= this.timeLastSawHero + 2f && !base.GetComponent<MonsterIsPatrolling>().isTurning && this.spinner.state == FlailKnightBallSpinnerState.IdleIn)
 			{
 				base.GetComponent<MonsterIsPatrolling>().enabled = true;
 			}
