@@ -12,22 +12,22 @@ public class FlailKnightBall : MonoBehaviour
 	{
 		// The glow gets 1, a random value and 0, shuffled across r, g and b, so one channel is
 		// always full and one is always empty.
-		List<float> list = new List<float>();
-		list.Add(1f);
-		list.Add(UnityEngine.Random.Range(0f, 1f));
-		list.Add(0f);
+		List<float> channelValues = new List<float>();
+		channelValues.Add(1f);
+		channelValues.Add(UnityEngine.Random.Range(0f, 1f));
+		channelValues.Add(0f);
 		int index = UnityEngine.Random.Range(0, 3);
 		Color color = this.glow.color;
-		color.r = list[index];
+		color.r = channelValues[index];
 		this.glow.color = color;
-		list.RemoveAt(index);
+		channelValues.RemoveAt(index);
 		index = UnityEngine.Random.Range(0, 2);
 		Color color2 = this.glow.color;
-		color2.g = list[index];
+		color2.g = channelValues[index];
 		this.glow.color = color2;
-		list.RemoveAt(index);
+		channelValues.RemoveAt(index);
 		Color color3 = this.glow.color;
-		color3.b = list[0];
+		color3.b = channelValues[0];
 		this.glow.color = color3;
 	}
 
@@ -35,15 +35,15 @@ public class FlailKnightBall : MonoBehaviour
 	{
 		// Up to 20 overlaps are checked within the collider's radius, against the hero and shield
 		// layers in this mask.
-		int num = Physics2D.OverlapCircleNonAlloc(base.transform.position, base.GetComponent<CircleCollider2D>().bounds.extents.x, this.colliders, 1056768);
-		for (int i = 0; i < num; i++)
+		int hitCount = Physics2D.OverlapCircleNonAlloc(base.transform.position, base.GetComponent<CircleCollider2D>().bounds.extents.x, this.colliders, 1056768);
+		for (int i = 0; i < hitCount; i++)
 		{
 			Collider2D collider2D = this.colliders[i];
 			if (collider2D)
 			{
 				Hero hero = collider2D.gameObject.GetComponent<Hero>();
 				Shield shield = collider2D.gameObject.GetComponent<Shield>();
-				Vector3 zero = Vector3.zero;
+				Vector3 damageTextPosition = Vector3.zero;
 				Vector3 position = (base.transform.position + collider2D.gameObject.transform.position) * 0.5f;
 				if (hero != null)
 				{
@@ -66,16 +66,16 @@ public class FlailKnightBall : MonoBehaviour
 						{
 							if (hero.floatingTextSpawnPoint != null)
 							{
-								zero = hero.floatingTextSpawnPoint.transform.position;
+								damageTextPosition = hero.floatingTextSpawnPoint.transform.position;
 							}
 							else
 							{
-								zero = position;
+								damageTextPosition = position;
 							}
 							// Damage popup spawns at the hero's text anchor when one exists,
 							// otherwise midway between the ball and the hero.
 							int damageAmount = hero.DealDamage(this.flailKnight.monster.baseDamage, ElementType.Physical);
-							FloatingText.CreateFloatingText(zero, FloatingText.FormatDamageForText(damageAmount), Color.white, FloatingText.HeroTookDamageFontSize, hero);
+							FloatingText.CreateFloatingText(damageTextPosition, FloatingText.FormatDamageForText(damageAmount), Color.white, FloatingText.HeroTookDamageFontSize, hero);
 							hero.ui.prefabMaster.CreateBloodSplat(position);
 							hero.ui.EmitBloodSplashAtPosition(position);
 							StringBuilder stringBuilder = new StringBuilder();
@@ -103,16 +103,16 @@ public class FlailKnightBall : MonoBehaviour
 					}
 					// Pushes the hero away from the ball: 150 to 200 horizontal and 100 to 200
 					// upward.
-					float num2;
+					float knockbackX;
 					if (base.transform.position.x < hero.transform.position.x)
 					{
-						num2 = UnityEngine.Random.Range(150f, 200f);
+						knockbackX = UnityEngine.Random.Range(150f, 200f);
 					}
 					else
 					{
-						num2 = UnityEngine.Random.Range(-150f, -200f);
+						knockbackX = UnityEngine.Random.Range(-150f, -200f);
 					}
-					hero.GetComponent<Rigidbody2D>().AddForce(new Vector2(num2, UnityEngine.Random.Range(100f, 200f)));
+					hero.GetComponent<Rigidbody2D>().AddForce(new Vector2(knockbackX, UnityEngine.Random.Range(100f, 200f)));
 					this.heroesRecentlyHit.Add(hero);
 					hero.ui.vm.PlaySoundEffect(this.hitSound);
 					// Each hit queues one removal after 0.5 seconds. Removal is first-in
