@@ -16,8 +16,8 @@ public class FlailKnightBallSpinner : MonoBehaviour
 			this.state = FlailKnightBallSpinnerState.GoingOut;
 			this.knight.hero.ui.vm.PlaySoundEffect(this.spinStartSound);
 			base.enabled = true;
-			Vector3 vector = Vector3.Lerp(this.knight.transform.position, this.knight.hero.transform.position, (!this.knight.monster.iciclesAreActive) ? 0.25f : 0.125f);
-			Vector3 desiredVelocity = BaseballGrenade.GetDesiredVelocity(this.knight.transform.position, vector, this.knight.airDuration);
+			Vector3 landingTarget = Vector3.Lerp(this.knight.transform.position, this.knight.hero.transform.position, (!this.knight.monster.iciclesAreActive) ? 0.25f : 0.125f);
+			Vector3 desiredVelocity = BaseballGrenade.GetDesiredVelocity(this.knight.transform.position, landingTarget, this.knight.airDuration);
 			this.knight.gameObject.GetComponent<Rigidbody2D>().velocity = desiredVelocity;
 		}
 	}
@@ -69,33 +69,33 @@ public class FlailKnightBallSpinner : MonoBehaviour
 			break;
 		}
 		}
-		int num = 0;
+		int linkIndex = 0;
 		// Links are spaced evenly from the pivot toward the ball. For example, with 4 links they
 		// sit at 0, 0.25, 0.5 and 0.75 of the ball's x.
-		float num2 = 1f / (float)this.links.Count;
+		float linkSpacing = 1f / (float)this.links.Count;
 		for (int i = 0; i < this.links.Count; i++)
 		{
-			GameObject gameObject = this.links[i];
-			Vector3 localPosition4 = gameObject.transform.localPosition;
-			localPosition4.x = Mathf.Lerp(0f, this.ball.transform.localPosition.x, num2 * (float)num);
-			gameObject.transform.localPosition = localPosition4;
-			num++;
+			GameObject link = this.links[i];
+			Vector3 localPosition4 = link.transform.localPosition;
+			localPosition4.x = Mathf.Lerp(0f, this.ball.transform.localPosition.x, linkSpacing * (float)linkIndex);
+			link.transform.localPosition = localPosition4;
+			linkIndex++;
 		}
 		if (this.state != FlailKnightBallSpinnerState.IdleIn)
 		{
 			// The woosh plays once per revolution, when the ball drops below a point a quarter of
 			// the way toward the hero.
-			Vector3 b = Vector3.Lerp(base.transform.position, this.knight.hero.transform.position, 0.25f);
+			Vector3 wooshPoint = Vector3.Lerp(base.transform.position, this.knight.hero.transform.position, 0.25f);
 			if (this.waitingToWoosh)
 			{
 				Vector3 position = this.ball.transform.position;
-				if (position.y <= b.y)
+				if (position.y <= wooshPoint.y)
 				{
 					this.knight.hero.ui.vm.PlaySoundEffect(this.ball.wooshSound);
 					this.waitingToWoosh = false;
 				}
 			}
-			else if (this.ball.transform.position.y > b.y)
+			else if (this.ball.transform.position.y > wooshPoint.y)
 			{
 				this.waitingToWoosh = true;
 			}
