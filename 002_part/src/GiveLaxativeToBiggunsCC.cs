@@ -43,14 +43,14 @@ public class GiveLaxativeToBiggunsCC : CutsceneController
 			cutscene.PanToTarget(anchor, 7f, 1f);
 			cutscene.SetTalkingPoint(mrBigguns.talkingPoint);
 			subtitle = LanguageManager.GetString("Cutscene_MrBigguns_Meow");
-			ObjectIsFlipping objectIsFlipping = mrBigguns.GetComponent<ObjectIsFlipping>();
-			objectIsFlipping.FlipTowardsX(hero.transform.position.x);
+			ObjectIsFlipping catFlipper = mrBigguns.GetComponent<ObjectIsFlipping>();
+			catFlipper.FlipTowardsX(hero.transform.position.x);
 			// Fades out the instruction text. Passing this object as the second argument probably
 			// ties the fade to this scene.
 			FadeOutTextAndBackground.ApplyToGameObject(hero.ui.collectablesText.instructionsText.gameObject, base.gameObject);
 			cutscene.rigidbodyJumper.SetRigidbody(mrBigguns.GetComponent<Rigidbody2D>());
-			ObjectIsFlipping objectIsFlipping2 = (ObjectIsFlipping)hero.GetComponent(typeof(ObjectIsFlipping));
-			objectIsFlipping2.FlipTowardsX(mrBigguns.transform.position.x);
+			ObjectIsFlipping heroFlipper = (ObjectIsFlipping)hero.GetComponent(typeof(ObjectIsFlipping));
+			heroFlipper.FlipTowardsX(mrBigguns.transform.position.x);
 			UpdateCutscene();
 			break;
 		}
@@ -60,11 +60,11 @@ public class GiveLaxativeToBiggunsCC : CutsceneController
 			subtitle = LanguageManager.GetString("Cutscene_Tallowmere_DidYouGetTheLaxative");
 			// No body is set to jump for this line.
 			cutscene.rigidbodyJumper.SetRigidbody(null);
-			ObjectAlwaysFacesHero component = ladyT.GetComponent<ObjectAlwaysFacesHero>();
+			ObjectAlwaysFacesHero ladyFacing = ladyT.GetComponent<ObjectAlwaysFacesHero>();
 			// Turned off here so the manual flip holds. Finish turns it back on.
-			component.enabled = false;
-			ObjectIsFlipping component2 = ladyT.GetComponent<ObjectIsFlipping>();
-			component2.FlipTowardsX(ladyT.transform.position.x + 10f);
+			ladyFacing.enabled = false;
+			ObjectIsFlipping ladyFlipper = ladyT.GetComponent<ObjectIsFlipping>();
+			ladyFlipper.FlipTowardsX(ladyT.transform.position.x + 10f);
 			// Pans to a point 4.5 units below the cage.
 			anchor.transform.position = humanCage.transform.position + new Vector3(0f, -4.5f, 0f);
 			cutscene.PanToTarget(anchor, 7f, 1f);
@@ -74,8 +74,8 @@ public class GiveLaxativeToBiggunsCC : CutsceneController
 		case 2:
 		{
 			subtitle = LanguageManager.GetString("Cutscene_Tallowmere_GoAheadAndGiveItToHim");
-			ObjectIsFlipping objectIsFlipping2 = (ObjectIsFlipping)hero.GetComponent(typeof(ObjectIsFlipping));
-			objectIsFlipping2.FlipTowardsX(mrBigguns.transform.position.x);
+			ObjectIsFlipping heroFlipper = (ObjectIsFlipping)hero.GetComponent(typeof(ObjectIsFlipping));
+			heroFlipper.FlipTowardsX(mrBigguns.transform.position.x);
 			anchor.transform.position = mrBigguns.transform.position;
 			cutscene.PanToTarget(anchor, 6.5f, 1f);
 			UpdateCutscene();
@@ -100,8 +100,8 @@ public class GiveLaxativeToBiggunsCC : CutsceneController
 		case 4:
 		{
 			subtitle = LanguageManager.GetString("Cutscene_Tallowmere_MazzarLaxativesCanBeFastActing");
-			ObjectIsFlipping objectIsFlipping = mrBigguns.GetComponent<ObjectIsFlipping>();
-			objectIsFlipping.FlipTowardsX(hero.transform.position.x);
+			ObjectIsFlipping catFlipper = mrBigguns.GetComponent<ObjectIsFlipping>();
+			catFlipper.FlipTowardsX(hero.transform.position.x);
 			cutscene.SetTalkingPoint(ladyT.talkingPoint);
 			UpdateCutscene();
 			break;
@@ -112,15 +112,15 @@ public class GiveLaxativeToBiggunsCC : CutsceneController
 			cutscene.isPlayingEvent = true;
 			subtitle = string.Empty;
 			cutscene.SetTalkingPoint(null);
-			ObjectIsFlipping objectIsFlipping2 = (ObjectIsFlipping)hero.GetComponent(typeof(ObjectIsFlipping));
-			objectIsFlipping2.FlipTowardsX(hero.transform.position.x - 10f);
+			ObjectIsFlipping heroFlipper = (ObjectIsFlipping)hero.GetComponent(typeof(ObjectIsFlipping));
+			heroFlipper.FlipTowardsX(hero.transform.position.x - 10f);
 			// The hero jumps to 12 units left of Mr Bigguns in 1 s. HeroHasLanded then snaps the
 			// hero to that exact spot.
 			hero.GetComponent<Rigidbody2D>().velocity = BaseballGrenade.GetDesiredVelocity(hero.transform.position, mrBigguns.transform.position + new Vector3(-12f, 0f, 0f), 1f);
 			hero.DoJumpEffects(true);
 			Invoke("HeroHasLanded", 1f);
-			ObjectIsFlipping objectIsFlipping3 = mrBigguns.GetComponent<ObjectIsFlipping>();
-			objectIsFlipping3.FlipTowardsX(hero.transform.position.x);
+			ObjectIsFlipping catFlipper = mrBigguns.GetComponent<ObjectIsFlipping>();
+			catFlipper.FlipTowardsX(hero.transform.position.x);
 			UpdateCutscene();
 			break;
 		}
@@ -160,8 +160,8 @@ public class GiveLaxativeToBiggunsCC : CutsceneController
 	{
 		hero.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		hero.transform.position = mrBigguns.transform.position + new Vector3(-12f, 0f, 0f);
-		ObjectIsFlipping objectIsFlipping = (ObjectIsFlipping)hero.GetComponent(typeof(ObjectIsFlipping));
-		objectIsFlipping.FlipTowardsX(mrBigguns.transform.position.x);
+		ObjectIsFlipping heroFlipper = (ObjectIsFlipping)hero.GetComponent(typeof(ObjectIsFlipping));
+		heroFlipper.FlipTowardsX(mrBigguns.transform.position.x);
 		// Types the current subtitle, which is still empty from step 5, before moving on to step
 		// 6.
 		UpdateCutscene();
@@ -183,18 +183,18 @@ public class GiveLaxativeToBiggunsCC : CutsceneController
 		// Mirrors the boss prefab's scale on X.
 		localScale.x *= -1f;
 		mrBigguns.transform.localScale = localScale;
-		ObjectAlwaysFacesHero component = ladyT.GetComponent<ObjectAlwaysFacesHero>();
-		component.enabled = true;
-		RhinoCatBoss component2 = mrBigguns.GetComponent<RhinoCatBoss>();
-		component2.ladyT = ladyT;
+		ObjectAlwaysFacesHero ladyFacing = ladyT.GetComponent<ObjectAlwaysFacesHero>();
+		ladyFacing.enabled = true;
+		RhinoCatBoss boss = mrBigguns.GetComponent<RhinoCatBoss>();
+		boss.ladyT = ladyT;
 		// Chests are passed to the boss only when this punishment does not remove them.
 		if (!hero.ui.punisher.finalPunishments.NoTreasureChests())
 		{
-			GameObject[] array = GameObject.FindGameObjectsWithTag("TreasureChest");
-			foreach (GameObject gameObject in array)
+			GameObject[] chests = GameObject.FindGameObjectsWithTag("TreasureChest");
+			foreach (GameObject chestObject in chests)
 			{
-				TreasureChest item = gameObject.GetComponent<TreasureChest>();
-				component2.treasureChests.Add(item);
+				TreasureChest chest = chestObject.GetComponent<TreasureChest>();
+				boss.treasureChests.Add(chest);
 			}
 		}
 		hero.ui.homeTownManager.biggunsNeedsLaxative = false;
