@@ -47,16 +47,16 @@ public class GoGetLaxativeFromTownCC : CutsceneController
                         this.subtitle = LanguageManager.GetString("Cutscene_MrBigguns_Meow");
 
                         // Set flipping
-                        ObjectIsFlipping component;
+                        ObjectIsFlipping heroFlipper;
                         // Every hero in the party is turned toward the speaker, not just the one
                         // who triggered the scene.
                         foreach (Hero hero in this.hero.ui.gameInfo.heroes)
                         {
-                            component = hero.GetComponent (typeof(ObjectIsFlipping)) as ObjectIsFlipping;
-                            component.FlipTowardsX (this.mrBigguns.transform.position.x);
+                            heroFlipper = hero.GetComponent (typeof(ObjectIsFlipping)) as ObjectIsFlipping;
+                            heroFlipper.FlipTowardsX (this.mrBigguns.transform.position.x);
                         }
-                        ObjectIsFlipping component2 = this.mrBigguns.GetComponent<ObjectIsFlipping>();
-                        component2.FlipTowardsX(this.hero.transform.position.x);
+                        ObjectIsFlipping catFlipper = this.mrBigguns.GetComponent<ObjectIsFlipping>();
+                        catFlipper.FlipTowardsX(this.hero.transform.position.x);
                         this.cutscene.SetTalkingPoint((this.mrBigguns.transform.Find("TalkingPoint").GetComponent (typeof(TalkingPoint)) as TalkingPoint));
                         // The cat's rigidbody is handed to the jumper so it can hop while
                         // speaking; step 1 clears it with null when the speaker changes.
@@ -77,11 +77,11 @@ public class GoGetLaxativeFromTownCC : CutsceneController
                         this.cutscene.rigidbodyJumper.SetRigidbody(null);
 
                         // Set flipping
-                        ObjectIsFlipping component;
+                        ObjectIsFlipping heroFlipper;
                         foreach (Hero hero in this.hero.ui.gameInfo.heroes)
                         {
-                            component = hero.GetComponent (typeof(ObjectIsFlipping)) as ObjectIsFlipping;
-                            component.FlipTowardsX (this.ladyT.transform.position.x);
+                            heroFlipper = hero.GetComponent (typeof(ObjectIsFlipping)) as ObjectIsFlipping;
+                            heroFlipper.FlipTowardsX (this.ladyT.transform.position.x);
                         }
                         this.UpdateCutscene();
                         break;
@@ -90,12 +90,12 @@ public class GoGetLaxativeFromTownCC : CutsceneController
                     this.subtitle = LanguageManager.GetString("Cutscene_Tallowmere_MrBiggunsManagedToKill");
 
                     // Make the questgiver stare off into space
-                    ObjectAlwaysFacesHero component3 = this.ladyT.GetComponent<ObjectAlwaysFacesHero>();
+                    ObjectAlwaysFacesHero ladyFacing = this.ladyT.GetComponent<ObjectAlwaysFacesHero>();
                     // Facing-hero behaviour must be off first, or it would undo the flip below;
                     // step 6 turns it back on.
-                    component3.enabled = false;
-                    ObjectIsFlipping component4 = this.ladyT.GetComponent<ObjectIsFlipping>();
-                    component4.FlipTowardsX(this.ladyT.transform.position.x + 10f);
+                    ladyFacing.enabled = false;
+                    ObjectIsFlipping ladyFlipper = this.ladyT.GetComponent<ObjectIsFlipping>();
+                    ladyFlipper.FlipTowardsX(this.ladyT.transform.position.x + 10f);
 
                     // Averages the cat's position with a point at the gibs' x and 2 units above
                     // the cat, e.g. cat at (0,0) and gibs at x=10 gives (5,1), framing both.
@@ -109,11 +109,11 @@ public class GoGetLaxativeFromTownCC : CutsceneController
                         this.subtitle = LanguageManager.GetString("Cutscene_Tallowmere_ButThenMrBiggunsAte");
 
                         // Set flipping
-                        ObjectIsFlipping component;
+                        ObjectIsFlipping heroFlipper;
                         foreach (Hero hero in this.hero.ui.gameInfo.heroes)
                         {
-                            component = hero.GetComponent (typeof(ObjectIsFlipping)) as ObjectIsFlipping;
-                            component.FlipTowardsX (this.mrBigguns.transform.position.x);
+                            heroFlipper = hero.GetComponent (typeof(ObjectIsFlipping)) as ObjectIsFlipping;
+                            heroFlipper.FlipTowardsX (this.mrBigguns.transform.position.x);
                         }
                         this.UpdateCutscene();
                         break;
@@ -127,8 +127,8 @@ public class GoGetLaxativeFromTownCC : CutsceneController
                 case 5:
                     {
                         this.subtitle = LanguageManager.GetString("Cutscene_MrBigguns_Meow");
-                        ObjectIsFlipping component2 = this.mrBigguns.GetComponent<ObjectIsFlipping>();
-                        component2.FlipTowardsX(this.hero.transform.position.x);
+                        ObjectIsFlipping catFlipper = this.mrBigguns.GetComponent<ObjectIsFlipping>();
+                        catFlipper.FlipTowardsX(this.hero.transform.position.x);
                         this.cutscene.SetTalkingPoint((this.mrBigguns.transform.Find("TalkingPoint").GetComponent (typeof(TalkingPoint)) as TalkingPoint));
                         this.cutscene.rigidbodyJumper.SetRigidbody(this.mrBigguns.GetComponent<Rigidbody2D>());
                         // No anchor move here, so this zoom reuses the cat position set in step 4.
@@ -139,20 +139,20 @@ public class GoGetLaxativeFromTownCC : CutsceneController
                 case 6:
                     {
                         // Lady T with cage back to normal
-                        ObjectAlwaysFacesHero component = this.ladyT.GetComponent<ObjectAlwaysFacesHero>();
-                        component.enabled = true;
+                        ObjectAlwaysFacesHero ladyFacesHero = this.ladyT.GetComponent<ObjectAlwaysFacesHero>();
+                        ladyFacesHero.enabled = true;
                         this.cutscene.SetTalkingPoint(this.ladyT.talkingPoint);
                         this.subtitle = LanguageManager.GetString("Cutscene_Tallowmere_CouldYouAsk");
 
                         // Set flipping
-                        ObjectIsFlipping component2;
+                        ObjectIsFlipping flipper;
                         foreach (Hero hero in this.hero.ui.gameInfo.heroes)
                         {
-                            component2 = hero.GetComponent (typeof(ObjectIsFlipping)) as ObjectIsFlipping;
-                            component2.FlipTowardsX (this.ladyT.transform.position.x);
+                            flipper = hero.GetComponent (typeof(ObjectIsFlipping)) as ObjectIsFlipping;
+                            flipper.FlipTowardsX (this.ladyT.transform.position.x);
                         }
-                        component2 = (this.mrBigguns.GetComponent (typeof(ObjectIsFlipping)) as ObjectIsFlipping);
-                        component2.FlipTowardsX(this.ladyT.transform.position.x);
+                        flipper = (this.mrBigguns.GetComponent (typeof(ObjectIsFlipping)) as ObjectIsFlipping);
+                        flipper.FlipTowardsX(this.ladyT.transform.position.x);
 
                         // Same framing as step 1, so the camera returns to the cage for the
                         // closing lines.
