@@ -55,12 +55,12 @@ public class HeroIsWalking : MonoBehaviour
 	{
 		// Layer mask 1 queries only the Default layer; at most 10 hits fit in the reused buffer,
 		// and extra overlaps are dropped.
-		int num = Physics2D.OverlapCircleNonAlloc(this.feetFloorCollider.transform.position, this.feetFloorCollider.radius, this.collider2DNonAllocs, 1);
+		int hitCount = Physics2D.OverlapCircleNonAlloc(this.feetFloorCollider.transform.position, this.feetFloorCollider.radius, this.collider2DNonAllocs, 1);
 		this.isStandingOnFloor = false;
-		bool flag = false;
-		if (num > 0)
+		bool onElevatorPlatform = false;
+		if (hitCount > 0)
 		{
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < hitCount; i++)
 			{
 				Collider2D collider2D = this.collider2DNonAllocs[i];
 				if (collider2D.gameObject.CompareTag("Block"))
@@ -69,7 +69,7 @@ public class HeroIsWalking : MonoBehaviour
 
 					if (collider2D.gameObject.name == "ElevatorPlatformBottom")
 					{
-						flag = true;
+						onElevatorPlatform = true;
 					}
 
 					// The first Block hit decides both the floor state and the elevator sound.
@@ -92,7 +92,7 @@ public class HeroIsWalking : MonoBehaviour
 				Vector3 localEulerAngles2 = base.transform.localEulerAngles;
 				localEulerAngles2.z = 358.6f;
 				base.transform.localEulerAngles = localEulerAngles2;
-				if (flag == true)
+				if (onElevatorPlatform == true)
 				{
 					this.hero.elevatorFootstepSound.pitch = UnityEngine.Random.Range(0.9f, 1.1f);
 					// sfxLevel is scaled by 0.1, so a level of 10 gives full volume; stealth
@@ -116,26 +116,26 @@ public class HeroIsWalking : MonoBehaviour
 		}
 		// The delay before the next rock: slower with the shield raised or the flamethrower in
 		// use, so the step rate drops.
-		float num2 = 0f;
+		float tiltDelay = 0f;
 		if (this.hero.shield.IsRaised())
 		{
 			if (this.hero.feelers.Count > 0)
 			{
-				num2 = 0.2f;
+				tiltDelay = 0.2f;
 			}
 			else
 			{
-				num2 = 0.15f;
+				tiltDelay = 0.15f;
 			}
 		}
 		else if (this.hero.isUsingFlamethrower)
 		{
-			num2 = 0.15f;
+			tiltDelay = 0.15f;
 		}
 		else
 		{
-			num2 = 0.1f;
+			tiltDelay = 0.1f;
 		}
-		base.Invoke("Tilt", num2);
+		base.Invoke("Tilt", tiltDelay);
 	}
 }
