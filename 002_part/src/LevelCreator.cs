@@ -266,23 +266,23 @@ public class LevelCreator : MonoBehaviour
             health = 1;
         }
 
-        int num2 = 0;
+        int scaledHealth = 0;
         if (forBoss) {
             // A boss gets 50 times the base. Example: 1 + 3 * 6 = 19 becomes 950.
-            num2 = health * 50;
+            scaledHealth = health * 50;
         }
         else {
             // A normal monster gets 2.5 to 5.5 times the base, rounded up. Example: 13 * 4.0 = 52.
-            num2 = (int)Mathf.Ceil(health * UnityEngine.Random.Range(2.5f, 5.5f));
+            scaledHealth = (int)Mathf.Ceil(health * UnityEngine.Random.Range(2.5f, 5.5f));
         }
 
         // Sets a floor of 3 health, which holds even for a fresh hero with a base of 1 (1 * 2.5
         // rounds up to 3).
-        if (num2 < 3) {
-            num2 = 3;
+        if (scaledHealth < 3) {
+            scaledHealth = 3;
         }
 
-        return num2;
+        return scaledHealth;
     }
 
     /// <summary>
@@ -341,13 +341,13 @@ public class LevelCreator : MonoBehaviour
 
         // The integer Range(1, 3) adds 1 or 2 to the current trap damage. All three rolls are made
         // before any assignment.
-        int num = Mathf.Max(poisonTrapStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Acid));
-        int num2 = Mathf.Max(spikeTrapStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Physical));
-        int num3 = Mathf.Max(pinwheelStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Physical));
+        int poisonTrapDamage = Mathf.Max(poisonTrapStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Acid));
+        int spikeTrapDamage = Mathf.Max(spikeTrapStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Physical));
+        int pinwheelDamage = Mathf.Max(pinwheelStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Physical));
         // A trap whose damage was below 1 is reset to 1 instead of taking the rolled value.
-        poisonTrapStats.damage = (poisonTrapStats.damage >= 1) ? num : 1;
-        spikeTrapStats.damage = (spikeTrapStats.damage >= 1) ? num2 : 1;
-        pinwheelStats.damage = (pinwheelStats.damage >= 1) ? num3 : 1;
+        poisonTrapStats.damage = (poisonTrapStats.damage >= 1) ? poisonTrapDamage : 1;
+        spikeTrapStats.damage = (spikeTrapStats.damage >= 1) ? spikeTrapDamage : 1;
+        pinwheelStats.damage = (pinwheelStats.damage >= 1) ? pinwheelDamage : 1;
         // Awake also calls this once, when only the first room counts, so the "enemies are
         // stronger" notice is only raised for later level-ups.
         if ((this.roomsCreated.Count + this.roomsClearedInPreviousGame) > 1) {
@@ -458,13 +458,13 @@ public class LevelCreator : MonoBehaviour
 
 	public UnityEngine.Vector2 GetTopMostFloorVector() {
 		UnityEngine.Vector2 result = UnityEngine.Vector2.zero;
-		bool flag = false;
-		foreach (UnityEngine.Vector2 current in this.floorVectors) {
-			// The flag makes the first element seed the result, so negative coordinates work. An
+		bool hasResult = false;
+		foreach (UnityEngine.Vector2 floorVector in this.floorVectors) {
+			// The hasResult flag makes the first element seed the result, so negative coordinates work. An
 			// empty list returns Vector2.zero.
-			if (!flag || current.y > result.y) {
-				result = current;
-				flag = true;
+			if (!hasResult || floorVector.y > result.y) {
+				result = floorVector;
+				hasResult = true;
 			}
 		}
 		return result;
@@ -472,11 +472,11 @@ public class LevelCreator : MonoBehaviour
 
 	public UnityEngine.Vector2 GetLeftMostSpawnableVector() {
 		UnityEngine.Vector2 result = UnityEngine.Vector2.zero;
-		bool flag = false;
-		foreach (UnityEngine.Vector2 current in this.spawnableVectors) {
-			if (!flag || current.x < result.x) {
-				result = current;
-				flag = true;
+		bool hasResult = false;
+		foreach (UnityEngine.Vector2 spawnableVector in this.spawnableVectors) {
+			if (!hasResult || spawnableVector.x < result.x) {
+				result = spawnableVector;
+				hasResult = true;
 			}
 		}
 		return result;
@@ -484,11 +484,11 @@ public class LevelCreator : MonoBehaviour
 	
 	public UnityEngine.Vector2 GetRightMostSpawnableVector() {
 		UnityEngine.Vector2 result = UnityEngine.Vector2.zero;
-		bool flag = false;
-		foreach (UnityEngine.Vector2 current in this.spawnableVectors) {
-			if (!flag || current.x > result.x) {
-				result = current;
-				flag = true;
+		bool hasResult = false;
+		foreach (UnityEngine.Vector2 spawnableVector in this.spawnableVectors) {
+			if (!hasResult || spawnableVector.x > result.x) {
+				result = spawnableVector;
+				hasResult = true;
 			}
 		}
 		return result;
@@ -506,11 +506,11 @@ public class LevelCreator : MonoBehaviour
 		this.hero.transform.position = new Vector3(this.passageHeroIsEntering.heroSpawnVector.x * this.scale, this.passageHeroIsEntering.heroSpawnVector.y * this.scale, 0f) - new Vector3(0f, 0.25f, 0f);
 		// Moves the camera straight to the hero so it does not pan across from the old room.
 		this.hero.ui.cameraContainer.transform.position = this.hero.transform.position;
-		foreach (Hero current in this.hero.ui.gameInfo.heroes) {
-			if (current != this.hero) {
-				current.GetComponent<Rigidbody2D>().velocity = UnityEngine.Vector2.zero;
+		foreach (Hero otherHero in this.hero.ui.gameInfo.heroes) {
+			if (otherHero != this.hero) {
+				otherHero.GetComponent<Rigidbody2D>().velocity = UnityEngine.Vector2.zero;
 				// The other heroes are stacked on the main hero with their momentum cleared.
-				current.transform.position = this.hero.transform.position;
+				otherHero.transform.position = this.hero.transform.position;
 			}
 		}
 	}
@@ -519,19 +519,19 @@ public class LevelCreator : MonoBehaviour
 		this.hero.GetComponent<Rigidbody2D>().velocity = UnityEngine.Vector2.zero;
 		this.hero.transform.position = new Vector3(this.waypointHeroIsEntering.heroSpawnVector.x * this.scale, this.waypointHeroIsEntering.heroSpawnVector.y * this.scale, 0f) - new Vector3(0f, 0.25f, 0f);
 		this.hero.ui.cameraContainer.transform.position = this.hero.transform.position;
-		foreach (Hero current in this.hero.ui.gameInfo.heroes) {
-			if (current != this.hero) {
-				current.GetComponent<Rigidbody2D>().velocity = UnityEngine.Vector2.zero;
-				current.transform.position = this.hero.transform.position;
+		foreach (Hero otherHero in this.hero.ui.gameInfo.heroes) {
+			if (otherHero != this.hero) {
+				otherHero.GetComponent<Rigidbody2D>().velocity = UnityEngine.Vector2.zero;
+				otherHero.transform.position = this.hero.transform.position;
 			}
 		}
 	}
 	
 	public void SwitchLevel() {
-		foreach (Hero current in this.hero.ui.gameInfo.heroes) {
+		foreach (Hero eachHero in this.hero.ui.gameInfo.heroes) {
 			// The heroes sit on layer 22 during the switch and go back to layer 13 at the end.
 			// Both loops cover every hero, not only the main one.
-			current.gameObject.layer = 22;
+			eachHero.gameObject.layer = 22;
 		}
 		this.currentLevelContainer.SetActive(false);
 		this.currentLevelContainer = this.containerToEnable;
@@ -566,21 +566,21 @@ public class LevelCreator : MonoBehaviour
 		
 		this.hero.ui.combatLog.AddEntry(string.Empty);
 		
-		string s;
+		string returnMessage;
 		
 		// Compares against the localised "Home" name because the label was just written in the
 		// current language.
 		if (hero.ui.roomName.GetComponent<GUIText>().text == LanguageManager.GetLocalisedRoomNameFromEnglishRoomName("Home")) {
-			s = LanguageManager.GetString("Room_YouReturnedHome");
+			returnMessage = LanguageManager.GetString("Room_YouReturnedHome");
 		}
 		else {
 			StringBuilder sb = new StringBuilder();
 			sb.Append(LanguageManager.GetString("Room_YouReturnedToRoomName"));
 			sb.Replace("%ROOM_NAME%", hero.ui.roomName.GetComponent<GUIText>().text);
-			s = sb.ToString();
+			returnMessage = sb.ToString();
 		}
 		
-		hero.ui.combatLog.AddEntryWithTextures(s, hero.ui.combatLog.wallTexture, null, null);
+		hero.ui.combatLog.AddEntryWithTextures(returnMessage, hero.ui.combatLog.wallTexture, null, null);
 		this.RevealRoom();
 
         foreach (Hero hero2 in hero.ui.gameInfo.heroes) {
@@ -739,11 +739,11 @@ public class LevelCreator : MonoBehaviour
 				Destroy(GameObject.FindWithTag("SmallKey"));
 				// Index [1] relies on at least two LockedBlock objects being in the first room;
 				// fewer throws.
-				LockedBlockTrigger component = GameObject.FindGameObjectsWithTag("LockedBlock")[1].GetComponent<LockedBlockTrigger>();
-				component.GetComponent<BoxCollider2D>().enabled = false;
-				Vector3 position = component.transform.parent.position;
+				LockedBlockTrigger lockedBlockTrigger = GameObject.FindGameObjectsWithTag("LockedBlock")[1].GetComponent<LockedBlockTrigger>();
+				lockedBlockTrigger.GetComponent<BoxCollider2D>().enabled = false;
+				Vector3 position = lockedBlockTrigger.transform.parent.position;
 				position.y += 2.66f;
-				component.transform.parent.position = position;
+				lockedBlockTrigger.transform.parent.position = position;
 				int kittensToKill = quickRestartGameObject.GetComponent<QuickRestart>().kittensToKill;
 				GameObject.FindWithTag("PixelKittenBasket").GetComponent<PixelKittenBasket>().DestroyKittensFromResumingGame(kittensToKill);
 				foreach (Hero hero in hero.ui.gameInfo.heroes) {
@@ -754,19 +754,19 @@ public class LevelCreator : MonoBehaviour
 					hero.health = hero.maxHealth;
 				}
 
-                Elevator component2 = GameObject.FindWithTag("Elevator").GetComponent<Elevator>();
-                component2.transform.position = component2.buttonPanel.elevatorTargetPosition;
-                component2.topDoor.playSound = false;
-                component2.topDoor.Close();
-                component2.bottomDoor.playSound = false;
-                component2.bottomDoor.Open();
-                component2.isUp = false;
-                GameObject[] array = GameObject.FindGameObjectsWithTag("PassageFadeToBlack");
-				for (int i = 0; i < array.Length; i++) {
-					GameObject gameObject = array[i];
-					if (gameObject.name == "PassageFadeToBlack Right") {
+                Elevator elevator = GameObject.FindWithTag("Elevator").GetComponent<Elevator>();
+                elevator.transform.position = elevator.buttonPanel.elevatorTargetPosition;
+                elevator.topDoor.playSound = false;
+                elevator.topDoor.Close();
+                elevator.bottomDoor.playSound = false;
+                elevator.bottomDoor.Open();
+                elevator.isUp = false;
+                GameObject[] fadeTriggers = GameObject.FindGameObjectsWithTag("PassageFadeToBlack");
+				for (int i = 0; i < fadeTriggers.Length; i++) {
+					GameObject fadeTrigger = fadeTriggers[i];
+					if (fadeTrigger.name == "PassageFadeToBlack Right") {
 						foreach (Hero hero2 in hero.ui.gameInfo.heroes) {
-							hero2.transform.position = gameObject.transform.position + (Vector3)new Vector2(1.5f, 0f);
+							hero2.transform.position = fadeTrigger.transform.position + (Vector3)new Vector2(1.5f, 0f);
 						}
 						// Only the first passage named "PassageFadeToBlack Right" is used; heroes
 						// are placed 1.5 units to its right.
@@ -834,7 +834,7 @@ public class LevelCreator : MonoBehaviour
 			LevelCreatorRoom lvlCreatorRoom = currentLevelContainer.GetComponent<LevelCreatorRoom>();
 			int roomIndex = roomsCreated.IndexOf(lvlCreatorRoom);
 
-			string text = string.Empty;
+			string roomLabel = string.Empty;
 			StringBuilder sb;
 
 			// Index 0, the first room created, shows only its name. Later rooms get a number, plus
@@ -851,17 +851,17 @@ public class LevelCreator : MonoBehaviour
 					sb.Append("  ");
 					sb.Append(LanguageManager.GetLocalisedRoomNameFromEnglishRoomName(lvlCreatorRoom.roomName));
 				}
-                text = sb.ToString();
+                roomLabel = sb.ToString();
                 
 			}else{
-				text += LanguageManager.GetLocalisedRoomNameFromEnglishRoomName(lvlCreatorRoom.roomName);
+				roomLabel += LanguageManager.GetLocalisedRoomNameFromEnglishRoomName(lvlCreatorRoom.roomName);
 			}
 			
-			hero.ui.newCanvas.roomCornerInfoText.text = text;
+			hero.ui.newCanvas.roomCornerInfoText.text = roomLabel;
 			
 			GUIText roomNameText = hero.ui.roomName.GetComponent<GUIText>();
             RoomNumber roomNumber = hero.ui.roomName.GetComponent<RoomNumber>();
-            roomNameText.text = text;
+            roomNameText.text = roomLabel;
 			Rect tmpRect = roomNumber.GetBackground().pixelInset;
 			// The background width is negative, sized to the text plus 20 pixels, so it grows out
 			// from its anchor.
@@ -881,7 +881,7 @@ public class LevelCreator : MonoBehaviour
         // Falls back to four forest rooms for the first room, for the shield challenge, or when no
         // sequences are left.
         if (roomSequences.Count == 0 || roomsCreated.Count == 0 || ChallengeManager.Get().currentChallenge.type == ChallengeType.ShieldChallenge) {
-			for (int num = 4, i = 0; i < num; i++) {
+			for (int fallbackRoomCount = 4, i = 0; i < fallbackRoomCount; i++) {
 				this.upcomingRoomsToCreate.Add(this.prefabMaster.forestRoom.GetComponent<LevelCreatorRoom>());
 			}
         } else {
@@ -889,8 +889,8 @@ public class LevelCreator : MonoBehaviour
 			// A chosen sequence is removed, so each one is used at most once per run.
 			this.roomSequences.Remove(levelCreatorRoomSequence);
 			for (int i = 0; i < levelCreatorRoomSequence.rooms.Count; i++) {
-				LevelCreatorRoom item = levelCreatorRoomSequence.rooms[i];
-				this.upcomingRoomsToCreate.Add(item);
+				LevelCreatorRoom room = levelCreatorRoomSequence.rooms[i];
+				this.upcomingRoomsToCreate.Add(room);
 			}
 		}
     }
@@ -923,77 +923,77 @@ public class LevelCreator : MonoBehaviour
 		pinwheel.Init(this.hero);
 		pinwheel.transform.parent = this.currentLevelContainer.transform;
 		pinwheel.damage = this.pinwheelStats.damage;
-		// The chosen tile must have at least one floor neighbour, or list is empty and indexing it
+		// The chosen tile must have at least one floor neighbour, or openDirections is empty and indexing it
 		// throws.
-		UnityEngine.Vector2 item = this.floorVectors[UnityEngine.Random.Range(0, this.floorVectors.Count)];
-		List<UnityEngine.Vector2> list = new List<UnityEngine.Vector2>();
-		if (this.floorVectors.Contains(item + new UnityEngine.Vector2(0f, 1f))) {
-			list.Add(new UnityEngine.Vector2(0f, 1f));
+		UnityEngine.Vector2 startTile = this.floorVectors[UnityEngine.Random.Range(0, this.floorVectors.Count)];
+		List<UnityEngine.Vector2> openDirections = new List<UnityEngine.Vector2>();
+		if (this.floorVectors.Contains(startTile + new UnityEngine.Vector2(0f, 1f))) {
+			openDirections.Add(new UnityEngine.Vector2(0f, 1f));
 		}
-		if (this.floorVectors.Contains(item + new UnityEngine.Vector2(1f, 0f))) {
-			list.Add(new UnityEngine.Vector2(1f, 0f));
+		if (this.floorVectors.Contains(startTile + new UnityEngine.Vector2(1f, 0f))) {
+			openDirections.Add(new UnityEngine.Vector2(1f, 0f));
 		}
-		if (this.floorVectors.Contains(item + new UnityEngine.Vector2(0f, -1f))) {
-			list.Add(new UnityEngine.Vector2(0f, -1f));
+		if (this.floorVectors.Contains(startTile + new UnityEngine.Vector2(0f, -1f))) {
+			openDirections.Add(new UnityEngine.Vector2(0f, -1f));
 		}
-		if (this.floorVectors.Contains(item + new UnityEngine.Vector2(-1f, 0f))) {
-			list.Add(new UnityEngine.Vector2(-1f, 0f));
+		if (this.floorVectors.Contains(startTile + new UnityEngine.Vector2(-1f, 0f))) {
+			openDirections.Add(new UnityEngine.Vector2(-1f, 0f));
 		}
-		UnityEngine.Vector2 a = list[UnityEngine.Random.Range(0, list.Count)];
-		UnityEngine.Vector2 vector = item;
-		bool flag = false;
+		UnityEngine.Vector2 direction = openDirections[UnityEngine.Random.Range(0, openDirections.Count)];
+		UnityEngine.Vector2 endA = startTile;
+		bool reachedEndA = false;
 		// Walks along the chosen axis to the last floor tile in each direction, so the pinwheel
 		// moves across the whole open run through the chosen tile.
-		while (!flag) {
-			if (this.floorVectors.Contains(vector + a)) {
-				vector += a;
+		while (!reachedEndA) {
+			if (this.floorVectors.Contains(endA + direction)) {
+				endA += direction;
 			}
 			else {
-				pinwheel.positionA = vector * this.scale;
-				flag = true;
+				pinwheel.positionA = endA * this.scale;
+				reachedEndA = true;
 			}
 		}
-		UnityEngine.Vector2 vector2 = item;
-		bool flag2 = false;
-		while (!flag2) {
-			if (this.floorVectors.Contains(vector2 - a)) {
-				vector2 -= a;
+		UnityEngine.Vector2 endB = startTile;
+		bool reachedEndB = false;
+		while (!reachedEndB) {
+			if (this.floorVectors.Contains(endB - direction)) {
+				endB -= direction;
 			}
 			else {
-				pinwheel.positionB = vector2 * this.scale;
-				flag2 = true;
+				pinwheel.positionB = endB * this.scale;
+				reachedEndB = true;
 			}
 		}
 		// Only one pinwheel is allowed per column or row; a duplicate is destroyed. The
 		// coordinates are truncated to int for the check.
-		if (vector.x == vector2.x) {
-			if (this.pinwheelXs.Contains((int)vector.x)) {
+		if (endA.x == endB.x) {
+			if (this.pinwheelXs.Contains((int)endA.x)) {
 				UnityEngine.Object.Destroy(pinwheel.gameObject);
 			}else{
-				this.pinwheelXs.Add((int)vector.x);
+				this.pinwheelXs.Add((int)endA.x);
             }
-        } else if (vector.y == vector2.y) {
-			if (this.pinwheelYs.Contains((int)vector.y)) {
+        } else if (endA.y == endB.y) {
+			if (this.pinwheelYs.Contains((int)endA.y)) {
 				UnityEngine.Object.Destroy(pinwheel.gameObject);
 			}else{
-				this.pinwheelYs.Add((int)vector.y);
+				this.pinwheelYs.Add((int)endA.y);
 			}
         }
     }
 	
 	public void GiveSmallKeyToMonster(Monster monster) {
-		UnityEngine.GameObject gameObject = UnityEngine.Object.Instantiate(this.smallKeyPrefab, monster.gameObject.transform.position, UnityEngine.Quaternion.identity);
-		monster.AddLoot(gameObject);
+		UnityEngine.GameObject smallKey = UnityEngine.Object.Instantiate(this.smallKeyPrefab, monster.gameObject.transform.position, UnityEngine.Quaternion.identity);
+		monster.AddLoot(smallKey);
 	}
 	
 	public void AddWallVectorIfNeeded(UnityEngine.Vector2 baseFloorVector, UnityEngine.Vector2 offset) {
-		UnityEngine.Vector2 vector = baseFloorVector + offset;
+		UnityEngine.Vector2 neighbourVector = baseFloorVector + offset;
 		// A tile becomes wall only if it is neither floor nor already wall, so there are no
 		// duplicates. Walls next to passage floor are also recorded as passage walls.
-		if (!this.floorVectors.Contains(vector) && !this.wallVectors.Contains(vector)) {
-			this.wallVectors.Add(vector);
-			if (this.passageFloorVectors.Contains(baseFloorVector) && !this.passageWallVectors.Contains(vector)) {
-				this.passageWallVectors.Add(vector);
+		if (!this.floorVectors.Contains(neighbourVector) && !this.wallVectors.Contains(neighbourVector)) {
+			this.wallVectors.Add(neighbourVector);
+			if (this.passageFloorVectors.Contains(baseFloorVector) && !this.passageWallVectors.Contains(neighbourVector)) {
+				this.passageWallVectors.Add(neighbourVector);
 			}
 		}
 	}
