@@ -77,12 +77,12 @@ public class LevelCreatorRoom : MonoBehaviour
 	/// </summary>
 	public void RepositionActiveSouls()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Soul");
-		foreach (GameObject gameObject in array)
+		GameObject[] souls = GameObject.FindGameObjectsWithTag("Soul");
+		foreach (GameObject soul in souls)
 		{
-			if (gameObject.GetComponent<LevelUpStatueSoul>() != null || gameObject.GetComponent<Soul>() != null)
+			if (soul.GetComponent<LevelUpStatueSoul>() != null || soul.GetComponent<Soul>() != null)
 			{
-				gameObject.transform.position = GameInfo.global.heroes[0].soulPassagePoint.transform.position;
+				soul.transform.position = GameInfo.global.heroes[0].soulPassagePoint.transform.position;
 			}
 		}
 	}
@@ -93,61 +93,61 @@ public class LevelCreatorRoom : MonoBehaviour
 	/// </summary>
 	public void Start()
 	{
-		bool flag = false;
+		bool anyHeroAlive = false;
 		foreach (Hero hero in GameInfo.global.heroes)
 		{
 			if (hero.health > 0 && hero.isAlive)
 			{
-				flag = true;
+				anyHeroAlive = true;
 				break;
 			}
 		}
-		if (flag)
+		if (anyHeroAlive)
 		{
 			LevelCreator levelCreator = GameInfo.global.heroes[0].levelCreator;
 			if (levelCreator.roomsCreated.Count > 1)
 			{
 				// Count - 2 is the previous room, because this room is already last in
 				// roomsCreated.
-				LevelCreatorRoom levelCreatorRoom = levelCreator.roomsCreated[levelCreator.roomsCreated.Count - 2];
-				if (levelCreatorRoom.prefab == LevelCreatorRoomPrefab.HydraLair || levelCreatorRoom.prefab == LevelCreatorRoomPrefab.CTF || levelCreatorRoom.prefab == LevelCreatorRoomPrefab.JazzaLair || levelCreatorRoom.prefab == LevelCreatorRoomPrefab.KidnappingBoss || levelCreatorRoom.prefab == LevelCreatorRoomPrefab.ScreenShotSaturday || levelCreatorRoom.prefab == LevelCreatorRoomPrefab.AttackOfTheZaeries || levelCreatorRoom.prefab == LevelCreatorRoomPrefab.TimeFlux || levelCreatorRoom.prefab == LevelCreatorRoomPrefab.Vials || levelCreatorRoom.prefab == LevelCreatorRoomPrefab.TreasureShop || levelCreatorRoom.prefab == LevelCreatorRoomPrefab.Finale || levelCreatorRoom.prefab == LevelCreatorRoomPrefab.Forest)
+				LevelCreatorRoom previousRoom = levelCreator.roomsCreated[levelCreator.roomsCreated.Count - 2];
+				if (previousRoom.prefab == LevelCreatorRoomPrefab.HydraLair || previousRoom.prefab == LevelCreatorRoomPrefab.CTF || previousRoom.prefab == LevelCreatorRoomPrefab.JazzaLair || previousRoom.prefab == LevelCreatorRoomPrefab.KidnappingBoss || previousRoom.prefab == LevelCreatorRoomPrefab.ScreenShotSaturday || previousRoom.prefab == LevelCreatorRoomPrefab.AttackOfTheZaeries || previousRoom.prefab == LevelCreatorRoomPrefab.TimeFlux || previousRoom.prefab == LevelCreatorRoomPrefab.Vials || previousRoom.prefab == LevelCreatorRoomPrefab.TreasureShop || previousRoom.prefab == LevelCreatorRoomPrefab.Finale || previousRoom.prefab == LevelCreatorRoomPrefab.Forest)
 				{
 					// Finale and Forest get no sequence name, so they save the game but record
 					// nothing as completed.
-					string empty = string.Empty;
-					switch (levelCreatorRoom.prefab)
+					string sequenceName = string.Empty;
+					switch (previousRoom.prefab)
 					{
 					case LevelCreatorRoomPrefab.HydraLair:
-						empty = "HydraRoomSequence";
+						sequenceName = "HydraRoomSequence";
 						break;
 					case LevelCreatorRoomPrefab.CTF:
-						empty = "CTFRoomSequence";
+						sequenceName = "CTFRoomSequence";
 						break;
 					case LevelCreatorRoomPrefab.JazzaLair:
-						empty = "JazzaRoomSequence";
+						sequenceName = "JazzaRoomSequence";
 						break;
 					case LevelCreatorRoomPrefab.KidnappingBoss:
-						empty = "KidnappingRoomSequence";
+						sequenceName = "KidnappingRoomSequence";
 						break;
 					case LevelCreatorRoomPrefab.ScreenShotSaturday:
-						empty = "SSSRoomSequence";
+						sequenceName = "SSSRoomSequence";
 						break;
 					case LevelCreatorRoomPrefab.TimeFlux:
-						empty = "TimeFluxRoomSequence";
+						sequenceName = "TimeFluxRoomSequence";
 						break;
 					case LevelCreatorRoomPrefab.AttackOfTheZaeries:
-						empty = "ZaerieRoomSequence";
+						sequenceName = "ZaerieRoomSequence";
 						break;
 					case LevelCreatorRoomPrefab.Vials:
-						empty = "VialsRoomSequence";
+						sequenceName = "VialsRoomSequence";
 						break;
 					case LevelCreatorRoomPrefab.TreasureShop:
-						empty = "TreasureShopRoomSequence";
+						sequenceName = "TreasureShopRoomSequence";
 						break;
 					}
-					if (empty != string.Empty)
+					if (sequenceName != string.Empty)
 					{
-						GameInfo.global.roomSequencesCompleted.Add(empty);
+						GameInfo.global.roomSequencesCompleted.Add(sequenceName);
 					}
 					GameSaver.global.SaveGame();
 				}
@@ -210,7 +210,7 @@ public class LevelCreatorRoom : MonoBehaviour
 	/// </summary>
 	public void CreateFloorVectors()
 	{
-		int num = 1;
+		int spareCellCount = 1;
 		switch (this.roomType)
 		{
 		case LevelCreatorRoomType.PoisonTest:
@@ -234,76 +234,76 @@ public class LevelCreatorRoom : MonoBehaviour
 			break;
 		case LevelCreatorRoomType.DrunkenWalk:
 		{
-			Vector2 vector = Vector2.zero;
-			this.floorVectors.Add(vector);
+			Vector2 walkPosition = Vector2.zero;
+			this.floorVectors.Add(walkPosition);
 			// First shrine at 30%, a second at 7.5% (0.3 * 0.25), never more than two;
 			// forceShrines adds both.
 			if (this.allowShrines && ShrineManager.Global.allowShrines)
 			{
-				int num2 = 0;
+				int shrinesAdded = 0;
 				bool forceShrines = GameInfo.global.heroes[0].ui.devConsole.forceShrines;
-				bool flag = true;
-				while (flag)
+				bool keepRolling = true;
+				while (keepRolling)
 				{
-					float num3 = 0.3f;
-					float num4 = num3 * 0.25f;
-					float num5 = (num2 != 0) ? num4 : num3;
-					if (UnityEngine.Random.Range(0f, 1f) <= num5 || forceShrines)
+					float firstShrineChance = 0.3f;
+					float secondShrineChance = firstShrineChance * 0.25f;
+					float shrineChance = (shrinesAdded != 0) ? secondShrineChance : firstShrineChance;
+					if (UnityEngine.Random.Range(0f, 1f) <= shrineChance || forceShrines)
 					{
-						num2++;
-						GameObject item = (GameObject)Resources.Load("Prefabs/Shrine");
-						this.requiredObjects.Add(item);
-						if (num2 == 2)
+						shrinesAdded++;
+						GameObject shrinePrefab = (GameObject)Resources.Load("Prefabs/Shrine");
+						this.requiredObjects.Add(shrinePrefab);
+						if (shrinesAdded == 2)
 						{
-							flag = false;
+							keepRolling = false;
 						}
 					}
 					else
 					{
-						flag = false;
+						keepRolling = false;
 					}
 				}
 			}
 			// Walk target: required objects plus the maximum monster count plus one. For example,
 			// 1 shrine, y = 4 and 1 give 6.
-			int num6 = Mathf.RoundToInt((float)this.requiredObjects.Count + this.monstersToSpawn.y + (float)num);
-			int num7 = 0;
+			int walkTarget = Mathf.RoundToInt((float)this.requiredObjects.Count + this.monstersToSpawn.y + (float)spareCellCount);
+			int newCellsThisPass = 0;
 			// The random walk repeats until there are enough spawn cells, because only floors with
 			// nothing directly below them can be used for spawning.
-			while (this.spawnableVectors.Count < num6)
+			while (this.spawnableVectors.Count < walkTarget)
 			{
-				num7 = 0;
-				while (num7 < num6)
+				newCellsThisPass = 0;
+				while (newCellsThisPass < walkTarget)
 				{
-					Vector2 b = Vector2.zero;
+					Vector2 step = Vector2.zero;
 					switch (UnityEngine.Random.Range(0, 4))
 					{
 					case 0:
-						b = new Vector2(0f, 1f);
+						step = new Vector2(0f, 1f);
 						break;
 					case 1:
-						b = new Vector2(1f, 0f);
+						step = new Vector2(1f, 0f);
 						break;
 					case 2:
-						b = new Vector2(0f, -1f);
+						step = new Vector2(0f, -1f);
 						break;
 					case 3:
-						b = new Vector2(-1f, 0f);
+						step = new Vector2(-1f, 0f);
 						break;
 					}
-					vector += b;
-					// Revisited cells do not count toward num7, so each pass adds exactly num6 new
+					walkPosition += step;
+					// Revisited cells do not count toward newCellsThisPass, so each pass adds exactly walkTarget new
 					// cells.
-					if (!this.floorVectors.Contains(vector))
+					if (!this.floorVectors.Contains(walkPosition))
 					{
-						this.floorVectors.Add(vector);
+						this.floorVectors.Add(walkPosition);
 						// CTF rooms add the cell above as well, so the floor is at least two cells
 						// tall.
-						if (this.prefab == LevelCreatorRoomPrefab.CTF && !this.floorVectors.Contains(vector + new Vector2(0f, 1f)))
+						if (this.prefab == LevelCreatorRoomPrefab.CTF && !this.floorVectors.Contains(walkPosition + new Vector2(0f, 1f)))
 						{
-							this.floorVectors.Add(vector + new Vector2(0f, 1f));
+							this.floorVectors.Add(walkPosition + new Vector2(0f, 1f));
 						}
-						num7++;
+						newCellsThisPass++;
 					}
 				}
 				this.SetSpawnableVectors();
@@ -322,10 +322,10 @@ public class LevelCreatorRoom : MonoBehaviour
 		this.spawnableVectors.Clear();
 		for (int i = 0; i < this.floorVectors.Count; i++)
 		{
-			Vector2 item = this.floorVectors[i];
-			if (!this.floorVectors.Contains(item + new Vector2(0f, -1f)))
+			Vector2 floorVector = this.floorVectors[i];
+			if (!this.floorVectors.Contains(floorVector + new Vector2(0f, -1f)))
 			{
-				this.spawnableVectors.Add(item);
+				this.spawnableVectors.Add(floorVector);
 			}
 		}
 	}
