@@ -21,43 +21,43 @@ public class PassageFadeToBlack : MonoBehaviour
 	{
 		if (coll.gameObject.CompareTag("Hero"))
 		{
-			Hero component = coll.gameObject.GetComponent<Hero>();
-			LevelCreator levelCreator = component.levelCreator;
+			Hero enteringHero = coll.gameObject.GetComponent<Hero>();
+			LevelCreator levelCreator = enteringHero.levelCreator;
 			if (levelCreator.state == LevelCreatorState.Idle)
 			{
-				bool flag = true;
+				bool canPass = true;
 				// In multiplayer every hero has to be inside this trigger's bounds, otherwise
 				// nobody passes.
-				if (component.ui.gameInfo.heroes.Count > 1)
+				if (enteringHero.ui.gameInfo.heroes.Count > 1)
 				{
 					Bounds bounds = base.GetComponent<BoxCollider2D>().bounds;
-					for (int i = 0; i < component.ui.gameInfo.heroes.Count; i++)
+					for (int i = 0; i < enteringHero.ui.gameInfo.heroes.Count; i++)
 					{
-						Hero hero = component.ui.gameInfo.heroes[i];
-						if (component != hero && !bounds.Intersects(hero.GetComponent<BoxCollider2D>().bounds))
+						Hero otherHero = enteringHero.ui.gameInfo.heroes[i];
+						if (enteringHero != otherHero && !bounds.Intersects(otherHero.GetComponent<BoxCollider2D>().bounds))
 						{
-							flag = false;
+							canPass = false;
 							break;
 						}
 					}
 				}
-				if (flag && this.passage.nextRoom.hasBeenEmptied)
+				if (canPass && this.passage.nextRoom.hasBeenEmptied)
 				{
-					flag = false;
+					canPass = false;
 					UnityEngine.Debug.Log("This passage's room has been emptied and is inaccessible.");
 				}
-				if (flag)
+				if (canPass)
 				{
 					// Marking the state busy straight away stops repeat triggers from starting a
 					// second transition.
 					levelCreator.state = LevelCreatorState.CreatingLevel;
-					MyUI ui = component.ui;
+					MyUI ui = enteringHero.ui;
 					// A quick-restart marker takes the place of the black overlay, and it is used
 					// up only once.
-					GameObject gameObject = GameObject.FindWithTag("QUICK_RESTART");
-					if (gameObject != null)
+					GameObject quickRestartMarker = GameObject.FindWithTag("QUICK_RESTART");
+					if (quickRestartMarker != null)
 					{
-						UnityEngine.Object.Destroy(gameObject);
+						UnityEngine.Object.Destroy(quickRestartMarker);
 					}
 					else
 					{
@@ -68,64 +68,64 @@ public class PassageFadeToBlack : MonoBehaviour
 						levelCreator.containerToEnable = this.passage.nextLevelContainer;
 						levelCreator.passageHeroIsEntering = this.passage.sisterPassage;
 						levelCreator.waypointHeroIsEntering = null;
-						foreach (Hero hero2 in component.ui.gameInfo.heroes)
+						foreach (Hero eachHero in enteringHero.ui.gameInfo.heroes)
 						{
 							// Sends floating souls to the sister passage's soul point on the far
 							// side.
-							hero2.soulPassagePoint = levelCreator.passageHeroIsEntering.fadeToBlack.soulPoint;
+							eachHero.soulPassagePoint = levelCreator.passageHeroIsEntering.fadeToBlack.soulPoint;
 						}
 						base.Invoke("SwitchLevel", BigBlackScreenOverlay.duration + LevelCreator.creationDelay);
 					}
 					else
 					{
 						levelCreator.containerToEnable = null;
-						PrefabMaster prefabMaster = component.ui.prefabMaster;
-						GameObject gameObject2 = null;
+						PrefabMaster prefabMaster = enteringHero.ui.prefabMaster;
+						GameObject roomPrefab = null;
 						switch (this.passage.nextRoom.prefab)
 						{
 						case LevelCreatorRoomPrefab.Encampment:
-							gameObject2 = prefabMaster.encampmentRoom;
+							roomPrefab = prefabMaster.encampmentRoom;
 							break;
 						case LevelCreatorRoomPrefab.Forest:
-							gameObject2 = prefabMaster.forestRoom;
+							roomPrefab = prefabMaster.forestRoom;
 							break;
 						case LevelCreatorRoomPrefab.HydraLair:
-							gameObject2 = prefabMaster.hydraLairRoom;
+							roomPrefab = prefabMaster.hydraLairRoom;
 							break;
 						case LevelCreatorRoomPrefab.CTF:
-							gameObject2 = prefabMaster.ctfRoom;
+							roomPrefab = prefabMaster.ctfRoom;
 							break;
 						case LevelCreatorRoomPrefab.JazzaLair:
-							gameObject2 = prefabMaster.jazzaRoom;
+							roomPrefab = prefabMaster.jazzaRoom;
 							break;
 						case LevelCreatorRoomPrefab.KidnappingRoom:
-							gameObject2 = prefabMaster.kidnappingRoom.gameObject;
+							roomPrefab = prefabMaster.kidnappingRoom.gameObject;
 							break;
 						case LevelCreatorRoomPrefab.KidnappingBoss:
-							gameObject2 = prefabMaster.kidnappingBossRoom.gameObject;
+							roomPrefab = prefabMaster.kidnappingBossRoom.gameObject;
 							break;
 						case LevelCreatorRoomPrefab.ScreenShotSaturday:
-							gameObject2 = prefabMaster.screenShotSaturdayRoom.gameObject;
+							roomPrefab = prefabMaster.screenShotSaturdayRoom.gameObject;
 							break;
 						case LevelCreatorRoomPrefab.AttackOfTheZaeries:
-							gameObject2 = prefabMaster.attackOfTheZaeriesRoom.gameObject;
+							roomPrefab = prefabMaster.attackOfTheZaeriesRoom.gameObject;
 							break;
 						case LevelCreatorRoomPrefab.TimeFlux:
-							gameObject2 = prefabMaster.timeFluxRoom.gameObject;
+							roomPrefab = prefabMaster.timeFluxRoom.gameObject;
 							break;
 						case LevelCreatorRoomPrefab.Vials:
-							gameObject2 = prefabMaster.vialsRoom.gameObject;
+							roomPrefab = prefabMaster.vialsRoom.gameObject;
 							break;
 						}
-						LevelCreatorRoom component2 = UnityEngine.Object.Instantiate<GameObject>(gameObject2).GetComponent<LevelCreatorRoom>();
-						component2.transform.parent = levelCreator.transform;
-						levelCreator.roomToCreate = component2;
+						LevelCreatorRoom newRoom = UnityEngine.Object.Instantiate<GameObject>(roomPrefab).GetComponent<LevelCreatorRoom>();
+						newRoom.transform.parent = levelCreator.transform;
+						levelCreator.roomToCreate = newRoom;
 						// Counts rooms from earlier games as well, so enemy stat level-ups happen
 						// at absolute room numbers, and each one fires once.
-						int num = levelCreator.roomsCreated.Count + levelCreator.roomsClearedInPreviousGame;
-						if (levelCreator.roomNumbersToLevelUpEnemyStats.Contains(num))
+						int roomNumber = levelCreator.roomsCreated.Count + levelCreator.roomsClearedInPreviousGame;
+						if (levelCreator.roomNumbersToLevelUpEnemyStats.Contains(roomNumber))
 						{
-							levelCreator.roomNumbersToLevelUpEnemyStats.Remove(num);
+							levelCreator.roomNumbersToLevelUpEnemyStats.Remove(roomNumber);
 							levelCreator.LevelUpEnemyStats();
 						}
 						if (levelCreator.needToSayThatEnemiesAreStronger)
