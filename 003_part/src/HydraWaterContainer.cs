@@ -23,41 +23,41 @@ public class HydraWaterContainer : MonoBehaviour
 		position.x += speed * Time.deltaTime;
 		base.transform.position = position;
 
-		float num = base.transform.position.x - origPosition.x;
+		float offset = base.transform.position.x - origPosition.x;
 
 		// Wrapping subtracts the whole offset, so the container returns to its start x.
 		if(base.transform.position.x >= origPosition.x + 3f)
 		{
 			Vector3 position2 = base.transform.position;
-			position2.x -= Mathf.Abs(num);
+			position2.x -= Mathf.Abs(offset);
 			base.transform.position = position2;
 
-			num = base.transform.position.x - origPosition.x;
+			offset = base.transform.position.x - origPosition.x;
 		}
 
 		// Fraction of the 3-unit cycle; for example offset 1.5 gives 0.5.
-		float num2 = num / 3f;
+		float cycleFraction = offset / 3f;
 
 		Vector3 localScale = sprites[0].transform.localScale;
 		// Leading sprite grows with progress and is pinned against the left edge of its neighbour.
-		localScale.x = num2 * spriteOrigScale;
+		localScale.x = cycleFraction * spriteOrigScale;
 		sprites[0].transform.localScale = localScale;
-		SpriteRenderer spriteRenderer = sprites[1];
-		SpriteRenderer spriteRenderer2 = sprites[0];
+		SpriteRenderer secondSprite = sprites[1];
+		SpriteRenderer firstSprite = sprites[0];
 		Vector3 position3 = sprites[0].transform.position;
-		float x = spriteRenderer.bounds.min.x;
-		position3.x = x - spriteRenderer2.bounds.extents.x;
+		float neighbourLeftEdge = secondSprite.bounds.min.x;
+		position3.x = neighbourLeftEdge - firstSprite.bounds.extents.x;
 		sprites[0].transform.position = position3;
 
 		Vector3 localScale2 = sprites[sprites.Length - 1].transform.localScale;
 		// Trailing sprite shrinks as the leading one grows, keeping the total width.
-		localScale2.x = (1f - num2) * spriteOrigScale;
+		localScale2.x = (1f - cycleFraction) * spriteOrigScale;
 		sprites[sprites.Length - 1].transform.localScale = localScale2;
-		SpriteRenderer spriteRenderer3 = sprites[sprites.Length - 2];
-		SpriteRenderer spriteRenderer4 = sprites[sprites.Length - 1];
+		SpriteRenderer secondLastSprite = sprites[sprites.Length - 2];
+		SpriteRenderer lastSprite = sprites[sprites.Length - 1];
 		Vector3 position4 = sprites[sprites.Length - 1].transform.position;
 		// Needs at least two sprites, or the neighbour index falls outside the array.
-		position4.x = spriteRenderer3.bounds.max.x + spriteRenderer4.bounds.extents.x;
+		position4.x = secondLastSprite.bounds.max.x + lastSprite.bounds.extents.x;
 		sprites[sprites.Length - 1].transform.position = position4;
 	}
 }
