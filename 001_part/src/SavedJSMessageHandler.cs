@@ -31,12 +31,12 @@ public class SavedJSMessageHandler : MonoBehaviour
 		// The first parameter is a number in text form and the second is the file name. A list
 		// shorter than two throws ArgumentOutOfRangeException.
 		int index = UnityScript.Lang.UnityBuiltins.parseInt(paramsToProcess[0]);
-		string text = paramsToProcess[1];
+		string saveFileName = paramsToProcess[1];
 		// The index is only logged here and does not change which file loads.
-		Debug.Log("Received params! " + index + " " + text);
+		Debug.Log("Received params! " + index + " " + saveFileName);
 		// The cast throws InvalidCastException when the file holds another type. A null result
 		// passes the cast and fails at the first field read below.
-		SavedGame saveInstance = (SavedGame) SaveLoad.LoadFile(text);
+		SavedGame saveInstance = (SavedGame) SaveLoad.LoadFile(saveFileName);
 		Debug.Log("Saved game loaded.");
 		Debug.Log("Saved game version: " + saveInstance.savedGameVersion);
 		Debug.Log("Saved game rooms cleared: " + saveInstance.roomsCleared);
@@ -314,81 +314,81 @@ public class SavedJSMessageHandler : MonoBehaviour
 		while (enumerator12.MoveNext())
 		{
 			object objectfromEnum12 = enumerator12.Current;
-			int num = RuntimeServices.UnboxInt32(objectfromEnum12);
+			int roomNumber = RuntimeServices.UnboxInt32(objectfromEnum12);
 			// Each room number is appended to the current saved game in file order.
-			savedGameBuilderObject.SendMessage("AddRoomNumberToLevelUpEnemyStats", num);
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator12, (object) num);
+			savedGameBuilderObject.SendMessage("AddRoomNumberToLevelUpEnemyStats", roomNumber);
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator12, (object) roomNumber);
 		}
 		// Two slots: index 0 is health and index 1 is damage. SetMonsterStats reads them by
 		// position, so the slots are filled once here and overwritten per monster.
-		List<int> list = new List<int>();
-		list.Add(0);
-		list.Add(0);
+		List<int> monsterStats = new List<int>();
+		monsterStats.Add(0);
+		monsterStats.Add(0);
 		// The builder is told which monster comes next before SetMonsterStats. The name must be
 		// sent first, or the stats land on the previously named monster.
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "Archer");
-		list[0] = saveInstance.archerStats.health;
-		list[1] = saveInstance.archerStats.damage;
+		monsterStats[0] = saveInstance.archerStats.health;
+		monsterStats[1] = saveInstance.archerStats.damage;
 		// The same list instance is sent for every monster and then overwritten. This relies on
 		// SendMessage running the receiver before it returns. A receiver that kept the reference
 		// would see every entry change to the last monster's values.
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "Conductor");
-		list[0] = saveInstance.conductorStats.health;
-		list[1] = saveInstance.conductorStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.conductorStats.health;
+		monsterStats[1] = saveInstance.conductorStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "FireMage");
-		list[0] = saveInstance.fireMageStats.health;
-		list[1] = saveInstance.fireMageStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.fireMageStats.health;
+		monsterStats[1] = saveInstance.fireMageStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "Ogre");
-		list[0] = saveInstance.ogreStats.health;
-		list[1] = saveInstance.ogreStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.ogreStats.health;
+		monsterStats[1] = saveInstance.ogreStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "Zaerie");
-		list[0] = saveInstance.zaerieStats.health;
-		list[1] = saveInstance.zaerieStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.zaerieStats.health;
+		monsterStats[1] = saveInstance.zaerieStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "Leaper");
-		list[0] = saveInstance.leaperStats.health;
-		list[1] = saveInstance.leaperStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.leaperStats.health;
+		monsterStats[1] = saveInstance.leaperStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "FlailKnight");
-		list[0] = saveInstance.flailKnightStats.health;
-		list[1] = saveInstance.flailKnightStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.flailKnightStats.health;
+		monsterStats[1] = saveInstance.flailKnightStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "Feeler");
-		list[0] = saveInstance.feelerStats.health;
-		list[1] = saveInstance.feelerStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.feelerStats.health;
+		monsterStats[1] = saveInstance.feelerStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "Hydra");
-		list[0] = saveInstance.hydraStats.health;
-		list[1] = saveInstance.hydraStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.hydraStats.health;
+		monsterStats[1] = saveInstance.hydraStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "Jazza");
-		list[0] = saveInstance.jazzaStats.health;
-		list[1] = saveInstance.jazzaStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.jazzaStats.health;
+		monsterStats[1] = saveInstance.jazzaStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "MrBigguns");
 		// The builder name "MrBigguns" is paired with biggunsStats.
-		list[0] = saveInstance.biggunsStats.health;
-		list[1] = saveInstance.biggunsStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.biggunsStats.health;
+		monsterStats[1] = saveInstance.biggunsStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "AcidTrap");
 		// The builder name "AcidTrap" is paired with poisonTrapStats. The builder keys on the
 		// name, not on the field.
-		list[0] = saveInstance.poisonTrapStats.health;
-		list[1] = saveInstance.poisonTrapStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.poisonTrapStats.health;
+		monsterStats[1] = saveInstance.poisonTrapStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "SpikeTrap");
-		list[0] = saveInstance.spikeTrapStats.health;
-		list[1] = saveInstance.spikeTrapStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.spikeTrapStats.health;
+		monsterStats[1] = saveInstance.spikeTrapStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 		savedGameBuilderObject.SendMessage("SetCurrentMonsterNameBeingProcessed", "PinwheelTrap");
 		// The builder name "PinwheelTrap" is paired with pinwheelStats.
-		list[0] = saveInstance.pinwheelStats.health;
-		list[1] = saveInstance.pinwheelStats.damage;
-		savedGameBuilderObject.SendMessage("SetMonsterStats", list);
+		monsterStats[0] = saveInstance.pinwheelStats.health;
+		monsterStats[1] = saveInstance.pinwheelStats.damage;
+		savedGameBuilderObject.SendMessage("SetMonsterStats", monsterStats);
 	}
 
     /// <summary>
@@ -407,16 +407,16 @@ public class SavedJSMessageHandler : MonoBehaviour
 			SavedChallenge savedChallenge = (SavedChallenge) objectfromEnum;
 			// The list layout is [0] challenge type as int, [1] timeAchieved, [2]
 			// highestRoomReached. A new list is built per challenge, so the receiver may keep it.
-			List<object> list = new List<object>();
-			list.Add(UnityScript.Lang.UnityBuiltins.parseInt((int) savedChallenge.challengeType));
+			List<object> challengeFields = new List<object>();
+			challengeFields.Add(UnityScript.Lang.UnityBuiltins.parseInt((int) savedChallenge.challengeType));
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) savedChallenge);
-			list.Add(savedChallenge.timeAchieved);
+			challengeFields.Add(savedChallenge.timeAchieved);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) savedChallenge);
-			list.Add(savedChallenge.highestRoomReached);
+			challengeFields.Add(savedChallenge.highestRoomReached);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) savedChallenge);
 			// An empty challenge list still sends CreateNewSavedChallenges, which leaves the
 			// builder with an empty set.
-			savedChallengesBuilderObject.SendMessage("AddSavedChallenge", list);
+			savedChallengesBuilderObject.SendMessage("AddSavedChallenge", challengeFields);
 		}
 	}
 
@@ -443,30 +443,30 @@ public class SavedJSMessageHandler : MonoBehaviour
 			// punishmentsActivated, [8] coinsLeftover, [9] tallowmereVersion, [10] dateTime. That
 			// makes 11 entries read by position, so adding or reordering entries must match
 			// AddHighScore.
-			List<object> list = new List<object>();
-			list.Add(highScore.enemiesSlain);
+			List<object> highScoreFields = new List<object>();
+			highScoreFields.Add(highScore.enemiesSlain);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			list.Add(highScore.soulsAcquired);
+			highScoreFields.Add(highScore.soulsAcquired);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			list.Add(highScore.roomsCleared);
+			highScoreFields.Add(highScore.roomsCleared);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			list.Add(highScore.secondsPlayed);
+			highScoreFields.Add(highScore.secondsPlayed);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			list.Add(highScore.kittensSacrificed);
+			highScoreFields.Add(highScore.kittensSacrificed);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			list.Add(highScore.eventsCompleted);
+			highScoreFields.Add(highScore.eventsCompleted);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			list.Add(highScore.weaponsObtained);
+			highScoreFields.Add(highScore.weaponsObtained);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			list.Add(highScore.punishmentsActivated);
+			highScoreFields.Add(highScore.punishmentsActivated);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			list.Add(highScore.coinsLeftover);
+			highScoreFields.Add(highScore.coinsLeftover);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			list.Add(highScore.tallowmereVersion);
+			highScoreFields.Add(highScore.tallowmereVersion);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			list.Add(highScore.dateTime);
+			highScoreFields.Add(highScore.dateTime);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) highScore);
-			highScoreListBuilderObject.SendMessage("AddHighScore", list);
+			highScoreListBuilderObject.SendMessage("AddHighScore", highScoreFields);
 		}
 	}
 
@@ -484,12 +484,12 @@ public class SavedJSMessageHandler : MonoBehaviour
 			SavedLocalAchievement savedLocalAchievement = (SavedLocalAchievement) objectfromEnum;
 			// The list layout is [0] title and [1] timeAchieved, with a fresh list per
 			// achievement.
-			List<object> list = new List<object>();
-			list.Add(savedLocalAchievement.title);
+			List<object> achievementFields = new List<object>();
+			achievementFields.Add(savedLocalAchievement.title);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) savedLocalAchievement);
-			list.Add(savedLocalAchievement.timeAchieved);
+			achievementFields.Add(savedLocalAchievement.timeAchieved);
             UnityScript.Lang.UnityRuntimeServices.Update(enumerator2, (object) savedLocalAchievement);
-			savedLocalAchievementsBuilderObject.SendMessage("AddEarnedAchievement", list);
+			savedLocalAchievementsBuilderObject.SendMessage("AddEarnedAchievement", achievementFields);
 		}
 	}
 
@@ -503,52 +503,52 @@ public class SavedJSMessageHandler : MonoBehaviour
 		// There are 17 actions, each sent as a keyboard key code and then a gamepad button string,
 		// at indices 0 to 33. For example, jump is at 8 and 9, and showWeaponWheel is at 32 and
 		// 33.
-		List<object> list = new List<object>();
-		list.Add(heroInput.moveUp.keyboardKeyCode);
-		list.Add(heroInput.moveUp.gamepadButtonString);
-		list.Add(heroInput.moveDown.keyboardKeyCode);
-		list.Add(heroInput.moveDown.gamepadButtonString);
-		list.Add(heroInput.moveLeft.keyboardKeyCode);
-		list.Add(heroInput.moveLeft.gamepadButtonString);
-		list.Add(heroInput.moveRight.keyboardKeyCode);
-		list.Add(heroInput.moveRight.gamepadButtonString);
-		list.Add(heroInput.jump.keyboardKeyCode);
-		list.Add(heroInput.jump.gamepadButtonString);
-		list.Add(heroInput.attack.keyboardKeyCode);
-		list.Add(heroInput.attack.gamepadButtonString);
-		list.Add(heroInput.interact.keyboardKeyCode);
-		list.Add(heroInput.interact.gamepadButtonString);
-		list.Add(heroInput.block.keyboardKeyCode);
-		list.Add(heroInput.block.gamepadButtonString);
-		list.Add(heroInput.prevItem.keyboardKeyCode);
-		list.Add(heroInput.prevItem.gamepadButtonString);
-		list.Add(heroInput.nextItem.keyboardKeyCode);
-		list.Add(heroInput.nextItem.gamepadButtonString);
-		list.Add(heroInput.showInventory.keyboardKeyCode);
-		list.Add(heroInput.showInventory.gamepadButtonString);
-		list.Add(heroInput.combatLog.keyboardKeyCode);
-		list.Add(heroInput.combatLog.gamepadButtonString);
-		list.Add(heroInput.devConsole.keyboardKeyCode);
-		list.Add(heroInput.devConsole.gamepadButtonString);
-		list.Add(heroInput.confirm.keyboardKeyCode);
-		list.Add(heroInput.confirm.gamepadButtonString);
-		list.Add(heroInput.goBack.keyboardKeyCode);
-		list.Add(heroInput.goBack.gamepadButtonString);
-		list.Add(heroInput.pause.keyboardKeyCode);
-		list.Add(heroInput.pause.gamepadButtonString);
-		list.Add(heroInput.showWeaponWheel.keyboardKeyCode);
-		list.Add(heroInput.showWeaponWheel.gamepadButtonString);
+		List<object> bindings = new List<object>();
+		bindings.Add(heroInput.moveUp.keyboardKeyCode);
+		bindings.Add(heroInput.moveUp.gamepadButtonString);
+		bindings.Add(heroInput.moveDown.keyboardKeyCode);
+		bindings.Add(heroInput.moveDown.gamepadButtonString);
+		bindings.Add(heroInput.moveLeft.keyboardKeyCode);
+		bindings.Add(heroInput.moveLeft.gamepadButtonString);
+		bindings.Add(heroInput.moveRight.keyboardKeyCode);
+		bindings.Add(heroInput.moveRight.gamepadButtonString);
+		bindings.Add(heroInput.jump.keyboardKeyCode);
+		bindings.Add(heroInput.jump.gamepadButtonString);
+		bindings.Add(heroInput.attack.keyboardKeyCode);
+		bindings.Add(heroInput.attack.gamepadButtonString);
+		bindings.Add(heroInput.interact.keyboardKeyCode);
+		bindings.Add(heroInput.interact.gamepadButtonString);
+		bindings.Add(heroInput.block.keyboardKeyCode);
+		bindings.Add(heroInput.block.gamepadButtonString);
+		bindings.Add(heroInput.prevItem.keyboardKeyCode);
+		bindings.Add(heroInput.prevItem.gamepadButtonString);
+		bindings.Add(heroInput.nextItem.keyboardKeyCode);
+		bindings.Add(heroInput.nextItem.gamepadButtonString);
+		bindings.Add(heroInput.showInventory.keyboardKeyCode);
+		bindings.Add(heroInput.showInventory.gamepadButtonString);
+		bindings.Add(heroInput.combatLog.keyboardKeyCode);
+		bindings.Add(heroInput.combatLog.gamepadButtonString);
+		bindings.Add(heroInput.devConsole.keyboardKeyCode);
+		bindings.Add(heroInput.devConsole.gamepadButtonString);
+		bindings.Add(heroInput.confirm.keyboardKeyCode);
+		bindings.Add(heroInput.confirm.gamepadButtonString);
+		bindings.Add(heroInput.goBack.keyboardKeyCode);
+		bindings.Add(heroInput.goBack.gamepadButtonString);
+		bindings.Add(heroInput.pause.keyboardKeyCode);
+		bindings.Add(heroInput.pause.gamepadButtonString);
+		bindings.Add(heroInput.showWeaponWheel.keyboardKeyCode);
+		bindings.Add(heroInput.showWeaponWheel.gamepadButtonString);
         // Index 34 holds the input type as an int.
-        list.Add(UnityScript.Lang.UnityBuiltins.parseInt((int) heroInput.playerInputType));
+        bindings.Add(UnityScript.Lang.UnityBuiltins.parseInt((int) heroInput.playerInputType));
 		// Indices 35 to 38 hold the invert flags in the order D-pad X, D-pad Y, thumbstick X,
 		// thumbstick Y, making 39 entries in all.
-		list.Add(heroInput.invertDPadXAxis);
-		list.Add(heroInput.invertDPadYAxis);
-		list.Add(heroInput.invertThumbstickXAxis);
-		list.Add(heroInput.invertThumbstickYAxis);
+		bindings.Add(heroInput.invertDPadXAxis);
+		bindings.Add(heroInput.invertDPadYAxis);
+		bindings.Add(heroInput.invertThumbstickXAxis);
+		bindings.Add(heroInput.invertThumbstickYAxis);
 		// The whole list is the only argument. Any change to its order or length must be mirrored
 		// by CreateNewHeroInput.
-		heroInputBuilderObject.SendMessage("CreateNewHeroInput", list);
+		heroInputBuilderObject.SendMessage("CreateNewHeroInput", bindings);
 	}
 
 	public virtual void Main()
