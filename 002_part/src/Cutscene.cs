@@ -82,13 +82,13 @@ public class Cutscene : MonoBehaviour
 		// the next increment stops all further calls.
 		if (substringPosition <= textToDisplay.Length)
 		{
-			// Example: with "No!" and position 1, text is "N" and text2 is "o!".
-			string text = textToDisplay.Substring(0, substringPosition);
-			string text2 = textToDisplay.Substring(text.Length);
-			dialogue.text = text + "<color=black>" + text2 + "</color>";
+			// Example: with "No!" and position 1, revealedText is "N" and hiddenText is "o!".
+			string revealedText = textToDisplay.Substring(0, substringPosition);
+			string hiddenText = textToDisplay.Substring(revealedText.Length);
+			dialogue.text = revealedText + "<color=black>" + hiddenText + "</color>";
 			substringPosition++;
 			// An empty subtitle ends on its first call, so no blips are played.
-			if (text2.Length == 0)
+			if (hiddenText.Length == 0)
 			{
 				isWritingDialogue = false;
 				hurryUp = false;
@@ -183,9 +183,9 @@ public class Cutscene : MonoBehaviour
 		ui.bigBlackScreenOverlay.useCutsceneDuration = false;
 		// Cleared only after Finish has run, since Finish is reached through the hero's reference.
 		System.Collections.Generic.List<Hero> heroes = hero.ui.gameInfo.heroes;
-		foreach (Hero hero2 in heroes)
+		foreach (Hero eachHero in heroes)
 		{
-			hero2.cutsceneController = null;
+			eachHero.cutsceneController = null;
 		}
 	}
 
