@@ -45,17 +45,17 @@ public class FloatingText : MonoBehaviour
 		this.fadingOut = false;
 		this.anchor.transform.parent = base.transform.parent;
 		base.transform.position = new Vector3(0f, 0f, -0.1f);
-		float num = UnityEngine.Random.Range(500f, 600f);
+		float upwardForce = UnityEngine.Random.Range(500f, 600f);
 		// Size 18 and above rises faster and lasts 0.8 seconds. Size 14 and below rises at 0.7
 		// speed and lasts 0.5 seconds.
 		if (this.properFontSize >= 18)
 		{
-			num *= 1.3f;
+			upwardForce *= 1.3f;
 			this.duration = 0.8f;
 		}
 		else if (this.properFontSize <= 14)
 		{
-			num *= 0.7f;
+			upwardForce *= 0.7f;
 			this.duration = 0.5f;
 		}
 		else
@@ -64,15 +64,15 @@ public class FloatingText : MonoBehaviour
 		}
 		this.sshFontSize = SmoothStepHelper.CreateWithDuration(this.duration * 0.25f);
 		this.anchorRigidbody2D.velocity = Vector2.zero;
-		this.anchorRigidbody2D.AddForce(new Vector2(UnityEngine.Random.Range(-125f, 125f), num));
+		this.anchorRigidbody2D.AddForce(new Vector2(UnityEngine.Random.Range(-125f, 125f), upwardForce));
 		base.Invoke("FadeOutText", this.duration);
 	}
 
 	public void Update()
 	{
 		// The text follows the physics anchor in screen pixels.
-		Vector3 vector = UnityEngine.Camera.main.WorldToScreenPoint(this.anchor.transform.position);
-		this.thisGuiText.pixelOffset = new Vector2(vector.x, vector.y);
+		Vector3 anchorScreenPoint = UnityEngine.Camera.main.WorldToScreenPoint(this.anchor.transform.position);
+		this.thisGuiText.pixelOffset = new Vector2(anchorScreenPoint.x, anchorScreenPoint.y);
 		this.text.fontSize = (int)Mathf.SmoothStep(1f, (float)this.properFontSize, this.sshFontSize.GetPercentage());
 		if (this.fadingOut)
 		{
