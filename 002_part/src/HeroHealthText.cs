@@ -62,13 +62,13 @@ public class HeroHealthText : MonoBehaviour
 		pixelInset.x = thisGuiText.GetScreenRect().xMax + 14;
 
 		attackPowerIcon.pixelInset = pixelInset;
-		var vector2 = attackPowerText.pixelOffset;
-		var num = attackPowerIcon.pixelInset.x;
-		vector2.x = num + 22;
+		var attackTextOffset = attackPowerText.pixelOffset;
+		var iconX = attackPowerIcon.pixelInset.x;
+		attackTextOffset.x = iconX + 22;
 
 
 
-		attackPowerText.pixelOffset = vector2;
+		attackPowerText.pixelOffset = attackTextOffset;
 
 		var pixelInset2 = background.pixelInset;
 		pixelInset2.width = thisGuiText.GetScreenRect().width + attackPowerText.GetScreenRect().width + 20 + 37 ;
@@ -77,9 +77,9 @@ public class HeroHealthText : MonoBehaviour
 
 		// A fraction of 0.5 gives a colour halfway between red and normal; a zero maxHealth makes
 		// this divide by zero.
-		var t = hero.health * 1f / hero.maxHealth;
+		var healthFraction = hero.health * 1f / hero.maxHealth;
 
-		background.color = Color.Lerp( redBackgroundColor, normalBackgroundColor , t);
+		background.color = Color.Lerp( redBackgroundColor, normalBackgroundColor , healthFraction);
 
 		lastHeroHealth = hero.health;
 		lastHeroMaxHealth = hero.maxHealth;
