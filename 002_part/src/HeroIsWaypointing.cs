@@ -15,20 +15,20 @@ public class HeroIsWaypointing : MonoBehaviour
 
 	public void OnEnable()
 	{
-		Hero component = base.GetComponent<Hero>();
+		Hero hero = base.GetComponent<Hero>();
 		if (this.isDeparting)
 		{
 			// Departing keeps isWaypointing true after the fade; only the arrival path clears it.
-			component.isWaypointing = true;
+			hero.isWaypointing = true;
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.Append(LanguageManager.GetString("Waypoint_YouUsedAWaypoint"));
 			stringBuilder.Replace("%COLOR_ON%", "<color=#64d6ff>");
 			stringBuilder.Replace("%COLOR_OFF%", "</color>");
-			component.ui.combatLog.AddEntryWithTextures(stringBuilder.ToString(), component.ui.combatLog.waypointTexture, null, null);
+			hero.ui.combatLog.AddEntryWithTextures(stringBuilder.ToString(), hero.ui.combatLog.waypointTexture, null, null);
 		}
 		else
 		{
-			component.isWaypointing = false;
+			hero.isWaypointing = false;
 		}
 		this.spriteRenderers.Clear();
 		if (this.isDeparting)
@@ -40,30 +40,30 @@ public class HeroIsWaypointing : MonoBehaviour
 			this.ssh = SmoothStepHelper.CreateWithDuration(0.5f);
 		}
 		Component[] componentsInChildren = base.GetComponentsInChildren<SpriteRenderer>();
-		foreach (Component component2 in componentsInChildren)
+		foreach (Component childSprite in componentsInChildren)
 		{
 			// These glow and gradient sprites are excluded so their own alpha is left alone by the
 			// fade.
-			if (component2.gameObject.name != "HeroHeartGradient" && component2.gameObject.name != "HeroSoulGradient" && component2.gameObject.name != "MultiplayerGlow" && component2.gameObject.name != "HeroHealthPotionGlow")
+			if (childSprite.gameObject.name != "HeroHeartGradient" && childSprite.gameObject.name != "HeroSoulGradient" && childSprite.gameObject.name != "MultiplayerGlow" && childSprite.gameObject.name != "HeroHealthPotionGlow")
 			{
-				this.spriteRenderers.Add(component2.gameObject.GetComponent<SpriteRenderer>());
+				this.spriteRenderers.Add(childSprite.gameObject.GetComponent<SpriteRenderer>());
 			}
 		}
 		// Toggling off then on restarts the swirl effect even when it is already active.
-		component.waypointSwirls.gameObject.SetActive(false);
-		component.waypointSwirls.gameObject.SetActive(true);
+		hero.waypointSwirls.gameObject.SetActive(false);
+		hero.waypointSwirls.gameObject.SetActive(true);
 	}
 
 	public void Update()
 	{
-		float num = 0f;
+		float alpha = 0f;
 		if (this.isDeparting)
 		{
-			num = Mathf.SmoothStep(1f, 0f, this.ssh.GetPercentage());
+			alpha = Mathf.SmoothStep(1f, 0f, this.ssh.GetPercentage());
 		}
 		else
 		{
-			num = Mathf.SmoothStep(0f, 1f, this.ssh.GetPercentage());
+			alpha = Mathf.SmoothStep(0f, 1f, this.ssh.GetPercentage());
 		}
 		foreach (SpriteRenderer spriteRenderer in this.spriteRenderers)
 		{
@@ -71,7 +71,7 @@ public class HeroIsWaypointing : MonoBehaviour
 			if (spriteRenderer != null)
 			{
 				Color color = spriteRenderer.color;
-				color.a = num;
+				color.a = alpha;
 				spriteRenderer.color = color;
 			}
 		}
