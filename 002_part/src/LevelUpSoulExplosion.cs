@@ -28,15 +28,15 @@ public class LevelUpSoulExplosion : MonoBehaviour
 		float radius = base.GetComponent<CircleCollider2D>().radius;
 		// Every collider on layer mask 256 is treated as a Monster and slain without any damage
 		// roll.
-		Collider2D[] array = Physics2D.OverlapCircleAll(base.transform.position, radius, 256);
-		for (int i = 0; i < array.Length; i++)
+		Collider2D[] monstersInRadius = Physics2D.OverlapCircleAll(base.transform.position, radius, 256);
+		for (int i = 0; i < monstersInRadius.Length; i++)
 		{
-			Collider2D collider2D = array[i];
+			Collider2D collider2D = monstersInRadius[i];
 			collider2D.gameObject.GetComponent<Monster>().Slay(DamageImpactType.Explosion);
 		}
-		Collider2D[] array2 = Physics2D.OverlapCircleAll(base.transform.position, radius, 4325888);
+		Collider2D[] bodiesInRadius = Physics2D.OverlapCircleAll(base.transform.position, radius, 4325888);
 		// The push uses twice the hero's base damage.
-		PrefabMaster.PushRigidbodiesFromExplosion(array2, base.gameObject, this.hero.baseDamage * 2, this.hero, true, false, false, -1);
+		PrefabMaster.PushRigidbodiesFromExplosion(bodiesInRadius, base.gameObject, this.hero.baseDamage * 2, this.hero, true, false, false, -1);
 	}
 
 	public void LateUpdate()
