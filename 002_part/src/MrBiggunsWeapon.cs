@@ -62,16 +62,16 @@ public class MrBiggunsWeapon : Weapon2
 			}
 			if (this.hero.isAlive)
 			{
-				bool actionDown = HeroInput.GetActionDown(MimAction.Attack, this.hero);
-				bool action = HeroInput.GetAction(MimAction.ShieldBlock, this.hero);
-				if (actionDown)
+				bool attackDown = HeroInput.GetActionDown(MimAction.Attack, this.hero);
+				bool shieldBlockHeld = HeroInput.GetAction(MimAction.ShieldBlock, this.hero);
+				if (attackDown)
 				{
 					this.beingSqueezed = true;
 					this.Meow();
 				}
 				// A squeeze stays active until Attack is released. Only then is the hit state
 				// cleared and the pose reset.
-				if (!actionDown || action || !this.hero.CanDoStuff() || this.hero.ui.weaponWheel.IsActive())
+				if (!attackDown || shieldBlockHeld || !this.hero.CanDoStuff() || this.hero.ui.weaponWheel.IsActive())
 				{
 					if (this.beingSqueezed && !HeroInput.GetAction(MimAction.Attack, this.hero))
 					{
