@@ -163,18 +163,18 @@ public class MyUI : MonoBehaviour {
     /// </summary>
     public void EmitAttackPowerIncreasedSparkles () {
         GUITexture swordGui = this.heroHealthText.transform.Find("SWORD").GetComponent<GUITexture>();
-        GUIText text = this.heroHealthText.transform.Find("HeroAttackPowerText").GetComponent<GUIText>();
+        GUIText attackPowerText = this.heroHealthText.transform.Find("HeroAttackPowerText").GetComponent<GUIText>();
         Rect swordRect = swordGui.GetScreenRect();
-        Rect textRect = text.GetScreenRect();
+        Rect textRect = attackPowerText.GetScreenRect();
         // Example: sword xMax 100 and text xMax 160 give x = 130.
         float xValue = (swordRect.xMax + textRect.xMax) * 0.5f;
-        Vector3 v = this.aboveTheGuiCamera.ScreenToWorldPoint(new Vector3(xValue, 25f, 0f));
-        Vector3 v2 = this.maxHealthIncreasedSparkles.transform.position;
+        Vector3 sparklesTarget = this.aboveTheGuiCamera.ScreenToWorldPoint(new Vector3(xValue, 25f, 0f));
+        Vector3 sparklesPosition = this.maxHealthIncreasedSparkles.transform.position;
         // Only x and y are copied, keeping the emitter's own depth so it stays in front of the
         // camera.
-        v2.x = v.x;
-        v2.y = v.y;
-        this.maxHealthIncreasedSparkles.transform.position = v2;
+        sparklesPosition.x = sparklesTarget.x;
+        sparklesPosition.y = sparklesTarget.y;
+        this.maxHealthIncreasedSparkles.transform.position = sparklesPosition;
         // Shares the max-health emitter, so both sparkle bursts move the same particle system.
         this.maxHealthIncreasedSparkles.Emit (47);
     }
@@ -185,15 +185,15 @@ public class MyUI : MonoBehaviour {
     /// </summary>
     public void EmitMaxHealthIncreasedSparkles () {
         GUITexture heartGui = this.heroHealthText.transform.Find("HEART").GetComponent<GUITexture>();
-        GUIText text = this.heroHealthText.GetComponent<GUIText>();
+        GUIText healthText = this.heroHealthText.GetComponent<GUIText>();
         Rect heartRect = heartGui.GetScreenRect();
-        Rect textRect = text.GetScreenRect();
+        Rect textRect = healthText.GetScreenRect();
         float xValue = (heartRect.xMax + textRect.xMax) * 0.5f;
-        Vector3 v = GameObject.FindGameObjectWithTag("AboveTheGUICamera").GetComponent<Camera>().ScreenToWorldPoint(new Vector3(xValue, 25f, 0f));
-        Vector3 v2 = this.maxHealthIncreasedSparkles.transform.position;
-        v2.x = v.x;
-        v2.y = v.y;
-        this.maxHealthIncreasedSparkles.transform.position = v2;
+        Vector3 sparklesTarget = GameObject.FindGameObjectWithTag("AboveTheGUICamera").GetComponent<Camera>().ScreenToWorldPoint(new Vector3(xValue, 25f, 0f));
+        Vector3 sparklesPosition = this.maxHealthIncreasedSparkles.transform.position;
+        sparklesPosition.x = sparklesTarget.x;
+        sparklesPosition.y = sparklesTarget.y;
+        this.maxHealthIncreasedSparkles.transform.position = sparklesPosition;
         this.maxHealthIncreasedSparkles.Emit (40);
     }
 
