@@ -81,8 +81,8 @@ public class OgreBottle : MonoBehaviour
 	                        hero.shield.Vibrate();
                             FloatingText.CreateFloatingText(transform.position, LanguageManager.GetString("Combat_Blocked"), Color.white, FloatingText.BlockedFontSize, hero);
 
-                            string text = GetString_YourShieldBlockedOgreStunBottle();
-                            hero.ui.combatLog.AddEntryWithTextures(text, hero.ui.combatLog.shieldTexture);
+                            string blockedMessage = GetString_YourShieldBlockedOgreStunBottle();
+                            hero.ui.combatLog.AddEntryWithTextures(blockedMessage, hero.ui.combatLog.shieldTexture);
 	                    }
 	                    else
 	                    {
