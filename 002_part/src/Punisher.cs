@@ -61,11 +61,11 @@ public class Punisher : MonoBehaviour
 		punishmentsCat.DestroyPanelItems();
 		foreach (Punishment punishment in punishments)
 		{
-			string text = punishment.isEnabled ? "<color=#05cb00>" + Symbols.Checkmark + "</color> " : string.Empty;
-			text += LanguageManager.GetString(punishment.prefName);
+			string itemLabel = punishment.isEnabled ? "<color=#05cb00>" + Symbols.Checkmark + "</color> " : string.Empty;
+			itemLabel += LanguageManager.GetString(punishment.prefName);
 			string color = punishment.isEnabled ? "#ffffff" : deactivatedColor;
 
-			MassiveGuiPanelItem item = hero.ui.massiveGui.leftPanel.CreateItem(text, color, punishment.description, null, punishmentsCat, null);
+			MassiveGuiPanelItem item = hero.ui.massiveGui.leftPanel.CreateItem(itemLabel, color, punishment.description, null, punishmentsCat, null);
 			item.action = MassiveGuiPanelItemAction.TogglePunishment;
 			item.punishment = punishment;
 		}
