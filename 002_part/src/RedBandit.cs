@@ -25,11 +25,11 @@ public class RedBandit : MonoBehaviour
     {
         // Horizontal velocity is zeroed each frame so speed comes only from this one force, not
         // from accumulated momentum.
-        Rigidbody2D component = GetComponent<Rigidbody2D>();
-        Vector2 velocity = component.velocity;
+        Rigidbody2D banditBody = GetComponent<Rigidbody2D>();
+        Vector2 velocity = banditBody.velocity;
         velocity.x = 0f;
-        component.velocity = velocity;
-        component.AddForce(new Vector2(xForce, 0f));
+        banditBody.velocity = velocity;
+        banditBody.AddForce(new Vector2(xForce, 0f));
     }
 
     public void FlipSprite()
