@@ -49,22 +49,22 @@ public class Shield : MonoBehaviour
 	{
 		hero = newHero;
 
-		EquipmentAttributes a = GetComponent<EquipmentAttributes>();
+		EquipmentAttributes attributes = GetComponent<EquipmentAttributes>();
 		
 		if(transform.parent != hero.transform)
 		{
 			transform.parent = hero.transform;
 			string description;
-			if( a != null )
+			if( attributes != null )
 			{
-				description = a.detailedDescription;
+				description = attributes.detailedDescription;
 			}
 			else
 			{	//	HACK for not being a unique shield
 				description = "It's a shield.";
 			}
 			// Shields without EquipmentAttributes fall back to the GameObject name.
-			string itemName = ( a != null ) ? a.GetFinalName() : gameObject.name;
+			string itemName = ( attributes != null ) ? attributes.GetFinalName() : gameObject.name;
 			MassiveGuiPanelItem item = hero.ui.massiveGui.leftPanel.CreateItem(itemName, "#ffffff", description, gameObject , hero.ui.massiveGui.shieldsCat, hero);
 			
 			// resize description because equipped item
@@ -97,14 +97,14 @@ public class Shield : MonoBehaviour
 		// Reparenting keeps world scale, so the prefab scale is put back after the parent change.
 		transform.localScale = prefabLocalScale;
 
-		if( a != null && hero.CanSubmitAchievements() )
+		if( attributes != null && hero.CanSubmitAchievements() )
 		{
 			// Rarities 5, 6 and 7 each unlock their own achievement; other rarities send nothing.
-			if( a.rarity == 5 )
+			if( attributes.rarity == 5 )
 				hero.ui.achievementHelper.SendMessage("LegendaryShield");
-			else if( a.rarity == 6 )
+			else if( attributes.rarity == 6 )
 				hero.ui.achievementHelper.SendMessage("MythicalShield");
-			else if( a.rarity == 7 )
+			else if( attributes.rarity == 7 )
 				hero.ui.achievementHelper.SendMessage("OtherworldlyShield");
 		}
 	}
@@ -138,8 +138,8 @@ public class Shield : MonoBehaviour
 		// OnDestroy.
 		if( shieldCollider == null )
 		{
-			GameObject go = Instantiate( shieldColliderPrefab ) as GameObject;
-			shieldCollider = go.GetComponent<ShieldCollider>();
+			GameObject colliderObject = Instantiate( shieldColliderPrefab ) as GameObject;
+			shieldCollider = colliderObject.GetComponent<ShieldCollider>();
 			shieldCollider.shield = GetComponent<Shield>();
 		}
 
