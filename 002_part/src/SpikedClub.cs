@@ -285,16 +285,16 @@ public class SpikedClub : Weapon2
                                             break;
                                         }
                                         Vector3 textSpawnPoint = Vector3.zero;
-                                        Vector3 vector3;
+                                        Vector3 floatingTextPoint;
                                         if (monster.health > 0)
                                         {
                                             if (monster.floatingTextSpawnPoint != null)
                                             {
-                                                vector3 = monster.floatingTextSpawnPoint.transform.position;
+                                                floatingTextPoint = monster.floatingTextSpawnPoint.transform.position;
                                             }
-                                            else vector3 = hitPosition2;
+                                            else floatingTextPoint = hitPosition2;
 
-                                            textSpawnPoint = vector3;
+                                            textSpawnPoint = floatingTextPoint;
                                             FloatingText.CreateFloatingText(textSpawnPoint, FloatingText.FormatDamageForText(newDamageAmount), Color.white,
                                                     (int)(!isCrit ? FloatingText.DamageDealtFontSize : FloatingText.DamageDealtFontSize * 1.25f), hero);
                                         }
