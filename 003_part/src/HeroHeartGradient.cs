@@ -28,9 +28,9 @@ public class HeroHeartGradient : MonoBehaviour
 	public void Update()
 	{
 		// Past one, SmoothStep clamps, so alpha stays zero until the object deactivates.
-		float num = (Time.time - startTime) / duration;
+		float fadeProgress = (Time.time - startTime) / duration;
 		Color color = spriteRenderer.color;
-		color.a = Mathf.SmoothStep(maxAlpha, 0f, num);
+		color.a = Mathf.SmoothStep(maxAlpha, 0f, fadeProgress);
 		spriteRenderer.color = color;
 
 		if(Time.time >= endTime)
