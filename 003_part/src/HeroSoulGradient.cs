@@ -28,9 +28,9 @@ public class HeroSoulGradient : MonoBehaviour
 	public void Update()
 	{
 		// Ratio goes above one after endTime; SmoothStep clamps it.
-		float num = (Time.time - startTime) / duration;
+		float fadeProgress = (Time.time - startTime) / duration;
 		Color color = spriteRenderer.color;
-		color.a = Mathf.SmoothStep(maxAlpha, 0f, num);
+		color.a = Mathf.SmoothStep(maxAlpha, 0f, fadeProgress);
 		spriteRenderer.color = color;
 
 		if(Time.time >= endTime)
