@@ -22,15 +22,15 @@ public class HydraSplashCreator : MonoBehaviour
 	
 	public void CastRays()
 	{
-		int num = Physics2D.LinecastNonAlloc(pointA.transform.position, pointB.transform.position, raycastHitsNonAlloc);
-		for (int i = 0; i < num; i++)
+		int hitCount = Physics2D.LinecastNonAlloc(pointA.transform.position, pointB.transform.position, raycastHitsNonAlloc);
+		for (int i = 0; i < hitCount; i++)
 		{
 			RaycastHit2D raycastHit2D = raycastHitsNonAlloc[i];
 			SplashOnPoint(raycastHit2D.point);
 		}
 		// The reversed cast finds the far edges of colliders as well as the near ones.
-		num = Physics2D.LinecastNonAlloc(pointB.transform.position, pointA.transform.position, raycastHitsNonAlloc);
-		for (int j = 0; j < num; j++)
+		hitCount = Physics2D.LinecastNonAlloc(pointB.transform.position, pointA.transform.position, raycastHitsNonAlloc);
+		for (int j = 0; j < hitCount; j++)
 		{
 			RaycastHit2D raycastHit2D2 = raycastHitsNonAlloc[j];
 			SplashOnPoint(raycastHit2D2.point);
