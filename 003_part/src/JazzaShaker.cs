@@ -22,9 +22,9 @@ public class JazzaShaker : MonoBehaviour
 	
 	public void Update()
 	{
-		float num = Mathf.SmoothStep(0.25f, 0f, ssh.GetPercentage());
-		float x = UnityEngine.Random.Range(-num, num);
-		float y = UnityEngine.Random.Range(-num, num);
+		float shakeRange = Mathf.SmoothStep(0.25f, 0f, ssh.GetPercentage());
+		float x = UnityEngine.Random.Range(-shakeRange, shakeRange);
+		float y = UnityEngine.Random.Range(-shakeRange, shakeRange);
 		base.transform.localPosition = new Vector3(x, y, 0f);
 
 		if(ssh.IsDone())
