@@ -28,7 +28,7 @@ public class JoystickKeycodeGroupFile
 	/// </summary>
 	public string ConcatKeycodeString(string s)
 	{
-		string text = "JoystickX";
-		return s.Substring(text.Length);
+		string prefix = "JoystickX";
+		return s.Substring(prefix.Length);
 	}
 }
