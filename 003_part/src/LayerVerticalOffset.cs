@@ -14,23 +14,23 @@ public class LayerVerticalOffset : MonoBehaviour
 	/// </summary>
 	public void Start()
 	{
-		List<int> list = new List<int>();
-		list.Add(-3);
-		list.Add(-2);
-		list.Add(-1);
-		list.Add(1);
-		list.Add(2);
+		List<int> orderChoices = new List<int>();
+		orderChoices.Add(-3);
+		orderChoices.Add(-2);
+		orderChoices.Add(-1);
+		orderChoices.Add(1);
+		orderChoices.Add(2);
 		// Two appears twice, so it is picked twice as often.
-		list.Add(2);
-		int order = list[UnityEngine.Random.Range(0, 6)];
+		orderChoices.Add(2);
+		int order = orderChoices[UnityEngine.Random.Range(0, 6)];
 		// Higher order moves the sprite down; order 2 gives -0.2.
-		float num = 0.1f * -(float)order;
+		float yOffset = 0.1f * -(float)order;
 
 		spriteRenderer.sortingOrder = order;
 
 		Vector3 position = spriteRenderer.transform.position;
-		position.y += num;
+		position.y += yOffset;
 		spriteRenderer.transform.position = position;
-		shadow.y += num;
+		shadow.y += yOffset;
 	}
 }
