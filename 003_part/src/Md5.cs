@@ -14,13 +14,13 @@ public class Md5
 		UTF8Encoding uTF8Encoding = new UTF8Encoding();
 		byte[] bytes = uTF8Encoding.GetBytes(strToEncrypt);
 		MD5CryptoServiceProvider mD5CryptoServiceProvider = new MD5CryptoServiceProvider();
-		byte[] array = mD5CryptoServiceProvider.ComputeHash(bytes);
-		string text = string.Empty;
-		for (int i = 0; i < array.Length; i++)
+		byte[] hashBytes = mD5CryptoServiceProvider.ComputeHash(bytes);
+		string hex = string.Empty;
+		for (int i = 0; i < hashBytes.Length; i++)
 		{
 			// Padding each byte keeps two digits; 0x0A becomes "0a".
-			text += Convert.ToString(array[i], 16).PadLeft(2, '0');
+			hex += Convert.ToString(hashBytes[i], 16).PadLeft(2, '0');
 		}
-		return text.PadLeft(32, '0');
+		return hex.PadLeft(32, '0');
 	}
 }
