@@ -17,8 +17,8 @@ public class OgreBottleEnlarger : MonoBehaviour
 	
 	public void Update()
 	{
-		float num = Mathf.SmoothStep(0f, 0.2f, ssh.GetPercentage());
-		base.transform.localScale = new Vector3(num, num, 0f);
+		float scale = Mathf.SmoothStep(0f, 0.2f, ssh.GetPercentage());
+		base.transform.localScale = new Vector3(scale, scale, 0f);
 
 		if(Time.time >= ssh.endTime)
 		{
