@@ -117,7 +117,7 @@ public class RocketLauncherRocket : MonoBehaviour
 			{
 				damage *= 2;
 			}
-			// The isCrit is true when this hit came out at exactly twice the summed base, by a crit
+			// isCrit is true when this hit came out at exactly twice the summed base, by a crit
 			// or by the double-damage shrine, as the grenade's isCrit.
 			bool isCrit = damage == unadjustedDamage * 2;
 			// Everything in the layer mask within a radius of 2 units is pushed and damaged,

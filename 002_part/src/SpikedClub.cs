@@ -243,19 +243,19 @@ public class SpikedClub : Weapon2
                     Texture lastEntryFrom = null;
                     foreach (CircleCollider2D circleCollider2D in circles)
                     {
-                        int columns;
+                        int hitCount;
                         Vector3 circlePos = circleCollider2D.transform.position;
                         {
                             // Layer mask covers layers 0, 8 and 30. The radius is scaled by the
                             // club's x scale to match the sprite size.
-                            columns = Physics2D.OverlapCircleNonAlloc(
+                            hitCount = Physics2D.OverlapCircleNonAlloc(
                                 new Vector2(circlePos.x, circleCollider2D.transform.position.y),
                                 circleCollider2D.radius * transform.localScale.x,
                                 colliders,
                                 1 << 30 | 1 << 8 | 1
                             );
 
-                            for (int i2 = 0; i2 < columns; i2++)
+                            for (int i2 = 0; i2 < hitCount; i2++)
                             {
                                 Collider2D collider = colliders[i2];
 
