@@ -120,11 +120,7 @@ public class GameInfo : MonoBehaviour
 
                         // Health is added and then clamped, so it never exceeds maxHealth; 95 of 100
                         // plus 10 gives 100.
-                        hero.health += healthOnKill;
-                        if (hero.health > hero.maxHealth)
-                        {
-                            hero.health = hero.maxHealth;
-                        }
+                        hero.health = Mathf.Min(hero.health + healthOnKill, hero.maxHealth);
 
                         hero.heartSparkles.Emit(20);
 

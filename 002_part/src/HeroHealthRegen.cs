@@ -46,11 +46,7 @@ public class HeroHealthRegen : MonoBehaviour
 						this.hero.stats.healthRecovered += n;
 						
 						// Health is clamped to maxHealth after the tick.
-						this.hero.health += n;
-						if(this.hero.health > this.hero.maxHealth)
-						{
-							this.hero.health = this.hero.maxHealth;
-						}
+						this.hero.health = Mathf.Min(this.hero.health + n, this.hero.maxHealth);
 						
 						this.hero.heartSparkles.Emit(20);
 						this.hero.heartGradient.gameObject.SetActive(false);

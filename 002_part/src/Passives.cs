@@ -281,10 +281,7 @@ public class Passives {
     // entry.
     if(healthToIncreaseBy > 0){
       this.hero.stats.healthRecovered += healthToIncreaseBy;
-      this.hero.health += healthToIncreaseBy;
-      if(this.hero.health > this.hero.maxHealth){
-        this.hero.health = this.hero.maxHealth;
-      }
+      this.hero.health = Mathf.Min(this.hero.health + healthToIncreaseBy, this.hero.maxHealth);
       this.hero.heartSparkles.Emit(20);
       this.hero.heartGradient.gameObject.SetActive(false);
       // Turning the object off and then on again restarts the heart gradient's effect on every

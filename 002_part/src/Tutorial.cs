@@ -509,7 +509,7 @@ public class Tutorial : MonoBehaviour
 				float newAlpha = Mathf.SmoothStep(1, 0, ssh.GetPercentage());
                 canvasGroup.alpha = newAlpha;
 				
-				if(ssh.GetPercentage() >= 1)
+				if(ssh.IsDone())
 				{
 					PlayerPrefs.SetInt("FinishedTutorial",1);
 					PlayerPrefsManager.SavePlayerPrefs();
