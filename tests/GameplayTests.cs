@@ -156,6 +156,71 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
+	public void J31_AHydraHeadHitByTheAxeFlinchesAndThenSpitsInOneLoop()
+	{
+		Hero hero = Dungeon();
+		AxeWithHitCircle(hero);
+		HydraHead head = Hydra(hero);
+		Swing();
+		Assert.True(head.GetComponent<HydraHeadFlinch>().enabled);
+		Assert.True(head.GetComponent<HydraHeadFlinch>().enabled, head.hydra.health + " " + head.GetComponent<HydraHeadFlinch>().state + " " + head.hydra.isFlinching+" "+head.enabled);
+		Assert.False(head.enabled);
+		EngineHost.RunFor(2f);
+		Assert.True(head.enabled);
+		Assert.False(head.hydra.isFlinching);
+
+		// One spit every 2.3 to 3.3 seconds: five to nine in twenty seconds, not two loops' worth.
+		HashSet<HydraVomit> spat = new HashSet<HydraVomit>(UnityEngine.Object.FindObjectsOfType<HydraVomit>());
+		int before = spat.Count;
+		for (int i = 0; i < 400; i++)
+		{
+			EngineHost.Frame(0.05f);
+			spat.UnionWith(UnityEngine.Object.FindObjectsOfType<HydraVomit>());
+		}
+		Assert.InRange(spat.Count - before, 5, 9);
+	}
+
+	/// <summary>
+	/// One hydra of its lair beside the hero, as RoomCreator numbers it: its head is the "BossBody" part that spits.
+	/// </summary>
+	static HydraHead Hydra(Hero hero)
+	{
+		new GameObject("HydraManager").AddComponent<HydraManager>().gameObject.tag = "HydraManager";
+		GameObject go = new GameObject("Hydra");
+		go.SetActive(false);
+		go.AddComponent<SpriteHitFlasher>();
+		Hydra hydra = go.AddComponent<Hydra>();
+		Wire(hydra);
+		hydra.hero = hero;
+		hydra.number = 1;
+		hydra.maxHealth = hydra.health = 1000;
+		hydra.isAlive = true;
+		hydra.bodySprites = hydra.headSprites = new Sprite[4];
+		hydra.bodySpriteRenderers = new SpriteRenderer[0];
+		HydraHead head = Child<HydraHead>(hydra);
+		head.gameObject.tag = "BossBody";
+		head.gameObject.AddComponent<SpriteRenderer>();
+		head.gameObject.AddComponent<BoxCollider2D>();
+		head.hydra = hydra;
+		head.canVomit = true;
+		head.headMovers = new HydraHeadMover[0];
+		head.jaw = Child<HydraJaw>(head);
+		head.jaw.enabled = false;
+		head.vomitPrefab = Prefab<HydraVomit>().gameObject;
+		hydra.head = head;
+		HydraBody body = head.gameObject.AddComponent<HydraBody>();
+		body.boss = hydra;
+		body.bodyAbove = body;
+		body.part = HydraBodyPart.Head;
+		HydraHeadFlinch flinch = head.gameObject.AddComponent<HydraHeadFlinch>();
+		flinch.head = head;
+		flinch.enabled = false;
+		go.SetActive(true);
+		EngineHost.Frame();
+		return head;
+	}
+
+	[Fact]
 	public void J34_SoulFillsTheBarIntoASoulGroupTheStatueSpendsItOldManRaisesTheCap()
 	{
 		Hero hero = Dungeon();

@@ -180,6 +180,25 @@ public class StoryAndHudTests : GameTest
 		Assert.Null(hero.currentConversation);
 		Assert.IsType<HeroGotLaxativeCC>(hero.cutsceneController);
 		Assert.Equal(LanguageManager.GetString("Mazaar_HaveYouGivenMyElixirToMrBiggunsYet"), conversation.sentences[0].words);
+
+		// Mr Bigguns's head coming into view sets up his laxative scene with Lady T and the cage of the
+		// town's scene; seen before that scene is there, it does so the next time.
+		Prefab<GiveLaxativeToBiggunsCC>("GiveLaxativeToBiggunsCC").enabled = false;
+		RhinoCat bigguns = Speaker<RhinoCat>("MrBigguns");
+		bigguns.conversation = Make<Conversation>("Conversation", bigguns.transform);
+		bigguns.conversation.gameObject.AddComponent<CircleCollider2D>().enabled = false;
+		RhinoCatHead head = Make<RhinoCatHead>("Head", bigguns.transform, false);
+		head.gameObject.AddComponent<SpriteRenderer>();
+		head.mrBigguns = bigguns;
+		head.gameObject.SetActive(true);
+		head.gameObject.SendMessage("OnBecameVisible");
+		GoGetLaxativeFromTownCC town = Make<GoGetLaxativeFromTownCC>("GoGetLaxativeFromTownCC");
+		town.enabled = false;
+		town.gameObject.tag = "GoGetLaxativeFromTownCC";
+		head.gameObject.SendMessage("OnBecameVisible");
+		Assert.Same(bigguns, bigguns.giveLaxativeToBiggunsCC.mrBigguns);
+		Assert.Same(town.humanCage, bigguns.giveLaxativeToBiggunsCC.humanCage);
+		Assert.True(bigguns.conversation.GetComponent<CircleCollider2D>().enabled);
 	}
 
 	[Fact]

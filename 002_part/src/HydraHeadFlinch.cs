@@ -125,6 +125,8 @@ public class HydraHeadFlinch : MonoBehaviour
 	{
 		GetComponent<HydraBody>().boss.isFlinching = false;
 		head.enabled = true;
+		// Enabling the head schedules a spit of its own; this one replaces it, so one loop runs.
+		head.CancelInvoke();
 		head.Invoke("VomitPhase1", Random.Range(0.25f, 1f));
 		GetComponent<HydraHeadFlinch>().enabled = false;
 	}

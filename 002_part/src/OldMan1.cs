@@ -208,10 +208,10 @@ public class OldMan1 : MonoBehaviour
         {
             conversation.EndImmediately();
             conversation.sentences.Clear();
-            // The trigger collider turned off by SayWellDone is restored only when a speech bubble
-            // was open.
-            conversation.GetComponent<CircleCollider2D>().enabled = true;
         }
+        // The trigger collider turned off by SayWellDone is restored with the flag, open bubble or
+        // not.
+        conversation.GetComponent<CircleCollider2D>().enabled = true;
         
         // If the errand is still pending when the elder is disabled, the instructions point the
         // player home.

@@ -64,12 +64,11 @@ public class RhinoCatHead : MonoBehaviour {
 			// once since the reference is checked for null.
 			if (mrBigguns.GetComponent<RhinoCatBoss>() == null) {
 				if (mrBigguns.giveLaxativeToBiggunsCC == null) {
-					mrBigguns.giveLaxativeToBiggunsCC = ((GameObject)Instantiate(hero.ui.prefabMaster.giveLaxativeToBiggunsCC.gameObject)).GetComponent<GiveLaxativeToBiggunsCC>();
-
 					GameObject goGetLaxativeFromTownGO = GameObject.FindGameObjectWithTag("GoGetLaxativeFromTownCC");
-					// Without the town conversation object the new conversation is instantiated
-					// but never wired up or added to the level.
+					// Without the town conversation object nothing is created, so a later visibility
+					// tries again.
 					if (goGetLaxativeFromTownGO != null) {
+						mrBigguns.giveLaxativeToBiggunsCC = ((GameObject)Instantiate(hero.ui.prefabMaster.giveLaxativeToBiggunsCC.gameObject)).GetComponent<GiveLaxativeToBiggunsCC>();
 						GoGetLaxativeFromTownCC goGetLaxativeFromTownCC = goGetLaxativeFromTownGO.GetComponent<GoGetLaxativeFromTownCC>();
 
 						mrBigguns.giveLaxativeToBiggunsCC.ladyT = goGetLaxativeFromTownCC.ladyT;

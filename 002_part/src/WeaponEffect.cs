@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Keeps an effect at zero scale and no rotation while staying under its parent.
+/// Keeps an effect at unit scale and no rotation while staying under its parent.
 /// </summary>
 public class WeaponEffect : MonoBehaviour {
 	public Transform origParent;
@@ -13,7 +13,7 @@ public class WeaponEffect : MonoBehaviour {
 	void LateUpdate() {
 		// Detaching first makes scale and rotation apply in world terms before reattaching.
 		transform.parent = null;
-		transform.localScale = Vector3.zero;
+		transform.localScale = Vector3.one;
 		transform.localRotation = Quaternion.identity;
 		transform.parent = origParent;
 	}

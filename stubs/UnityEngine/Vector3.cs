@@ -29,6 +29,11 @@ namespace UnityEngine
 			get { return new Vector3(0f, 0f, 0f); }
 		}
 
+		public static Vector3 one
+		{
+			get { return new Vector3(1f, 1f, 1f); }
+		}
+
 		public float magnitude
 		{
 			get { return (float)Math.Sqrt(x * x + y * y + z * z); }
