@@ -209,8 +209,8 @@ public class OldMan1 : MonoBehaviour
             conversation.EndImmediately();
             conversation.sentences.Clear();
         }
-        // The trigger collider turned off by SayWellDone is restored with the flag, open bubble or
-        // not.
+        // The trigger collider that SayWellDone turned off is restored whenever the elder is
+        // disabled, so he can be talked to again.
         conversation.GetComponent<CircleCollider2D>().enabled = true;
         
         // If the errand is still pending when the elder is disabled, the instructions point the
