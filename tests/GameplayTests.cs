@@ -163,7 +163,6 @@ public class GameplayTests : GameTest
 		HydraHead head = Hydra(hero);
 		Swing();
 		Assert.True(head.GetComponent<HydraHeadFlinch>().enabled);
-		Assert.True(head.GetComponent<HydraHeadFlinch>().enabled, head.hydra.health + " " + head.GetComponent<HydraHeadFlinch>().state + " " + head.hydra.isFlinching+" "+head.enabled);
 		Assert.False(head.enabled);
 		EngineHost.RunFor(2f);
 		Assert.True(head.enabled);
